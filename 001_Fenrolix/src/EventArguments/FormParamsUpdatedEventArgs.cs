@@ -1,0 +1,9 @@
+using System;
+
+namespace Fenrolix.EventArguments
+{
+    /// <summary>
+    /// Carries no data; the event itself signals the change.
+    /// </summary>
+    public class FormParamsUpdatedEventArgs : EventArgs { }
+}

@@ -1,0 +1,57 @@
+using Newtonsoft.Json;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Fenrolix.Models
+{
+    /// <summary>
+    /// Traveller ages for a search form: Ages holds the ages of all travellers, Rooms holds them
+    /// per room.
+    /// </summary>
+    public class RoomTravelers
+    {
+        [JsonProperty("ages")]
+        public Room Ages { get; set; }
+
+        [JsonProperty("rooms")]
+        public List<Room> Rooms { get; set; }
+        
+        /// <summary>
+        /// Rebuilds Ages from scratch on each call. A null list leaves Ages unchanged.
+        /// </summary>
+        public void InitAges(List<TravelerType> travellersTypes)
+        {
+            if (travellersTypes == null)
+            {
+                return;
+            }
+            Ages = new Room();
+            foreach (var a in travellersTypes)
+            {
+                if (a.IsAdult)
+                {
+                    Ages.Adult = Enumerable.Repeat(18, a.Count).ToList();
+                }
+                else if (a.IsSenior)
+                {
+                    Ages.Senior = Enumerable.Repeat(65, a.Count).ToList();
+                }
+                else if (a.IsInfant)
+                {
+                    Ages.Infant = Enumerable.Repeat(1, a.Count).ToList();
+                }
+                else if (a.IsChildAges)
+                {
+                    if (a.Count <= 1)
+                    {
+                        Ages.Infant.Add(a.Count);
+                    }
+                    else
+                    {
+                        Ages.Child.Add(a.Count);
+                    }
+                }
+            }
+        }
+    }
+}

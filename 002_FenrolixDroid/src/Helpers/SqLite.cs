@@ -1,0 +1,30 @@
+using Fenrolix.Interfaces;
+using SQLite;
+using System;
+using System.IO;
+
+namespace Fenrolix.Droid.Helpers
+{
+    /// <summary>
+    /// Both connection kinds open the same fenrolix.db3 file in the app's personal folder; each
+    /// call creates a new connection owned by the caller.
+    /// </summary>
+    public class SqLite : ISqLite
+    {
+        public SQLiteConnection GetConnection()
+        {
+            string documentsPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            string path = Path.Combine(documentsPath, "fenrolix.db3");
+            var conn = new SQLiteConnection(path, false);
+            return conn;
+        }
+
+        public SQLiteAsyncConnection GetAsyncConnection()
+        {
+            string documentsPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            string path = Path.Combine(documentsPath, "fenrolix.db3");
+            var conn = new SQLiteAsyncConnection(path, false);
+            return conn;
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using Android.Database;
+using Android.Views;
+using Fenrolix.Droid.Controls;
+using Fenrolix.Models.Response;
+
+namespace Fenrolix.Droid.Helpers
+{
+    /// <summary>
+    /// Shared list of live web views; the static list must be created before removal is used.
+    /// </summary>
+    public class WebViewStore
+    {
+        public static List<WebViewStoreItem> WebViewDictionary;
+        public static void RemoveWebViewStoreItem(WebViewStoreItem webViewStoreItem, IViewManager container)
+        {
+            // A web view not yet disposed is hidden, blanked and paused before disposal so its
+            // page stops running.
+            if (!webViewStoreItem.WebView.Disposed)
+            {
+                ViewHelper.VisibilityGone(webViewStoreItem.WebView);
+                webViewStoreItem.WebView.LoadUrl("about:blank");
+                webViewStoreItem.WebView.Pause();
+                webViewStoreItem.WebView.Dispose();
+            }
+            // Removal from the list and the container, and Destroy, happen for disposed views too.
+            WebViewDictionary.Remove(webViewStoreItem);
+            container.RemoveView(webViewStoreItem.WebView);
+            webViewStoreItem.WebView.Destroy();
+        }
+    }
+
+    public class WebViewStoreItem
+    {
+        public int Id;
+        public SafeWebView WebView;
+        public ResultSite ResultSiteModel { get; set; }
+        public bool AddedToLeft { get; set; }
+        public int FormHash;
+    }
+}
