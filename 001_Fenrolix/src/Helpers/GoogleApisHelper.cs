@@ -5,6 +5,7 @@ using System.Net.Http;
 using Fenrolix.Extensions;
 using Fenrolix.Interfaces;
 using Fenrolix.Models.GoogleApis;
+using Location = Fenrolix.Interfaces.Location;
 
 namespace Fenrolix.Helpers
 {

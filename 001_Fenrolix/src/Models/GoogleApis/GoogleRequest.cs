@@ -81,4 +81,31 @@ namespace Fenrolix.Models.GoogleApis
         [JsonProperty("lng")]
         public double Longitude { get; set; }
     }
+
+    /// <summary>
+    /// One geocoding match; its address components carry the country.
+    /// </summary>
+    public class Result
+    {
+        [JsonProperty("address_components")]
+        public IList<AddressComponent> AddressComponents { get; set; }
+    }
+
+    public class Southwest
+    {
+        [JsonProperty("lat")]
+        public double Latitude { get; set; }
+
+        [JsonProperty("lng")]
+        public double Longitude { get; set; }
+    }
+
+    public class Viewport
+    {
+        [JsonProperty("northeast")]
+        public Northeast Northeast { get; set; }
+
+        [JsonProperty("southwest")]
+        public Southwest Southwest { get; set; }
+    }
 }

@@ -9,7 +9,6 @@ using Fenrolix.Services.DataStore.StartSettingsStore;
 using System;
 using System.Globalization;
 using Fenrolix.Models.LocationModels;
-using Fenrolix.Models.Response.SettingsResponse.Geo;
 
 namespace Fenrolix.Models.Requests
 {

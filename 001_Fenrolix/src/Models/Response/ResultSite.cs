@@ -3,9 +3,7 @@ using Fenrolix.Interfaces;
 using Fenrolix.Models.LocationModels;
 using Fenrolix.Models.Requests;
 using Fenrolix.Models.SitesModels;
-using Fenrolix.Serializers;
 using Fenrolix.Services.DataStore.StartSettingsStore;
-using Fenrolix.Services.Plugins;
 
 using Newtonsoft.Json;
 

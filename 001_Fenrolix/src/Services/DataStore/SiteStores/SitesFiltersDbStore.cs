@@ -1,0 +1,93 @@
+using System.Collections.Generic;
+using System.Linq;
+using Fenrolix.Models.SitesModels;
+using SQLite;
+
+namespace Fenrolix.Services.DataStore.SiteStores
+{
+    /// <summary>
+    /// Keeps the filters of the site settings reply: the filter definitions, the filters each form
+    /// uses and the values each site accepts or refuses.
+    /// </summary>
+    public static class SitesFiltersDbStore
+    {
+        /// <summary>
+        /// Definitions are shared by every form and matched by their unique name.
+        /// </summary>
+        public static void InsertOrUpdateFilters(List<Filter> filters, SQLiteConnection connection)
+        {
+            if (filters == null)
+                return;
+
+            foreach (var filter in filters)
+            {
+                var existing = connection.Table<Filter>().Where(f => f.Name == filter.Name).FirstOrDefault();
+                if (existing != null)
+                {
+                    filter.Id = existing.Id;
+                    connection.Update(filter);
+                }
+                else
+                    connection.Insert(filter);
+            }
+        }
+
+        public static void InsertOrUpdatePluginsFilters(List<string> filterNames, SQLiteConnection connection, int formModeId)
+        {
+            if (filterNames == null)
+                return;
+
+            SitesSettingsDbStore.SetNotValidDbRows("filter_plugin", connection, formModeId);
+
+            foreach (var filterName in filterNames)
+            {
+                var row = connection.Table<FilterPlugin>().Where(f => f.IdPlugin == formModeId && f.FilterName == filterName).FirstOrDefault()
+                          ?? new FilterPlugin { IdPlugin = formModeId, FilterName = filterName };
+                row.Valid = true;
+                if (row.Id > 0)
+                    connection.Update(row);
+                else
+                    connection.Insert(row);
+            }
+
+            SitesSettingsDbStore.DeleteNotValidDbRows("filter_plugin", connection, formModeId);
+        }
+
+        /// <summary>
+        /// One row per site, filter and value; a filter without a value list keeps its content as
+        /// the one value.
+        /// </summary>
+        public static void InsertOrUpdateSitesFilters(List<FilterSite> filterSites, SQLiteConnection connection, int formModeId)
+        {
+            if (filterSites == null)
+                return;
+
+            SitesSettingsDbStore.SetNotValidDbRows("site_filter", connection, formModeId);
+
+            foreach (var filterSite in filterSites)
+            {
+                filterSite.CreateId();
+                foreach (var element in filterSite.FilterList ?? new List<FilterElement>())
+                {
+                    foreach (var value in element.FilterList?.Count > 0 ? element.FilterList : new List<string> { element.FilterContent })
+                    {
+                        var row = connection.Table<SiteFilter>().Where(f => f.IdSite == filterSite.IdSite && f.FilterName == element.FilterName &&
+                                      f.Value == value && f.IsInclude == element.IsInclude && f.Country == element.Country).FirstOrDefault()
+                                  ?? new SiteFilter
+                                  {
+                                      IdPlugin = filterSite.IdPlugin, SiteName = filterSite.SiteName, IdType = filterSite.IdType, IdSite = filterSite.IdSite,
+                                      FilterName = element.FilterName, Value = value, IsInclude = element.IsInclude, Country = element.Country
+                                  };
+                        row.Valid = true;
+                        if (row.Id > 0)
+                            connection.Update(row);
+                        else
+                            connection.Insert(row);
+                    }
+                }
+            }
+
+            SitesSettingsDbStore.DeleteNotValidDbRows("site_filter", connection, formModeId);
+        }
+    }
+}
