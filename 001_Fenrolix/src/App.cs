@@ -1,9 +1,18 @@
+using Fenrolix.Interfaces;
+using Fenrolix.Services.DataStore;
+using Fenrolix.ViewModels.Start;
+using MvvmCross;
+using MvvmCross.Navigation;
+using MvvmCross.ViewModels;
+
 namespace Fenrolix
 {
     /// <summary>
-    /// App-wide state shared by the core and the platform views.
+    /// The core's start: the platform's set-up runs Initialize, which registers the core's
+    /// services and starts with StartViewModel. Also the app-wide state shared by the core and
+    /// the platform views.
     /// </summary>
-    public class App
+    public class App : MvxApplication
     {
         /// <summary>
         /// Saved search to reopen on start (from a notification); 0 means none.
@@ -15,5 +24,12 @@ namespace Fenrolix
         public static bool DoNotOpenWebView { get; set; }
 
         public static string SiteNamePersistant { get; set; }
+
+        public override void Initialize()
+        {
+            Mvx.LazyConstructAndRegisterSingleton<IMvxNavigationService, MvxNavigationService>();
+            Mvx.LazyConstructAndRegisterSingleton<IMigrationDb, MigrationDb>();
+            RegisterAppStart<StartViewModel>();
+        }
     }
 }

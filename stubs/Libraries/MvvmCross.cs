@@ -110,6 +110,11 @@ namespace MvvmCross.ViewModels
         Task Initialize();
     }
 
+    public interface IMvxViewModel<TParameter> : IMvxViewModel
+    {
+        void Prepare(TParameter parameter);
+    }
+
     public abstract class MvxViewModel : MvxNotifyPropertyChanged, IMvxViewModel
     {
         public virtual Task Initialize() => Task.CompletedTask;
@@ -160,8 +165,6 @@ namespace MvvmCross.Views
         Task<bool> Show(MvxViewModelRequest request);
 
         Task<bool> Close(IMvxViewModel viewModel);
-
-        bool ChangePresentation(MvxPresentationHint hint);
     }
 }
 
@@ -171,11 +174,9 @@ namespace MvvmCross.Navigation
     {
         Task Navigate<TViewModel>() where TViewModel : IMvxViewModel;
 
-        Task Navigate(Type viewModelType);
+        Task Navigate<TViewModel, TParameter>(TParameter parameter) where TViewModel : IMvxViewModel<TParameter>;
 
         Task<bool> Close(IMvxViewModel viewModel);
-
-        Task<bool> ChangePresentation(MvxPresentationHint hint);
     }
 
     /// <summary>
@@ -183,19 +184,23 @@ namespace MvvmCross.Navigation
     /// </summary>
     public class MvxNavigationService : IMvxNavigationService
     {
-        public Task Navigate<TViewModel>() where TViewModel : IMvxViewModel => Navigate(typeof(TViewModel));
+        public Task Navigate<TViewModel>() where TViewModel : IMvxViewModel =>
+            Show((IMvxViewModel)Mvx.IoCConstruct(typeof(TViewModel)));
 
-        public async Task Navigate(Type viewModelType)
+        public Task Navigate<TViewModel, TParameter>(TParameter parameter) where TViewModel : IMvxViewModel<TParameter>
         {
-            var viewModel = (IMvxViewModel)Mvx.IoCConstruct(viewModelType);
-            await viewModel.Initialize();
-            await Mvx.Resolve<IMvxViewPresenter>().Show(new MvxViewModelRequest(viewModelType, viewModel));
+            var viewModel = (TViewModel)Mvx.IoCConstruct(typeof(TViewModel));
+            viewModel.Prepare(parameter);
+            return Show(viewModel);
         }
 
         public Task<bool> Close(IMvxViewModel viewModel) => Mvx.Resolve<IMvxViewPresenter>().Close(viewModel);
 
-        public Task<bool> ChangePresentation(MvxPresentationHint hint) =>
-            Task.FromResult(Mvx.Resolve<IMvxViewPresenter>().ChangePresentation(hint));
+        private static async Task Show(IMvxViewModel viewModel)
+        {
+            await viewModel.Initialize();
+            await Mvx.Resolve<IMvxViewPresenter>().Show(new MvxViewModelRequest(viewModel.GetType(), viewModel));
+        }
     }
 }
 

@@ -15,7 +15,10 @@ namespace Fenrolix.Helpers
     /// </summary>
     public class GoogleApisHelper
     {
-        private const string UrlPattern = "http://maps.googleapis.com/maps/api/geocode/json?latlng={0},{1}&sensor=true";
+        /// <summary>
+        /// The geocoding host comes from the FENROLIX_GEO_HOST environment variable when it is set.
+        /// </summary>
+        private static string UrlPattern => (Environment.GetEnvironmentVariable("FENROLIX_GEO_HOST") ?? "http://maps.googleapis.com") + "/maps/api/geocode/json?latlng={0},{1}&sensor=true";
         private readonly double _latitude;
 
         private readonly double _longitude;

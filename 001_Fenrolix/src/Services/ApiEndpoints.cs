@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 namespace Fenrolix.Services
 {
@@ -10,6 +11,19 @@ namespace Fenrolix.Services
     {
         public const string ProductionHost = "https://api.fenrolix.example";
 
-        public static string Host { get; set; } = Environment.GetEnvironmentVariable("FENROLIX_API_HOST") ?? ProductionHost;
+        public const string TestHost = "https://test-api.fenrolix.example";
+
+        private static readonly string[] Hosts = { Environment.GetEnvironmentVariable("FENROLIX_API_HOST") ?? ProductionHost, ProductionHost, TestHost };
+
+        public static string Host { get; private set; } = Hosts[0];
+
+        /// <summary>
+        /// Switches to the next of the configured, production and test hosts.
+        /// </summary>
+        public static string ChangeHost()
+        {
+            var hosts = Hosts.Distinct().ToList();
+            return Host = hosts[(hosts.IndexOf(Host) + 1) % hosts.Count];
+        }
     }
 }

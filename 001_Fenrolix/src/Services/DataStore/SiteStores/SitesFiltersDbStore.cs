@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using Fenrolix.Helpers;
 using Fenrolix.Models.SitesModels;
 using SQLite;
 
@@ -88,6 +91,32 @@ namespace Fenrolix.Services.DataStore.SiteStores
             }
 
             SitesSettingsDbStore.DeleteNotValidDbRows("site_filter", connection, formModeId);
+        }
+
+        /// <summary>
+        /// Whether the site takes a search with this filter data: for each filter the search has,
+        /// one of its values must be among the site's included values, when the site lists any,
+        /// and none among the excluded ones. Values for another country than the user's don't
+        /// count.
+        /// </summary>
+        public static bool Accepts(SiteBase site, Dictionary<string, object> filterData)
+        {
+            var rows = Db.Connection.Table<SiteFilter>().Where(f => f.IdSite == site.IdSite).ToListAsync().Result
+                .Where(f => string.IsNullOrEmpty(f.Country) || f.Country == "Any" || f.Country == Settings.CurrentLocationCountry);
+
+            foreach (var filter in rows.GroupBy(f => f.FilterName))
+            {
+                if (filterData == null || !filterData.TryGetValue(filter.Key, out var data))
+                    continue;
+
+                var values = (data as IEnumerable<string> ?? new[] { Convert.ToString(data, CultureInfo.InvariantCulture) })
+                    .Select(v => v?.ToLowerInvariant()).ToList();
+                var included = filter.Where(f => f.IsInclude).Select(f => f.Value?.ToLowerInvariant()).ToList();
+                if (included.Count > 0 && !values.Any(included.Contains) || filter.Any(f => !f.IsInclude && values.Contains(f.Value?.ToLowerInvariant())))
+                    return false;
+            }
+
+            return true;
         }
     }
 }

@@ -23,6 +23,12 @@ namespace Fenrolix.Services.DataStore.StartSettingsStore
         /// </summary>
         public static Dictionary<int, bool> WasSearch { get; } = new Dictionary<int, bool>();
 
+        public static BaseStartSettingsStore[] All => new BaseStartSettingsStore[]
+        {
+            FlightStartSettingsStore.Instance, CarStartSettingsStore.Instance, CruiseStartSettingsStore.Instance,
+            HotelStartSettingsStore.Instance, PackageStartSettingsStore.Instance
+        };
+
         protected abstract int FormModeId { get; }
 
         public List<TravelerType> TravellersList { get; set; }
@@ -117,8 +123,9 @@ namespace Fenrolix.Services.DataStore.StartSettingsStore
         /// Sends every form's stored settings and sites versions; the forms the backend marks as
         /// outdated are refreshed at once, ignoring their valid till.
         /// </summary>
-        public static async Task CriticalUpdate(params BaseStartSettingsStore[] stores)
+        public static async Task CriticalUpdate()
         {
+            var stores = All;
             var updateData = new List<UpdateData>();
             foreach (var store in stores)
             {
