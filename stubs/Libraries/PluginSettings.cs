@@ -29,7 +29,7 @@ namespace Plugin.Settings
             /// The app's data folder, as the platform gives it (the home folder on Linux).
             /// </summary>
             private static string FilePath =>
-                Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "settings.json");
+                Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "settings.json");
 
             public T GetValueOrDefault<T>(string key, T defaultValue)
             {
