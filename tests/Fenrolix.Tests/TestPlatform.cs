@@ -1,9 +1,16 @@
+using System.Net;
+using System.Net.Sockets;
 using Fenrolix.Enums;
 using Fenrolix.Helpers;
 using Fenrolix.Interfaces;
 using Fenrolix.Models;
+using Fenrolix.Server;
 using Fenrolix.Services;
+using Fenrolix.Services.DataStore.StartSettingsStore;
+using Fenrolix.ViewModels.Home;
 using MvvmCross;
+using MvvmCross.ViewModels;
+using MvvmCross.Views;
 using SQLite;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -11,28 +18,108 @@ using SQLite;
 namespace Fenrolix.Tests;
 
 /// <summary>
-/// Test doubles of the platform services the Android part gives, and a fresh app state per test:
-/// an empty data folder (settings) and an empty database.
+/// Test doubles of the platform services the Android part gives, the replacement server on a free
+/// loopback port (once per run, its data copied so a test may edit it), and a fresh app state per
+/// test: the core's services registered by App, an empty data folder (settings) and an empty
+/// database.
 /// </summary>
 public static class TestPlatform
 {
+    private static readonly string ServerDataSource = Path.Combine(AppContext.BaseDirectory, "Data");
+
+    public static string ServerData { get; } = Path.Combine(Path.GetTempPath(), "fenrolix-tests", "server-" + Guid.NewGuid().ToString("N"));
+
+    public static ReplacementServer Server { get; } = StartServer();
+
     public static TestUserInteraction UserInteraction { get; } = new TestUserInteraction();
+
+    public static TestPresenter Presenter { get; } = new TestPresenter();
 
     public static void Reset()
     {
+        foreach (var file in Directory.GetFiles(ServerDataSource))
+            File.Copy(file, Path.Combine(ServerData, Path.GetFileName(file)), true);
         var folder = Path.Combine(Path.GetTempPath(), "fenrolix-tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(folder);
         Environment.SetEnvironmentVariable("HOME", folder);
         DeveloperOptions.PRODUCTION = true;
         DeveloperOptions.DEVELOPER_MODE = false;
+        App.IdQuery = 0;
         UserInteraction.Messages.Clear();
+        BaseStartSettingsStore.WasSearch.Clear();
+        new App().Initialize();
         var sqLite = new TestSqLite(Path.Combine(folder, "fenrolix.db3"));
         Mvx.RegisterSingleton<ISqLite>(sqLite);
         Mvx.RegisterSingleton<IPlatformDetails>(new TestPlatformDetails());
         Mvx.RegisterSingleton<IDeviceHelper>(new TestDeviceHelper());
         Mvx.RegisterSingleton<IUserInteraction>(UserInteraction);
+        Mvx.RegisterSingleton<IMvxViewPresenter>(Presenter);
         Db.SetConnection(sqLite.GetAsyncConnection());
+        foreach (var store in BaseStartSettingsStore.All)
+            store.IsPrepared = false;
     }
+
+    /// <summary>
+    /// Opens a form from the home screen as the user does and gives the view model the presenter
+    /// got, with its view shown.
+    /// </summary>
+    public static async Task<T> OpenForm<T>(FormMode formMode) where T : class, IMvxViewModel
+    {
+        var shown = Presenter.Next();
+        var home = new HomeViewModel(Mvx.Resolve<MvvmCross.Navigation.IMvxNavigationService>()) { StopLoading = () => { } };
+        home.OpenForm(formMode);
+        var form = (T)await shown.WaitAsync(TimeSpan.FromSeconds(30));
+        var viewModel = (ViewModels.Form.FormViewModel)(object)form;
+        viewModel.InitFormParams();
+        viewModel.ViewAppear();
+        return form;
+    }
+
+    /// <summary>
+    /// Changes the server's settings version of a form, as a newer backend would.
+    /// </summary>
+    public static void SetServerSettingsVersion(FormMode formMode, int version)
+    {
+        var path = Path.Combine(ServerData, "settings.json");
+        var settings = Newtonsoft.Json.Linq.JArray.Parse(File.ReadAllText(path));
+        settings.First(s => (int)s["id_plugin"] == (int)formMode)["settings_version"] = version;
+        File.WriteAllText(path, settings.ToString());
+    }
+
+    private static ReplacementServer StartServer()
+    {
+        Directory.CreateDirectory(ServerData);
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        var server = new ReplacementServer(port, ServerData);
+        Environment.SetEnvironmentVariable("FENROLIX_API_HOST", server.Url);
+        Environment.SetEnvironmentVariable("FENROLIX_GEO_HOST", server.Url);
+        return server;
+    }
+}
+
+public class TestPresenter : IMvxViewPresenter
+{
+    private TaskCompletionSource<IMvxViewModel> _next = new TaskCompletionSource<IMvxViewModel>();
+
+    public List<IMvxViewModel> Shown { get; } = new List<IMvxViewModel>();
+
+    public Task<IMvxViewModel> Next()
+    {
+        _next = new TaskCompletionSource<IMvxViewModel>();
+        return _next.Task;
+    }
+
+    public Task<bool> Show(MvxViewModelRequest request)
+    {
+        Shown.Add(request.ViewModelInstance);
+        _next.TrySetResult(request.ViewModelInstance);
+        return Task.FromResult(true);
+    }
+
+    public Task<bool> Close(IMvxViewModel viewModel) => Task.FromResult(Shown.Remove(viewModel));
 }
 
 public class TestSqLite(string path) : ISqLite
@@ -59,13 +146,14 @@ public class TestPlatformDetails : IPlatformDetails
 
 public class TestDeviceHelper : IDeviceHelper
 {
+    public List<string> Opened { get; } = new List<string>();
     public DeviceInfo GetDeviceInfo() => new DeviceInfo { SoftwareVersion = "Android", DeviceIdiom = "Phone", Browser = "Chrome", BrowserVersion = "120.0", WidthPixels = "1080", HeightPixels = "1920" };
     public string DeviceName() => "test";
     public string DeviceLanguage() => "en";
     public string AppUrlForMarket() => "market://details?id=com.fenrolix.app";
     public int GetConnectionLimit() => 10;
     public void SetConnectionLimit(int connectionLimit) { }
-    public void OpenBrowser(string url) { }
+    public void OpenBrowser(string url) => Opened.Add(url);
     public bool IsInternetConnection() => true;
 }
 

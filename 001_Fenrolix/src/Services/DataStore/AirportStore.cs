@@ -77,6 +77,29 @@ namespace Fenrolix.Services.DataStore
         }
 
         /// <summary>
+        /// The location sent with a search: the chosen airport's, else the chosen city's, with
+        /// their country and state names.
+        /// </summary>
+        public static LocationInfo GetLocationInfo(int? idAirport, int? idCity)
+        {
+            var airport = Db.Connection.Table<Airport>().Where(a => a.Id == idAirport).FirstOrDefaultAsync().Result;
+            var cityId = airport?.IdCity ?? idCity;
+            var city = Db.Connection.Table<City>().Where(c => c.Id == cityId).FirstOrDefaultAsync().Result;
+            var countryCode = airport?.CountryCode ?? city?.CountryCode;
+            var stateCode = airport?.StateCode ?? city?.StateCode;
+            return new LocationInfo
+            {
+                Airport = airport?.Code ?? string.Empty,
+                AirportName = airport?.Name ?? string.Empty,
+                City = city?.Name ?? string.Empty,
+                CountryCode = countryCode ?? string.Empty,
+                CountryName = Db.Connection.Table<Country>().Where(c => c.Code == countryCode).FirstOrDefaultAsync().Result?.Name ?? string.Empty,
+                StateCode = stateCode ?? string.Empty,
+                StateName = Db.Connection.Table<State>().Where(s => s.Code == stateCode).FirstOrDefaultAsync().Result?.Name ?? string.Empty
+            };
+        }
+
+        /// <summary>
         /// Text the user just picked (written into the field as clickedText) is not searched
         /// again, nor is text shorter than two characters.
         /// </summary>

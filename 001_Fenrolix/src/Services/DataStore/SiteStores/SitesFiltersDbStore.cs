@@ -95,9 +95,10 @@ namespace Fenrolix.Services.DataStore.SiteStores
 
         /// <summary>
         /// Whether the site takes a search with this filter data: for each filter the search has,
-        /// one of its values must be among the site's included values, when the site lists any,
-        /// and none among the excluded ones. Values for another country than the user's don't
-        /// count.
+        /// one of its values must match one of the site's included values, when the site lists
+        /// any, and none an excluded one. A filter whose operand is "&lt;=" or "&gt;=" compares
+        /// numbers (the search's value against the site's limit), any other compares text. Values
+        /// for another country than the user's don't count.
         /// </summary>
         public static bool Accepts(SiteBase site, Dictionary<string, object> filterData)
         {
@@ -109,14 +110,25 @@ namespace Fenrolix.Services.DataStore.SiteStores
                 if (filterData == null || !filterData.TryGetValue(filter.Key, out var data))
                     continue;
 
-                var values = (data as IEnumerable<string> ?? new[] { Convert.ToString(data, CultureInfo.InvariantCulture) })
-                    .Select(v => v?.ToLowerInvariant()).ToList();
-                var included = filter.Where(f => f.IsInclude).Select(f => f.Value?.ToLowerInvariant()).ToList();
-                if (included.Count > 0 && !values.Any(included.Contains) || filter.Any(f => !f.IsInclude && values.Contains(f.Value?.ToLowerInvariant())))
+                var operand = Db.Connection.Table<Filter>().Where(f => f.Name == filter.Key).FirstOrDefaultAsync().Result?.Operand;
+                var values = data as IEnumerable<string> ?? new[] { Convert.ToString(data, CultureInfo.InvariantCulture) };
+                bool Matches(SiteFilter row) => values.Any(v => ValueMatches(operand, v, row.Value));
+
+                if (filter.Any(f => f.IsInclude) && !filter.Where(f => f.IsInclude).Any(Matches) || filter.Where(f => !f.IsInclude).Any(Matches))
                     return false;
             }
 
             return true;
+        }
+
+        private static bool ValueMatches(string operand, string value, string siteValue)
+        {
+            if (operand != "<=" && operand != ">=")
+                return string.Equals(value, siteValue, StringComparison.OrdinalIgnoreCase);
+
+            return double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out var number) &&
+                   double.TryParse(siteValue, NumberStyles.Float, CultureInfo.InvariantCulture, out var limit) &&
+                   (operand == "<=" ? number <= limit : number >= limit);
         }
     }
 }

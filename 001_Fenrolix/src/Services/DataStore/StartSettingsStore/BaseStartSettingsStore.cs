@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Fenrolix.Enums;
 using Fenrolix.Helpers;
 using Fenrolix.Interfaces;
 using Fenrolix.Models;
@@ -31,7 +32,15 @@ namespace Fenrolix.Services.DataStore.StartSettingsStore
 
         protected abstract int FormModeId { get; }
 
+        /// <summary>
+        /// The traveller types of every list in the settings.
+        /// </summary>
         public List<TravelerType> TravellersList { get; set; }
+
+        /// <summary>
+        /// The settings' traveller lists, one per form the travellers are for.
+        /// </summary>
+        public List<Models.Travelers> Travellers { get; set; }
 
         public int ListSitesHashTime { get; set; }
 
@@ -115,8 +124,18 @@ namespace Fenrolix.Services.DataStore.StartSettingsStore
         /// </summary>
         protected virtual void ApplySettings(string json)
         {
-            TravellersList = FenrolixJsonConvert.DeserializeObject<BaseSettingsResponse>(json).Travellers?
-                .SelectMany(t => t.TravelersList ?? new List<TravelerType>()).ToList();
+            Travellers = FenrolixJsonConvert.DeserializeObject<BaseSettingsResponse>(json).Travellers ?? new List<Models.Travelers>();
+            TravellersList = Travellers.SelectMany(t => t.TravelersList ?? new List<TravelerType>()).ToList();
+        }
+
+        /// <summary>
+        /// A form's own copy of the traveller types for travellers of that form mode, counts at
+        /// their defaults.
+        /// </summary>
+        public List<TravelerType> NewTravellers(FormMode formMode)
+        {
+            var travellers = Travellers?.FirstOrDefault(t => t.TypeId == (int)formMode)?.TravelersList ?? new List<TravelerType>();
+            return FenrolixJsonConvert.DeserializeObject<List<TravelerType>>(FenrolixJsonConvert.SerializeObject(travellers));
         }
 
         /// <summary>
