@@ -1,6 +1,14 @@
 using Fenrolix.Converters;
 using Fenrolix.Helpers;
 using Fenrolix.Models;
+using Fenrolix.Models.LocationModels;
+using Fenrolix.Models.Requests;
+using Fenrolix.Models.Response;
+using Fenrolix.Models.Search;
+using Fenrolix.Models.TripInfo;
+using Fenrolix.Services;
+using Fenrolix.Services.DataStore;
+using Fenrolix.Services.DataStore.StartSettingsStore;
 using Newtonsoft.Json;
 
 namespace Fenrolix.Tests;
@@ -53,5 +61,88 @@ public class HelpersTests
         Assert.Equal(7, TravelerType.AllTravellersCount(travelers));
         Assert.Equal(7, TravelerType.TravellersWithInfantsCount(travelers));
         Assert.Equal(0, TravelerType.AdultsCount(null));
+    }
+
+    [Fact]
+    public void FormatUrlOpensTheDefaultUrlWhenTheScriptIsSkippedAndTheBundledBlankPage()
+    {
+        TestPlatform.Reset();
+        var debugSite = new ResultSite { Url = "https://a.example/search", DefaultUrl = "https://a.example/", IsDebug = true };
+        Assert.Equal("https://a.example/", Utils.FormatUrl(debugSite));
+        debugSite.DefaultUrl = null;
+        Assert.Equal("https://a.example/search", Utils.FormatUrl(debugSite));
+        DeveloperOptions.PRODUCTION = false;
+        Assert.Equal("https://a.example/search", Utils.FormatUrl(new ResultSite { Url = "https://a.example/search", DefaultUrl = "https://a.example/", IsDebug = true }));
+        Assert.Equal("file:///android_asset/blank.html", Utils.FormatUrl(new ResultSite { Url = "https://api.sample.example/blank.html" }));
+    }
+
+    [Fact]
+    public void IsValidEmailTakesPlainAddressesOnly()
+    {
+        Assert.True(Utils.IsValidEmail("a@b.co.uk"));
+        Assert.True(Utils.IsValidEmail("first.last@example.com"));
+        Assert.False(Utils.IsValidEmail("abc@"));
+        Assert.False(Utils.IsValidEmail("a@b.c"));
+        Assert.False(Utils.IsValidEmail("user@example.info"));
+    }
+
+    [Fact]
+    public void FilterDataHoldsTheSearchesTravellersLocationsAndType()
+    {
+        TestPlatform.Reset();
+        var roomTravelers = new RoomTravelers();
+        roomTravelers.InitAges(new List<TravelerType>
+        {
+            new TravelerType { IdTravelerType = TravelerType.Adult, Count = 2 },
+            new TravelerType { IdTravelerType = TravelerType.ChildAges, Count = 7 },
+            new TravelerType { IdTravelerType = TravelerType.ChildAges, Count = 1 },
+        });
+        FilterHepler.InitFilteredList(roomTravelers);
+        FilterHepler.InitFlightFilters(new FlightSearchRequestData
+        {
+            IdFlightType = FlightTripType.OneWay,
+            IdsClassOfService = new List<int> { 2 },
+            TripInfo = new List<FlightTripInfo>
+            {
+                new FlightTripInfo { FromLocationInfo = new LocationInfo { Airport = "JFK", CountryCode = "US", City = "New York" }, ToLocationInfo = new LocationInfo { City = "Paris", CountryCode = "FR" } },
+            }
+        });
+
+        var data = FilterHepler.SiteFilterData;
+        Assert.Equal("US", data[FilterConstants.LocationCountries]);
+        Assert.Equal(4, data[FilterConstants.MaxTravelers]);
+        Assert.Equal(7, data[FilterConstants.MaxChildrenAge]);
+        Assert.Equal(1, data[FilterConstants.MinInfantAge]);
+        Assert.False(data.ContainsKey(FilterConstants.MaxRooms));
+        Assert.Equal("true", data[FilterConstants.IsOneWay]);
+        Assert.Equal(new List<string> { "2" }, data[FilterConstants.ClassOfService]);
+        Assert.Equal(new List<string> { "FR", "US" }, data[FilterConstants.Countries]);
+        Assert.Equal(true, data[FilterConstants.FromAirportOnly]);
+        Assert.Equal(true, data[FilterConstants.ToCityOnly]);
+        Assert.Equal(false, data[FilterConstants.AirportOnly]);
+    }
+
+    [Fact]
+    public async Task AStoredFlightSearchIsValidOnlyWithFutureDatesAndKnownClassesAndTravellers()
+    {
+        TestPlatform.Reset();
+        await new MigrationDb().Run(Db.Connection);
+        await FlightStartSettingsStore.Instance.CheckIfSettingsPrepare();
+        Search Stored(string date, int classOfService, int traveller) => new Search
+        {
+            SearchRequestData = FenrolixJsonConvert.SerializeObject(new FlightSearchRequestData
+            {
+                TripInfo = new List<FlightTripInfo> { new FlightTripInfo { Date = date } },
+                IdsClassOfService = new List<int> { classOfService },
+                Travellers = new Dictionary<int, List<int>> { { traveller, new List<int> { 1 } } }
+            })
+        };
+        var future = DateTime.Today.AddDays(5).ToString("yyyy-MM-dd");
+
+        Assert.True(FlightSearchRequestData.IsValid(Stored(future, 1, 2)));
+        Assert.False(FlightSearchRequestData.IsValid(Stored(DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"), 1, 2)));
+        Assert.False(FlightSearchRequestData.IsValid(Stored(future, 99, 2)));
+        Assert.False(FlightSearchRequestData.IsValid(Stored(future, 1, 99)));
+        Assert.False(FlightSearchRequestData.IsValid(null));
     }
 }

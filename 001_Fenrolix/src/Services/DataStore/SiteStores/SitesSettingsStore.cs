@@ -81,7 +81,11 @@ namespace Fenrolix.Services.DataStore.SiteStores
                 if (startSitesSettings.StartSitesSettings.SettingsSitesVersion != 0) Data.PluginDataVersion = startSitesSettings.StartSitesSettings.SettingsSitesVersion;
             }
             else
+            {
                 startSitesSettings = new StartSettingsSiteObject();
+                // Nothing stored: no version from an earlier request may be sent.
+                Data.PluginDataVersion = 0;
+            }
 
             // The server is skipped only when cached data is still valid, the build is production,
             // developer mode is off and the update is not critical; in every other case data is
