@@ -122,6 +122,12 @@ namespace Fenrolix.Server
                 return null;
             }
 
+            var app = Load("app.json");
+            if ((int?)body.SelectToken("build_info.app_build") < (int)app["min_app_build"])
+            {
+                return Envelope(false, Error(1002, (string)app["upgrade_message"]), null, null);
+            }
+
             switch (parts[1])
             {
                 case "sites-settings" when !hasPlugin:

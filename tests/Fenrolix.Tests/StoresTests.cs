@@ -102,6 +102,19 @@ public class StoresTests
     }
 
     [Fact]
+    public async Task AnOutdatedAppIsToldToUpdateAndSearchesStayBlocked()
+    {
+        var store = await PreparedFlightStore();
+        File.WriteAllText(Path.Combine(TestPlatform.ServerData, "app.json"), "{\"min_app_build\":2,\"upgrade_message\":\"Update\"}");
+
+        await store.UpdateSettings(true);
+
+        Assert.Equal("Update", Settings.UpgradeMessage);
+        Assert.False(Utils.CheckIfAppIsUpToDate());
+        Assert.Contains("Update", TestPlatform.UserInteraction.Messages);
+    }
+
+    [Fact]
     public async Task RecentSitesKeepOneSearchPerFormHashLatestFirst()
     {
         TestPlatform.Reset();

@@ -4,6 +4,7 @@ using System.Net.Http;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using Fenrolix.Enums;
 using Fenrolix.Helpers;
 using Fenrolix.Models.Requests;
 using Fenrolix.Models.Requests.StatisticsModels;
@@ -95,6 +96,12 @@ namespace Fenrolix.Services
                 var response = await Client.SendAsync(request, _tokenSource.Token);
                 var reply = FenrolixJsonConvert.DeserializeObject<BaseResponse<T>>(await response.Content.ReadAsStringAsync());
                 result.ResponseObject = reply;
+                if (reply?.Error?.Code == ErrorCode.NeedUpdateApp)
+                {
+                    // Searches stay blocked (Utils.CheckIfAppIsUpToDate) until a newer build runs.
+                    Settings.UpgradeMessage = reply.Error.Message;
+                    Settings.UpgradeMessageBuildDate = DialogService.BuildInfo().BuildDate;
+                }
                 result.ResponseError = reply?.Error ?? (response.IsSuccessStatusCode ? null : new Error { Code = (int)response.StatusCode, Message = response.ReasonPhrase });
             }
             catch (Exception ex)
