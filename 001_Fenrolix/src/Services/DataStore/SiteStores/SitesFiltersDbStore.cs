@@ -110,7 +110,8 @@ namespace Fenrolix.Services.DataStore.SiteStores
                 if (filterData == null || !filterData.TryGetValue(filter.Key, out var data))
                     continue;
 
-                var operand = Db.Connection.Table<Filter>().Where(f => f.Name == filter.Key).FirstOrDefaultAsync().Result?.Operand;
+                var name = filter.Key;
+                var operand = Db.Connection.Table<Filter>().Where(f => f.Name == name).FirstOrDefaultAsync().Result?.Operand;
                 var values = data as IEnumerable<string> ?? new[] { Convert.ToString(data, CultureInfo.InvariantCulture) };
                 bool Matches(SiteFilter row) => values.Any(v => ValueMatches(operand, v, row.Value));
 
