@@ -265,11 +265,6 @@ namespace Fenrolix.ViewModels.Form
         }
 
         /// <summary>
-        /// Through SiteFilterWorkaround while the store's site filter throws.
-        /// </summary>
-        protected override Task<bool> GetSites() => SiteFilterWorkaround.GetSites(this, base.GetSites);
-
-        /// <summary>
         /// A typed place that is not the picked suggestion has no ids any more.
         /// </summary>
         protected override void OnPropertyChanged(object sender, PropertyChangedEventArgs args)

@@ -181,11 +181,6 @@ namespace Fenrolix.ViewModels.Form
             };
         }
 
-        /// <summary>
-        /// Through SiteFilterWorkaround while the store's site filter throws.
-        /// </summary>
-        protected override Task<bool> GetSites() => SiteFilterWorkaround.GetSites(this, base.GetSites);
-
         private static bool Listed(IEnumerable<CruiseItem> list, string title)
         {
             return list.Any(i => i.Title == title);
