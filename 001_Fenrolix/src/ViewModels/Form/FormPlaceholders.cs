@@ -44,35 +44,4 @@ namespace Fenrolix.ViewModels.Form
         protected override object GetState(bool full) => throw new NotImplementedException();
         protected override string CheckFields() => throw new NotImplementedException();
     }
-
-    public abstract class FormHotelPackageViewModel : FormViewModel
-    {
-        protected FormHotelPackageViewModel(IMvxNavigationService navigationService) : base(navigationService) { }
-    }
-
-    public class FormHotelViewModel : FormHotelPackageViewModel
-    {
-        public FormHotelViewModel(IMvxNavigationService navigationService) : base(navigationService) { }
-        protected override BaseStartSettingsStore StartSettingsStore => throw new NotImplementedException();
-        protected override bool IsFormValid => throw new NotImplementedException();
-        protected override string SearchName => throw new NotImplementedException();
-        protected override void InitFormDefaults() => throw new NotImplementedException();
-        protected override void RestoreState(string state) => throw new NotImplementedException();
-        protected override BaseSearchRequestData CreateSearchRequestData() => throw new NotImplementedException();
-        protected override object GetState(bool full) => throw new NotImplementedException();
-        protected override string CheckFields() => throw new NotImplementedException();
-    }
-
-    public class FormPackageViewModel : FormHotelPackageViewModel
-    {
-        public FormPackageViewModel(IMvxNavigationService navigationService) : base(navigationService) { }
-        protected override BaseStartSettingsStore StartSettingsStore => throw new NotImplementedException();
-        protected override bool IsFormValid => throw new NotImplementedException();
-        protected override string SearchName => throw new NotImplementedException();
-        protected override void InitFormDefaults() => throw new NotImplementedException();
-        protected override void RestoreState(string state) => throw new NotImplementedException();
-        protected override BaseSearchRequestData CreateSearchRequestData() => throw new NotImplementedException();
-        protected override object GetState(bool full) => throw new NotImplementedException();
-        protected override string CheckFields() => throw new NotImplementedException();
-    }
 }
