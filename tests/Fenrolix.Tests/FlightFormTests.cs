@@ -244,4 +244,61 @@ public class FlightFormTests
         Assert.Equal(Navigation.FormWebViews, opened.NavigationObjects.Last().NavigationType);
         Assert.True(webViews);
     }
+
+    [Fact]
+    public async Task TheScreenStackFollowsGoASiteMyPicksHistoryAndBack()
+    {
+        var form = await Open();
+        var shown = new List<string>();
+        form.OpenForm = () => shown.Add("form");
+        form.OpenSelectSites = () => shown.Add("sites");
+        form.OpenWebViews = _ => shown.Add("web " + string.Join(",", form.SearchSiteIds));
+        form.OpenMyPicks = () => shown.Add("my picks");
+        form.OpenHistoryAction = () => shown.Add("history");
+        Navigation[] Stack() => form.NavigationObjects.Select(n => n.NavigationType).ToArray();
+        PickLeg1(form, "JFK", "LAX");
+
+        Assert.True(await form.Go());
+        Assert.Equal(new[] { Navigation.Form, Navigation.FormSites }, Stack());
+        form.OpenSite("SkyFare");
+        var skyFare = form.SearchSiteIds.Single();
+        form.GoNextMyPicksCommand.Execute(null);
+        Assert.Equal(new[] { Navigation.Form, Navigation.FormSites, Navigation.FormWebViews }, Stack());
+        var site = await form.GetResultSiteById(RecentSitesStore.SearchSite(skyFare).IdSettingsSite);
+        Assert.Contains("/flights/JFK-LAX/", site.Url);
+
+        form.MyPicksCommand.Execute(null);
+        Assert.Equal(Navigation.FormMyPicks, Stack().Last());
+        Assert.Equal("SkyFare", Assert.Single(RecentSitesStore.SearchSitesFromRecentSitesStore(form.FormModeId)).Title);
+        form.MyPicksCommand.Execute(null);
+        form.HistoryQueryPlagin.Execute(null);
+        Assert.Equal(new[] { Navigation.Form, Navigation.FormSites, Navigation.FormWebViews, Navigation.HistoryView }, Stack());
+
+        // A search picked in the history refills the form.
+        form.FormFlyingToTmp = "SFO";
+        form.GoBackExecute();
+        form.RestoreQuery(RecentSitesStore.SearchList(form.FormModeId).Single().State);
+        Assert.Equal("LAX", form.FormFlyingTo);
+
+        Assert.False(form.GoBackExecute());
+        Assert.False(form.GoBackExecute());
+        Assert.True(form.GoBackExecute());
+        var web = "web " + skyFare;
+        Assert.Equal(new[] { "sites", web, "my picks", web, "history", web, "sites", "form" }, shown);
+    }
+
+    [Fact]
+    public async Task GoUpdatesOutdatedSettingsAndTriesOnceMore()
+    {
+        var form = await Open();
+        PickLeg1(form, "JFK", "LAX");
+        TestPlatform.SetServerSettingsVersion(FormMode.Flight, 2);
+
+        Assert.True(await form.Go());
+
+        Assert.Equal(2, FlightStartSettingsStore.Instance.SettingsVersion);
+        Assert.Equal(2, ((FlightSearchRequestData)form.PrepareRequestObject).SettingsVersion);
+        Assert.NotEmpty(form.SettingsSiteModelList);
+        Assert.Empty(TestPlatform.UserInteraction.Messages);
+    }
 }

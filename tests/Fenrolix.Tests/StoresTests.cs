@@ -87,10 +87,13 @@ public class StoresTests
     }
 
     [Fact]
-    public async Task ASearchWithOutdatedSettingsIsAnswered1001()
+    public async Task ASearchAfterACancelRunsAndOutdatedSettingsAreAnswered1001()
     {
         var store = await PreparedFlightStore();
         var request = new FlightSearchRequestData { TripInfo = new List<Models.TripInfo.FlightTripInfo>(), IdFlightType = 1, SettingsVersion = store.SettingsVersion };
+        var cancelled = new CancellationTokenSource();
+        cancelled.Cancel();
+        HandleRequestService.Instance.SetTokenSource(cancelled);
 
         var current = await HandleRequestService.Instance.HandleSearchRequest(1, FenrolixJsonConvert.SerializeObject(request));
         Assert.True(current.ResponseObject.Success);

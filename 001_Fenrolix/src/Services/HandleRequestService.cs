@@ -84,6 +84,9 @@ namespace Fenrolix.Services
         private async Task<RequestResult<BaseResponse<T>>> Post<T>(string path, string json)
         {
             var result = new RequestResult<BaseResponse<T>>();
+            // A cancel stops the requests running then, not the ones started after it.
+            if (_tokenSource.IsCancellationRequested)
+                _tokenSource = new CancellationTokenSource();
             try
             {
                 var request = new HttpRequestMessage(HttpMethod.Post, ApiEndpoints.Host.TrimEnd('/') + "/" + path)
