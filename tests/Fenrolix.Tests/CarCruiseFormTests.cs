@@ -24,16 +24,6 @@ public class CarCruiseFormTests
         public string Name => SearchName;
     }
 
-    private static async Task<T> Open<T>(BaseStartSettingsStore store) where T : FormViewModel, new()
-    {
-        TestPlatform.Reset();
-        await new MigrationDb().Run(Db.Connection);
-        await store.CheckIfSettingsPrepare();
-        var form = new T();
-        form.InitFormParams();
-        return form;
-    }
-
     /// <summary>
     /// As the view does when a suggestion is picked.
     /// </summary>
@@ -61,7 +51,7 @@ public class CarCruiseFormTests
         opened.FormPickUp = "Miami";
         Assert.True(opened.ButtonPlusEnabled);
 
-        var car = await Open<CarForm>(CarStartSettingsStore.Instance);
+        var car = await TestPlatform.NewForm<CarForm>(() => CarStartSettingsStore.Instance);
         await AssertGoStops(car.Go(), car, "Pick-up location must be set");
 
         car.FormPickUp = "Miami";
@@ -77,7 +67,7 @@ public class CarCruiseFormTests
         await AssertGoStops(car.Go(), car, "Drop-off date can't be before pick-up date");
 
         // A restored search may name a ship the settings no longer list.
-        var cruise = await Open<CruiseForm>(CruiseStartSettingsStore.Instance);
+        var cruise = await TestPlatform.NewForm<CruiseForm>(() => CruiseStartSettingsStore.Instance);
         cruise.FormCruiseShip = "Retired ship";
         await AssertGoStops(cruise.Go(), cruise, "Ship must be set");
     }
@@ -85,7 +75,7 @@ public class CarCruiseFormTests
     [Fact]
     public async Task CarSearchReturnsToThePickUpAndGetsTheSitesItsFiltersLetThrough()
     {
-        var car = await Open<CarForm>(CarStartSettingsStore.Instance);
+        var car = await TestPlatform.NewForm<CarForm>(() => CarStartSettingsStore.Instance);
         PickUp(car, "LAX");
         car.FormCarTypeModels = "Minivan";
         car.FormChildSeat = true;
@@ -115,7 +105,7 @@ public class CarCruiseFormTests
     [Fact]
     public async Task CruiseSearchSendsTheChosenIdsAndADayOfTheMonth()
     {
-        var cruise = await Open<CruiseForm>(CruiseStartSettingsStore.Instance);
+        var cruise = await TestPlatform.NewForm<CruiseForm>(() => CruiseStartSettingsStore.Instance);
         cruise.FormCruiseDay = "31";
         cruise.FormCruiseDepartureMonth = "February 2027";
         cruise.ChangeCruiseData();
@@ -138,7 +128,7 @@ public class CarCruiseFormTests
     [Fact]
     public async Task RestoringASavedSearchGivesItsFieldsBack()
     {
-        var car = await Open<CarForm>(CarStartSettingsStore.Instance);
+        var car = await TestPlatform.NewForm<CarForm>(() => CarStartSettingsStore.Instance);
         PickUp(car, "SFO");
         car.FormReturnToDiffLocation = true;
         car.FormDropOffAutoFilledFormatted = car.FormDropOff = "Oakland, CA, US";
@@ -157,7 +147,7 @@ public class CarCruiseFormTests
         Assert.True(await restoredCar.Go());
         Assert.Equal(car.CurrentSerializedForm, restoredCar.CurrentSerializedForm);
 
-        var cruise = await Open<CruiseForm>(CruiseStartSettingsStore.Instance);
+        var cruise = await TestPlatform.NewForm<CruiseForm>(() => CruiseStartSettingsStore.Instance);
         cruise.FormCruiseDestination = "Alaska";
         cruise.FormCruiseLength = "10-14 nights";
         cruise.FormCruiseDeparturePort = "Seattle";

@@ -31,16 +31,6 @@ public class FlightFormTests
         }
     }
 
-    private static async Task<FlightForm> Open()
-    {
-        TestPlatform.Reset();
-        await new MigrationDb().Run(Db.Connection);
-        await FlightStartSettingsStore.Instance.CheckIfSettingsPrepare();
-        var form = new FlightForm();
-        form.InitFormParams();
-        return form;
-    }
-
     /// <summary>
     /// As the view does on picking suggestions: code, airport id, then the suggestion's text.
     /// </summary>
@@ -64,7 +54,7 @@ public class FlightFormTests
     [Fact]
     public async Task GoStopsAtTheFirstWrongFieldAndSendsNothing()
     {
-        var form = await Open();
+        var form = await TestPlatform.NewForm<FlightForm>(() => FlightStartSettingsStore.Instance);
 
         async Task<string> GoError()
         {
@@ -103,7 +93,7 @@ public class FlightFormTests
     [Fact]
     public async Task GoSendsTheTripsOfEachFlightTypeAndOffersTheSitesServingIt()
     {
-        var form = await Open();
+        var form = await TestPlatform.NewForm<FlightForm>(() => FlightStartSettingsStore.Instance);
         PickLeg1(form, "JFK", "LAX");
         form.FormClassOfService = "Business";
         form.FormNonStop = true;
@@ -187,7 +177,7 @@ public class FlightFormTests
     [Fact]
     public async Task ASavedStateGivesTheSameFormBack()
     {
-        var form = await Open();
+        var form = await TestPlatform.NewForm<FlightForm>(() => FlightStartSettingsStore.Instance);
         PickLeg1(form, "JFK", "LAX");
         form.SetFormFlightType((int)FlightType.MultiCity);
         form.FormClassOfService = "First";
@@ -217,7 +207,7 @@ public class FlightFormTests
     [Fact]
     public async Task APriceAlertOpensItsSearchOnTheSiteItNamesThenUnlocksTheView()
     {
-        var form = await Open();
+        var form = await TestPlatform.NewForm<FlightForm>(() => FlightStartSettingsStore.Instance);
         PickLeg1(form, "JFK", "LAX");
         Assert.True(await form.Go());
         form.OpenSite("SkyFare");
@@ -248,7 +238,7 @@ public class FlightFormTests
     [Fact]
     public async Task TheScreenStackFollowsGoASiteMyPicksHistoryAndBack()
     {
-        var form = await Open();
+        var form = await TestPlatform.NewForm<FlightForm>(() => FlightStartSettingsStore.Instance);
         var shown = new List<string>();
         form.OpenForm = () => shown.Add("form");
         form.OpenSelectSites = () => shown.Add("sites");
@@ -290,7 +280,7 @@ public class FlightFormTests
     [Fact]
     public async Task GoUpdatesOutdatedSettingsAndTriesOnceMore()
     {
-        var form = await Open();
+        var form = await TestPlatform.NewForm<FlightForm>(() => FlightStartSettingsStore.Instance);
         PickLeg1(form, "JFK", "LAX");
         TestPlatform.SetServerSettingsVersion(FormMode.Flight, 2);
 

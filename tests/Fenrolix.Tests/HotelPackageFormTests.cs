@@ -26,18 +26,6 @@ public class HotelPackageFormTests
         public string State => SerializedForm;
     }
 
-    /// <summary>
-    /// After TestPlatform.Reset: the store's first use needs the platform.
-    /// </summary>
-    private static async Task<T> Open<T>(BaseStartSettingsStore store) where T : FormViewModel, new()
-    {
-        await new MigrationDb().Run(Db.Connection);
-        await store.CheckIfSettingsPrepare();
-        var form = new T();
-        form.InitFormParams();
-        return form;
-    }
-
     private static string LastMessage => TestPlatform.UserInteraction.Messages.LastOrDefault();
 
     private static string Day(int offset) => DateTime.Today.AddDays(offset).ToString("yyyy-MM-dd");
@@ -45,8 +33,7 @@ public class HotelPackageFormTests
     [Fact]
     public async Task HotelSearchIsCheckedThenSendsTheStayAndComesBackFromItsState()
     {
-        TestPlatform.Reset();
-        var form = await Open<HotelForm>(HotelStartSettingsStore.Instance);
+        var form = await TestPlatform.NewForm<HotelForm>(() => HotelStartSettingsStore.Instance);
 
         Assert.False(await form.Go());
         Assert.Equal("Location must be set", LastMessage);
@@ -100,8 +87,7 @@ public class HotelPackageFormTests
     [Fact]
     public async Task EachPackageTypeSendsItsOwnPartsAndGetsItsSites()
     {
-        TestPlatform.Reset();
-        var form = await Open<PackageForm>(PackageStartSettingsStore.Instance);
+        var form = await TestPlatform.NewForm<PackageForm>(() => PackageStartSettingsStore.Instance);
 
         form.FormOrigin = "Paris";
         form.FormDestination = "paris";

@@ -6,6 +6,7 @@ using Fenrolix.Interfaces;
 using Fenrolix.Models;
 using Fenrolix.Server;
 using Fenrolix.Services;
+using Fenrolix.Services.DataStore;
 using Fenrolix.Services.DataStore.StartSettingsStore;
 using Fenrolix.ViewModels.Home;
 using MvvmCross;
@@ -57,6 +58,20 @@ public static class TestPlatform
         Db.SetConnection(sqLite.GetAsyncConnection());
         foreach (var store in BaseStartSettingsStore.All)
             store.IsPrepared = false;
+    }
+
+    /// <summary>
+    /// A fresh app state and a form made directly (a test's subclass may reach its protected
+    /// steps), its database and settings ready.
+    /// </summary>
+    public static async Task<T> NewForm<T>(Func<BaseStartSettingsStore> store) where T : ViewModels.Form.FormViewModel, new()
+    {
+        Reset();
+        await new MigrationDb().Run(Db.Connection);
+        await store().CheckIfSettingsPrepare();
+        var form = new T();
+        form.InitFormParams();
+        return form;
     }
 
     /// <summary>
