@@ -236,7 +236,5 @@ namespace MvvmCross.Commands
         public bool CanExecute(object parameter = null) => true;
 
         public async void Execute(object parameter = null) => await _execute();
-
-        public Task ExecuteAsync(object parameter = null) => _execute();
     }
 }

@@ -297,7 +297,7 @@ namespace Fenrolix.ViewModels.Form
                 Location = location,
                 IdLocationAirport = idAirport,
                 IdLocationCity = idCity,
-                Date = date.ToString(StateDateFormat, CultureInfo.InvariantCulture),
+                Date = DateText(date),
                 IdTime = Store.TimeList.First(t => t.Title == time).Id,
                 LocationInfo = AirportStore.GetLocationInfo(idAirport, idCity)
             };

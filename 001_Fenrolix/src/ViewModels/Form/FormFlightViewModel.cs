@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using Fenrolix.Enums;
@@ -93,7 +92,7 @@ namespace Fenrolix.ViewModels.Form
         protected override bool IsFormValid => IsValidFlight1FromTo && (FormFlightType != (int)FlightType.MultiCity ||
             CheckFlight2FromTo() && CheckFlight3FromTo() && CheckFlight4FromTo() && CheckFlight5FromTo());
 
-        protected override string SearchName => $"{FormFlyingFrom} - {FormFlyingTo}, {FormatDate(FormDepartureDate)}";
+        protected override string SearchName => $"{FormFlyingFrom} - {FormFlyingTo}, {DateText(FormDepartureDate)}";
 
         public void SetFormFlightType(int flightType)
         {
@@ -291,23 +290,17 @@ namespace Fenrolix.ViewModels.Form
             return string.Empty;
         }
 
-        /// <summary>
-        /// Travellers: for each traveller type with travellers, its id and one age per traveller,
-        /// the children's ages as picked, the others' as RoomTravelers gives them.
-        /// </summary>
         protected override BaseSearchRequestData CreateSearchRequestData()
         {
             RoomTravelers = new RoomTravelers();
             RoomTravelers.InitAges(FormFlightTravelersTypes);
-            var ages = RoomTravelers.Ages;
 
             return new FlightSearchRequestData
             {
                 TripInfo = CreateTrips(),
                 IdFlightType = FormFlightType,
                 IsNonStop = FormNonStop,
-                Travellers = FormFlightTravelersTypes.Where(t => !t.IsChildAges && t.Count > 0).ToDictionary(t => t.Id,
-                    t => t.IsAdult ? ages.Adult : t.IsSenior ? ages.Senior : t.IsInfant ? ages.Infant : ages.Child),
+                Travellers = TravellersByType(FormFlightTravelersTypes, RoomTravelers.Ages),
                 IdsClassOfService = FlightStartSettingsStore.Instance.ClassOfServiceList.Where(c => c.Title == FormClassOfService).Select(c => c.Id).ToList()
             };
         }
@@ -362,7 +355,7 @@ namespace Fenrolix.ViewModels.Form
         {
             return new FlightTripInfo
             {
-                Date = FormatDate(date),
+                Date = DateText(date),
                 From = from,
                 IdFromAirport = idFromAirport,
                 FromLocationInfo = AirportStore.GetLocationInfo(idFromAirport, null),
@@ -370,11 +363,6 @@ namespace Fenrolix.ViewModels.Form
                 IdToAirport = idToAirport,
                 ToLocationInfo = AirportStore.GetLocationInfo(idToAirport, null)
             };
-        }
-
-        private string FormatDate(DateTime date)
-        {
-            return date.ToString(StateDateFormat, CultureInfo.InvariantCulture);
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using Fenrolix.Enums;
@@ -132,7 +131,7 @@ namespace Fenrolix.ViewModels.Form
         /// <summary>
         /// Sets RoomTravelers for the site filters (the ages, dealt over the rooms in turn so the
         /// first room, which the filters read, is the fullest) and gives the request's travellers:
-        /// each type id with one age per traveller, children with their age entries.
+        /// each type id with one age per traveller.
         /// </summary>
         protected Dictionary<int, List<int>> SetRoomTravelers(List<TravelerType> travelers, int rooms)
         {
@@ -146,9 +145,7 @@ namespace Fenrolix.ViewModels.Form
             }).ToList();
             RoomTravelers = roomTravelers;
 
-            var childAges = travelers.Where(t => t.IsChildAges).Select(t => t.Count).ToList();
-            return travelers.Where(t => !t.IsChildAges && t.Count > 0).ToDictionary(t => t.Id,
-                t => t.IsChild ? childAges : t.IsAdult ? ages.Adult : t.IsSenior ? ages.Senior : ages.Infant);
+            return TravellersByType(travelers, ages);
         }
 
         /// <summary>
@@ -157,11 +154,6 @@ namespace Fenrolix.ViewModels.Form
         protected static int ChildrenCount(List<TravelerType> travelers)
         {
             return travelers?.Where(t => t.IsChild).Sum(t => t.Count) ?? 0;
-        }
-
-        protected string DateText(DateTime date)
-        {
-            return date.ToString(StateDateFormat, CultureInfo.InvariantCulture);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -416,6 +417,26 @@ namespace Fenrolix.ViewModels.Form
             MaxDepartureDate = DateTime.Today.AddDays(MaxDepartureOffset);
             FormReturnDate = DateTime.Today.AddDays(ReturnOffset);
             FormDepartureDate = DateTime.Today.AddDays(DepartureOffset);
+        }
+
+        /// <summary>
+        /// A date as searches and their states give it.
+        /// </summary>
+        protected string DateText(DateTime date)
+        {
+            return date.ToString(StateDateFormat, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// A request's travellers: each traveller type with travellers, its id and one age per
+        /// traveller, children with their age entries, the others with the ages RoomTravelers
+        /// gives them.
+        /// </summary>
+        protected static Dictionary<int, List<int>> TravellersByType(List<TravelerType> travelers, Room ages)
+        {
+            var childAges = travelers.Where(t => t.IsChildAges).Select(t => t.Count).ToList();
+            return travelers.Where(t => !t.IsChildAges && t.Count > 0).ToDictionary(t => t.Id,
+                t => t.IsChild ? childAges : t.IsAdult ? ages.Adult : t.IsSenior ? ages.Senior : ages.Infant);
         }
 
         /// <summary>

@@ -42,10 +42,6 @@ namespace Fenrolix.Services.DataStore.StartSettingsStore
         /// </summary>
         public List<Models.Travelers> Travellers { get; set; }
 
-        public int ListSitesHashTime { get; set; }
-
-        public int PrepareRequestHashTime { get; set; }
-
         /// <summary>
         /// Loads the settings when they are not ready yet; true once they are.
         /// </summary>
@@ -113,8 +109,6 @@ namespace Fenrolix.Services.DataStore.StartSettingsStore
             Error = settingsError ?? Error;
 
             SettingsVersion = stored.SettingsVersion;
-            ListSitesHashTime = stored.ListSitesHashTime;
-            PrepareRequestHashTime = stored.PrepareRequestHashTime;
             ApplySettings(stored.JsonString);
             IsPrepared = true;
         }
