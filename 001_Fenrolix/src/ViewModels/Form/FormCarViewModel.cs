@@ -133,8 +133,6 @@ namespace Fenrolix.ViewModels.Form
 
         protected override BaseStartSettingsStore StartSettingsStore => Store;
 
-        protected override bool IsFormValid => string.IsNullOrEmpty(CheckFields());
-
         /// <summary>
         /// From the search's request, e.g. "LAX - SFO, 2027-01-10"; the drop-off only when it is
         /// elsewhere.

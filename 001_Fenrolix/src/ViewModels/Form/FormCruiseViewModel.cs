@@ -70,8 +70,6 @@ namespace Fenrolix.ViewModels.Form
 
         protected override BaseStartSettingsStore StartSettingsStore => Store;
 
-        protected override bool IsFormValid => string.IsNullOrEmpty(CheckFields());
-
         /// <summary>
         /// E.g. "Caribbean, 6-9 nights, January 2027".
         /// </summary>

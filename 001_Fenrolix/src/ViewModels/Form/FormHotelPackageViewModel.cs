@@ -39,11 +39,6 @@ namespace Fenrolix.ViewModels.Form
         protected abstract HotelConfig Config { get; }
 
         /// <summary>
-        /// CheckFields changes nothing in these forms, so it serves as is.
-        /// </summary>
-        protected override bool IsFormValid => string.IsNullOrEmpty(CheckFields());
-
-        /// <summary>
         /// The stay's dates as the search name ends with them.
         /// </summary>
         protected string StayName => $"{DateText(FormDepartureDate)} - {DateText(FormReturnDate)}";

@@ -60,9 +60,10 @@ namespace Fenrolix.ViewModels.Form
         protected abstract BaseStartSettingsStore StartSettingsStore { get; }
 
         /// <summary>
-        /// Whether the fields would pass CheckFields; it enables the Plus button.
+        /// Whether the fields would pass CheckFields; it enables the Plus button. A form whose
+        /// CheckFields changes its fields checks without it.
         /// </summary>
-        protected abstract bool IsFormValid { get; }
+        protected virtual bool IsFormValid => string.IsNullOrEmpty(CheckFields());
 
         /// <summary>
         /// The recent search's title, as history and price alerts show it.
