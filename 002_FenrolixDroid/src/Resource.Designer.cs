@@ -1601,6 +1601,882 @@ namespace Fenrolix.Droid {
             // aapt resource value: 0x7f0d015f
             public const int wvLink = 2131558751;
             
+            // aapt resource value: 0x7f0d0213
+            public const int btn_back = 2131558931;
+            
+            // aapt resource value: 0x7f0d0214
+            public const int btn_cancel = 2131558932;
+            
+            // aapt resource value: 0x7f0d0215
+            public const int btn_cancel_request = 2131558933;
+            
+            // aapt resource value: 0x7f0d0216
+            public const int btn_cfd = 2131558934;
+            
+            // aapt resource value: 0x7f0d0217
+            public const int btn_dont_show_again = 2131558935;
+            
+            // aapt resource value: 0x7f0d0218
+            public const int btn_dtf = 2131558936;
+            
+            // aapt resource value: 0x7f0d0219
+            public const int btn_go = 2131558937;
+            
+            // aapt resource value: 0x7f0d021a
+            public const int btn_profit = 2131558938;
+            
+            // aapt resource value: 0x7f0d021b
+            public const int btn_question = 2131558939;
+            
+            // aapt resource value: 0x7f0d021c
+            public const int btn_rate_it_now = 2131558940;
+            
+            // aapt resource value: 0x7f0d021d
+            public const int btn_rate_no_thanks = 2131558941;
+            
+            // aapt resource value: 0x7f0d021e
+            public const int btn_rate_remind_later = 2131558942;
+            
+            // aapt resource value: 0x7f0d021f
+            public const int btn_remind_later = 2131558943;
+            
+            // aapt resource value: 0x7f0d0220
+            public const int btn_remind_ok = 2131558944;
+            
+            // aapt resource value: 0x7f0d0221
+            public const int btn_search = 2131558945;
+            
+            // aapt resource value: 0x7f0d0222
+            public const int btn_search_clear = 2131558946;
+            
+            // aapt resource value: 0x7f0d0223
+            public const int btn_send_rate = 2131558947;
+            
+            // aapt resource value: 0x7f0d0224
+            public const int btn_ttb = 2131558948;
+            
+            // aapt resource value: 0x7f0d0225
+            public const int btn_ussd = 2131558949;
+            
+            // aapt resource value: 0x7f0d0226
+            public const int c_navigation_system = 2131558950;
+            
+            // aapt resource value: 0x7f0d0227
+            public const int caption = 2131558951;
+            
+            // aapt resource value: 0x7f0d0228
+            public const int cb_child_seat = 2131558952;
+            
+            // aapt resource value: 0x7f0d0229
+            public const int cb_dont_show_again = 2131558953;
+            
+            // aapt resource value: 0x7f0d022a
+            public const int cb_infant_seat = 2131558954;
+            
+            // aapt resource value: 0x7f0d022b
+            public const int cb_ski_rack = 2131558955;
+            
+            // aapt resource value: 0x7f0d022c
+            public const int cb_snow_chains = 2131558956;
+            
+            // aapt resource value: 0x7f0d022d
+            public const int check_form_cruise_any_over_55 = 2131558957;
+            
+            // aapt resource value: 0x7f0d022e
+            public const int container_bottom_menu = 2131558958;
+            
+            // aapt resource value: 0x7f0d022f
+            public const int container_bottom_menu_my_picks = 2131558959;
+            
+            // aapt resource value: 0x7f0d0230
+            public const int container_bottom_menu_plus = 2131558960;
+            
+            // aapt resource value: 0x7f0d0231
+            public const int container_calendar = 2131558961;
+            
+            // aapt resource value: 0x7f0d0232
+            public const int container_form = 2131558962;
+            
+            // aapt resource value: 0x7f0d0233
+            public const int container_history_result = 2131558963;
+            
+            // aapt resource value: 0x7f0d0234
+            public const int container_main = 2131558964;
+            
+            // aapt resource value: 0x7f0d0235
+            public const int container_persistent_search = 2131558965;
+            
+            // aapt resource value: 0x7f0d0236
+            public const int container_recent_sites = 2131558966;
+            
+            // aapt resource value: 0x7f0d0237
+            public const int container_site_search = 2131558967;
+            
+            // aapt resource value: 0x7f0d0238
+            public const int containerDialogHelp = 2131558968;
+            
+            // aapt resource value: 0x7f0d0239
+            public const int containerDialogHelpCenter = 2131558969;
+            
+            // aapt resource value: 0x7f0d023a
+            public const int containerMainForm = 2131558970;
+            
+            // aapt resource value: 0x7f0d023b
+            public const int ContainerSlideMenu = 2131558971;
+            
+            // aapt resource value: 0x7f0d023c
+            public const int ContainerSlideMenuBg = 2131558972;
+            
+            // aapt resource value: 0x7f0d023d
+            public const int dr_left_drawer = 2131558973;
+            
+            // aapt resource value: 0x7f0d023e
+            public const int e_picker_from = 2131558974;
+            
+            // aapt resource value: 0x7f0d023f
+            public const int e_picker_to = 2131558975;
+            
+            // aapt resource value: 0x7f0d0240
+            public const int ed_email = 2131558976;
+            
+            // aapt resource value: 0x7f0d0241
+            public const int edit_search = 2131558977;
+            
+            // aapt resource value: 0x7f0d0242
+            public const int edit_search_text = 2131558978;
+            
+            // aapt resource value: 0x7f0d0243
+            public const int EditTextLocation_LoadingIndicator = 2131558979;
+            
+            // aapt resource value: 0x7f0d0244
+            public const int FirstDateContainer = 2131558980;
+            
+            // aapt resource value: 0x7f0d0245
+            public const int fiveSeparator = 2131558981;
+            
+            // aapt resource value: 0x7f0d0246
+            public const int fl_fcl_cb_return_diff_location = 2131558982;
+            
+            // aapt resource value: 0x7f0d0247
+            public const int fl_fcl_et_from = 2131558983;
+            
+            // aapt resource value: 0x7f0d0248
+            public const int fl_fcl_et_to = 2131558984;
+            
+            // aapt resource value: 0x7f0d0249
+            public const int fl_fcl_fl_container_to = 2131558985;
+            
+            // aapt resource value: 0x7f0d024a
+            public const int fl_fcl_img_from = 2131558986;
+            
+            // aapt resource value: 0x7f0d024b
+            public const int fl_fcl_img_to = 2131558987;
+            
+            // aapt resource value: 0x7f0d024c
+            public const int fl_fcl_pb = 2131558988;
+            
+            // aapt resource value: 0x7f0d024d
+            public const int fl_fcl_pb2 = 2131558989;
+            
+            // aapt resource value: 0x7f0d024e
+            public const int form_flight_2_departure_container = 2131558990;
+            
+            // aapt resource value: 0x7f0d024f
+            public const int form_flight_2_departure_date = 2131558991;
+            
+            // aapt resource value: 0x7f0d0250
+            public const int form_flight_2_departure_title = 2131558992;
+            
+            // aapt resource value: 0x7f0d0251
+            public const int form_flight_3_departure_container = 2131558993;
+            
+            // aapt resource value: 0x7f0d0252
+            public const int form_flight_3_departure_date = 2131558994;
+            
+            // aapt resource value: 0x7f0d0253
+            public const int form_flight_3_departure_title = 2131558995;
+            
+            // aapt resource value: 0x7f0d0254
+            public const int form_flying_from_2_clear_image_view = 2131558996;
+            
+            // aapt resource value: 0x7f0d0255
+            public const int form_flying_from_2_edit_text = 2131558997;
+            
+            // aapt resource value: 0x7f0d0256
+            public const int form_flying_from_2_progress_bar = 2131558998;
+            
+            // aapt resource value: 0x7f0d0257
+            public const int form_flying_from_3_clear_image_view = 2131558999;
+            
+            // aapt resource value: 0x7f0d0258
+            public const int form_flying_from_3_edit_text = 2131559000;
+            
+            // aapt resource value: 0x7f0d0259
+            public const int form_flying_from_3_progress_bar = 2131559001;
+            
+            // aapt resource value: 0x7f0d025a
+            public const int form_flying_to_2_clear_image_view = 2131559002;
+            
+            // aapt resource value: 0x7f0d025b
+            public const int form_flying_to_2_edit_text = 2131559003;
+            
+            // aapt resource value: 0x7f0d025c
+            public const int form_flying_to_2_progress_bar = 2131559004;
+            
+            // aapt resource value: 0x7f0d025d
+            public const int form_flying_to_3_clear_image_view = 2131559005;
+            
+            // aapt resource value: 0x7f0d025e
+            public const int form_flying_to_3_edit_text = 2131559006;
+            
+            // aapt resource value: 0x7f0d025f
+            public const int form_flying_to_3_progress_bar = 2131559007;
+            
+            // aapt resource value: 0x7f0d0260
+            public const int fragment_form_cruise_container = 2131559008;
+            
+            // aapt resource value: 0x7f0d0261
+            public const int h_last_search_flight = 2131559009;
+            
+            // aapt resource value: 0x7f0d0262
+            public const int h_last_search_trip = 2131559010;
+            
+            // aapt resource value: 0x7f0d0263
+            public const int history_container = 2131559011;
+            
+            // aapt resource value: 0x7f0d0264
+            public const int home_container = 2131559012;
+            
+            // aapt resource value: 0x7f0d0265
+            public const int home_controls = 2131559013;
+            
+            // aapt resource value: 0x7f0d0266
+            public const int Hotel_EditText_Location = 2131559014;
+            
+            // aapt resource value: 0x7f0d0267
+            public const int Hotel_ImageView_ClearLocation = 2131559015;
+            
+            // aapt resource value: 0x7f0d0268
+            public const int im_history_button = 2131559016;
+            
+            // aapt resource value: 0x7f0d0269
+            public const int imageHistorryButton = 2131559017;
+            
+            // aapt resource value: 0x7f0d026a
+            public const int imageView_img_historry_button = 2131559018;
+            
+            // aapt resource value: 0x7f0d026b
+            public const int img_bottom_left = 2131559019;
+            
+            // aapt resource value: 0x7f0d026c
+            public const int img_bottom_menu_my_picks = 2131559020;
+            
+            // aapt resource value: 0x7f0d026d
+            public const int img_bottom_menu_plus = 2131559021;
+            
+            // aapt resource value: 0x7f0d026e
+            public const int img_home = 2131559022;
+            
+            // aapt resource value: 0x7f0d026f
+            public const int img_package_from_clear = 2131559023;
+            
+            // aapt resource value: 0x7f0d0270
+            public const int img_package_to_clear = 2131559024;
+            
+            // aapt resource value: 0x7f0d0271
+            public const int img_share = 2131559025;
+            
+            // aapt resource value: 0x7f0d0272
+            public const int img_where = 2131559026;
+            
+            // aapt resource value: 0x7f0d0273
+            public const int imgBg = 2131559027;
+            
+            // aapt resource value: 0x7f0d0274
+            public const int imgQueryHistory = 2131559028;
+            
+            // aapt resource value: 0x7f0d0275
+            public const int imgView = 2131559029;
+            
+            // aapt resource value: 0x7f0d0276
+            public const int imgViewArrow = 2131559030;
+            
+            // aapt resource value: 0x7f0d0277
+            public const int imgViewArrowRed = 2131559031;
+            
+            // aapt resource value: 0x7f0d0278
+            public const int InflinerFormFlight_BtnMultiCity = 2131559032;
+            
+            // aapt resource value: 0x7f0d0279
+            public const int InflinerFormFlight_BtnMultiCityMinus = 2131559033;
+            
+            // aapt resource value: 0x7f0d027a
+            public const int InflinerFormFlight_BtnMultiCityPlus = 2131559034;
+            
+            // aapt resource value: 0x7f0d027b
+            public const int InflinerFormFlight_BtnOneWay = 2131559035;
+            
+            // aapt resource value: 0x7f0d027c
+            public const int InflinerFormFlight_BtnRoundtrip = 2131559036;
+            
+            // aapt resource value: 0x7f0d027d
+            public const int InflinerFormFlight_CBNonStop = 2131559037;
+            
+            // aapt resource value: 0x7f0d027e
+            public const int InflinerFormFlight_LFlight2Container = 2131559038;
+            
+            // aapt resource value: 0x7f0d027f
+            public const int InflinerFormFlight_LFlight3Container = 2131559039;
+            
+            // aapt resource value: 0x7f0d0280
+            public const int InflinerFormFlight_LFlight4Container = 2131559040;
+            
+            // aapt resource value: 0x7f0d0281
+            public const int InflinerFormFlight_LFlight5Container = 2131559041;
+            
+            // aapt resource value: 0x7f0d0282
+            public const int InflinerFormFlight_LMultiCityContainer = 2131559042;
+            
+            // aapt resource value: 0x7f0d0283
+            public const int InflinerFormFlight_LNonStopContainer = 2131559043;
+            
+            // aapt resource value: 0x7f0d0284
+            public const int InflinerFormFlight_LTravelersContainer = 2131559044;
+            
+            // aapt resource value: 0x7f0d0285
+            public const int InflinerFormFlight_LTravelersHeader = 2131559045;
+            
+            // aapt resource value: 0x7f0d0286
+            public const int InflinerFormFlight_OLFlight = 2131559046;
+            
+            // aapt resource value: 0x7f0d0287
+            public const int InflinerFormFlight_Scroll = 2131559047;
+            
+            // aapt resource value: 0x7f0d0288
+            public const int InflinerFormFlight_Spinner = 2131559048;
+            
+            // aapt resource value: 0x7f0d0289
+            public const int InflinerFormFlight_TVDepartureDate = 2131559049;
+            
+            // aapt resource value: 0x7f0d028a
+            public const int InflinerFormFlight_TVReturnDate = 2131559050;
+            
+            // aapt resource value: 0x7f0d028b
+            public const int InflinerFormFlight_TVTravelersHeader = 2131559051;
+            
+            // aapt resource value: 0x7f0d028c
+            public const int item_text = 2131559052;
+            
+            // aapt resource value: 0x7f0d028d
+            public const int itemindicator = 2131559053;
+            
+            // aapt resource value: 0x7f0d028e
+            public const int iv_app_logo = 2131559054;
+            
+            // aapt resource value: 0x7f0d028f
+            public const int ivClearFlyingFrom4 = 2131559055;
+            
+            // aapt resource value: 0x7f0d0290
+            public const int ivClearFlyingFrom5 = 2131559056;
+            
+            // aapt resource value: 0x7f0d0291
+            public const int ivClearFlyingTo4 = 2131559057;
+            
+            // aapt resource value: 0x7f0d0292
+            public const int ivClearFlyingTo5 = 2131559058;
+            
+            // aapt resource value: 0x7f0d0293
+            public const int l_adults_and_children_container = 2131559059;
+            
+            // aapt resource value: 0x7f0d0294
+            public const int l_car_type = 2131559060;
+            
+            // aapt resource value: 0x7f0d0295
+            public const int l_driver_age = 2131559061;
+            
+            // aapt resource value: 0x7f0d0296
+            public const int l_flight_hospitality_travelers_container = 2131559062;
+            
+            // aapt resource value: 0x7f0d0297
+            public const int l_flight_hospitality_travelers_container_header = 2131559063;
+            
+            // aapt resource value: 0x7f0d0298
+            public const int l_flight_package_guests = 2131559064;
+            
+            // aapt resource value: 0x7f0d0299
+            public const int l_flightclass = 2131559065;
+            
+            // aapt resource value: 0x7f0d029a
+            public const int l_logo_fenrolix = 2131559066;
+            
+            // aapt resource value: 0x7f0d029b
+            public const int l_package_from = 2131559067;
+            
+            // aapt resource value: 0x7f0d029c
+            public const int l_package_guests = 2131559068;
+            
+            // aapt resource value: 0x7f0d029d
+            public const int l_package_order = 2131559069;
+            
+            // aapt resource value: 0x7f0d029e
+            public const int l_room_travelers_container = 2131559070;
+            
+            // aapt resource value: 0x7f0d029f
+            public const int l_room_travelers_header = 2131559071;
+            
+            // aapt resource value: 0x7f0d02a0
+            public const int l_rooms = 2131559072;
+            
+            // aapt resource value: 0x7f0d02a1
+            public const int l_slide_menu_icon = 2131559073;
+            
+            // aapt resource value: 0x7f0d02a2
+            public const int l_spinner = 2131559074;
+            
+            // aapt resource value: 0x7f0d02a3
+            public const int lay_select_people = 2131559075;
+            
+            // aapt resource value: 0x7f0d02a4
+            public const int layout_umb_be_checkin = 2131559076;
+            
+            // aapt resource value: 0x7f0d02a5
+            public const int layout_umb_be_checkout = 2131559077;
+            
+            // aapt resource value: 0x7f0d02a6
+            public const int layout_umb_tv_checkin = 2131559078;
+            
+            // aapt resource value: 0x7f0d02a7
+            public const int layout_umb_tv_checkout = 2131559079;
+            
+            // aapt resource value: 0x7f0d02a8
+            public const int lDeparture = 2131559080;
+            
+            // aapt resource value: 0x7f0d02a9
+            public const int left_btnBack = 2131559081;
+            
+            // aapt resource value: 0x7f0d02aa
+            public const int left_btnPrint = 2131559082;
+            
+            // aapt resource value: 0x7f0d02ab
+            public const int left_btnReload = 2131559083;
+            
+            // aapt resource value: 0x7f0d02ac
+            public const int left_btnSitesDropDown = 2131559084;
+            
+            // aapt resource value: 0x7f0d02ad
+            public const int left_btnWebTwo = 2131559085;
+            
+            // aapt resource value: 0x7f0d02ae
+            public const int left_container = 2131559086;
+            
+            // aapt resource value: 0x7f0d02af
+            public const int left_progressLayout = 2131559087;
+            
+            // aapt resource value: 0x7f0d02b0
+            public const int left_recyclerView_sites = 2131559088;
+            
+            // aapt resource value: 0x7f0d02b1
+            public const int left_sitesDropDown = 2131559089;
+            
+            // aapt resource value: 0x7f0d02b2
+            public const int left_txtWebTitle = 2131559090;
+            
+            // aapt resource value: 0x7f0d02b3
+            public const int left_webView_container = 2131559091;
+            
+            // aapt resource value: 0x7f0d02b4
+            public const int left_webview_panel = 2131559092;
+            
+            // aapt resource value: 0x7f0d02b5
+            public const int linearMain = 2131559093;
+            
+            // aapt resource value: 0x7f0d02b6
+            public const int ll_rate = 2131559094;
+            
+            // aapt resource value: 0x7f0d02b7
+            public const int lReturn = 2131559095;
+            
+            // aapt resource value: 0x7f0d02b8
+            public const int LSldeMenu = 2131559096;
+            
+            // aapt resource value: 0x7f0d02b9
+            public const int main_content = 2131559097;
+            
+            // aapt resource value: 0x7f0d02ba
+            public const int mainFromFlightEditTextView4 = 2131559098;
+            
+            // aapt resource value: 0x7f0d02bb
+            public const int mainFromFlightEditTextView5 = 2131559099;
+            
+            // aapt resource value: 0x7f0d02bc
+            public const int mainProgress = 2131559100;
+            
+            // aapt resource value: 0x7f0d02bd
+            public const int mainToFlightEditTextView4 = 2131559101;
+            
+            // aapt resource value: 0x7f0d02be
+            public const int mainToFlightEditTextView5 = 2131559102;
+            
+            // aapt resource value: 0x7f0d02bf
+            public const int pbFlyingFrom = 2131559103;
+            
+            // aapt resource value: 0x7f0d02c0
+            public const int pbFlyingTo = 2131559104;
+            
+            // aapt resource value: 0x7f0d02c1
+            public const int pbLocation4 = 2131559105;
+            
+            // aapt resource value: 0x7f0d02c2
+            public const int pbLocation4Landing = 2131559106;
+            
+            // aapt resource value: 0x7f0d02c3
+            public const int pbLocation5 = 2131559107;
+            
+            // aapt resource value: 0x7f0d02c4
+            public const int pbLocation5Landing = 2131559108;
+            
+            // aapt resource value: 0x7f0d02c5
+            public const int progress_bar_show = 2131559109;
+            
+            // aapt resource value: 0x7f0d02c6
+            public const int progressBar_from = 2131559110;
+            
+            // aapt resource value: 0x7f0d02c7
+            public const int progressBar_to = 2131559111;
+            
+            // aapt resource value: 0x7f0d02c8
+            public const int r_placeholder_main_content = 2131559112;
+            
+            // aapt resource value: 0x7f0d02c9
+            public const int results_container = 2131559113;
+            
+            // aapt resource value: 0x7f0d02ca
+            public const int right_btnBack = 2131559114;
+            
+            // aapt resource value: 0x7f0d02cb
+            public const int right_btnPrint = 2131559115;
+            
+            // aapt resource value: 0x7f0d02cc
+            public const int right_btnReload = 2131559116;
+            
+            // aapt resource value: 0x7f0d02cd
+            public const int right_btnSitesDropDown = 2131559117;
+            
+            // aapt resource value: 0x7f0d02ce
+            public const int right_btnWebTwo = 2131559118;
+            
+            // aapt resource value: 0x7f0d02cf
+            public const int right_container = 2131559119;
+            
+            // aapt resource value: 0x7f0d02d0
+            public const int right_progressLayout = 2131559120;
+            
+            // aapt resource value: 0x7f0d02d1
+            public const int right_recyclerView_sites = 2131559121;
+            
+            // aapt resource value: 0x7f0d02d2
+            public const int right_sitesDropDown = 2131559122;
+            
+            // aapt resource value: 0x7f0d02d3
+            public const int right_txtWebTitle = 2131559123;
+            
+            // aapt resource value: 0x7f0d02d4
+            public const int right_webView_container = 2131559124;
+            
+            // aapt resource value: 0x7f0d02d5
+            public const int right_webview_panel = 2131559125;
+            
+            // aapt resource value: 0x7f0d02d6
+            public const int rl_item = 2131559126;
+            
+            // aapt resource value: 0x7f0d02d7
+            public const int rl_item_container = 2131559127;
+            
+            // aapt resource value: 0x7f0d02d8
+            public const int rl_mask = 2131559128;
+            
+            // aapt resource value: 0x7f0d02d9
+            public const int rlFlight4DepartureContainer = 2131559129;
+            
+            // aapt resource value: 0x7f0d02da
+            public const int rlFlight5DepartureContainer = 2131559130;
+            
+            // aapt resource value: 0x7f0d02db
+            public const int rv_foundSites = 2131559131;
+            
+            // aapt resource value: 0x7f0d02dc
+            public const int rv_history_result = 2131559132;
+            
+            // aapt resource value: 0x7f0d02dd
+            public const int rv_settings_sites = 2131559133;
+            
+            // aapt resource value: 0x7f0d02de
+            public const int SecondDateContainer = 2131559134;
+            
+            // aapt resource value: 0x7f0d02df
+            public const int separator = 2131559135;
+            
+            // aapt resource value: 0x7f0d02e0
+            public const int SlideMenuItemsContainer = 2131559136;
+            
+            // aapt resource value: 0x7f0d02e1
+            public const int sp_car_type = 2131559137;
+            
+            // aapt resource value: 0x7f0d02e2
+            public const int sp_check_interval = 2131559138;
+            
+            // aapt resource value: 0x7f0d02e3
+            public const int sp_currency = 2131559139;
+            
+            // aapt resource value: 0x7f0d02e4
+            public const int sp_current_country = 2131559140;
+            
+            // aapt resource value: 0x7f0d02e5
+            public const int sp_driver_age = 2131559141;
+            
+            // aapt resource value: 0x7f0d02e6
+            public const int sp_drop_off_time = 2131559142;
+            
+            // aapt resource value: 0x7f0d02e7
+            public const int sp_home_country = 2131559143;
+            
+            // aapt resource value: 0x7f0d02e8
+            public const int sp_pick_up_time = 2131559144;
+            
+            // aapt resource value: 0x7f0d02e9
+            public const int spinner_car_type = 2131559145;
+            
+            // aapt resource value: 0x7f0d02ea
+            public const int spinner_driver_age = 2131559146;
+            
+            // aapt resource value: 0x7f0d02eb
+            public const int spinner_flightclass = 2131559147;
+            
+            // aapt resource value: 0x7f0d02ec
+            public const int spinner_form_cruise_day = 2131559148;
+            
+            // aapt resource value: 0x7f0d02ed
+            public const int spinner_form_cruise_departure_month = 2131559149;
+            
+            // aapt resource value: 0x7f0d02ee
+            public const int spinner_form_cruise_departure_port = 2131559150;
+            
+            // aapt resource value: 0x7f0d02ef
+            public const int spinner_form_cruise_destination = 2131559151;
+            
+            // aapt resource value: 0x7f0d02f0
+            public const int spinner_form_cruise_length = 2131559152;
+            
+            // aapt resource value: 0x7f0d02f1
+            public const int spinner_form_cruise_line = 2131559153;
+            
+            // aapt resource value: 0x7f0d02f2
+            public const int spinner_form_cruise_ship = 2131559154;
+            
+            // aapt resource value: 0x7f0d02f3
+            public const int sw_allow_location = 2131559155;
+            
+            // aapt resource value: 0x7f0d02f4
+            public const int sw_set_persistent_always_show_notificationTest = 2131559156;
+            
+            // aapt resource value: 0x7f0d02f5
+            public const int t_package_flight_car = 2131559157;
+            
+            // aapt resource value: 0x7f0d02f6
+            public const int t_package_flight_hotel = 2131559158;
+            
+            // aapt resource value: 0x7f0d02f7
+            public const int t_package_flight_hotel_car = 2131559159;
+            
+            // aapt resource value: 0x7f0d02f8
+            public const int tag_icon = 2131559160;
+            
+            // aapt resource value: 0x7f0d02f9
+            public const int tag_rate_position = 2131559161;
+            
+            // aapt resource value: 0x7f0d02fa
+            public const int tag_site_form_hash = 2131559162;
+            
+            // aapt resource value: 0x7f0d02fb
+            public const int tag_site_id = 2131559163;
+            
+            // aapt resource value: 0x7f0d02fc
+            public const int tag_site_is_visited = 2131559164;
+            
+            // aapt resource value: 0x7f0d02fd
+            public const int text_form_cruise_day = 2131559165;
+            
+            // aapt resource value: 0x7f0d02fe
+            public const int text_form_cruise_departure_month = 2131559166;
+            
+            // aapt resource value: 0x7f0d02ff
+            public const int text_form_cruise_departure_port = 2131559167;
+            
+            // aapt resource value: 0x7f0d0300
+            public const int text_form_cruise_destination = 2131559168;
+            
+            // aapt resource value: 0x7f0d0301
+            public const int text_form_cruise_length = 2131559169;
+            
+            // aapt resource value: 0x7f0d0302
+            public const int text_form_cruise_line = 2131559170;
+            
+            // aapt resource value: 0x7f0d0303
+            public const int text_form_cruise_ship = 2131559171;
+            
+            // aapt resource value: 0x7f0d0304
+            public const int textFlyingFrom = 2131559172;
+            
+            // aapt resource value: 0x7f0d0305
+            public const int textFlyingFromClear = 2131559173;
+            
+            // aapt resource value: 0x7f0d0306
+            public const int textFlyingTo = 2131559174;
+            
+            // aapt resource value: 0x7f0d0307
+            public const int textFlyingToClear = 2131559175;
+            
+            // aapt resource value: 0x7f0d0308
+            public const int tv = 2131559176;
+            
+            // aapt resource value: 0x7f0d0309
+            public const int tv_adults = 2131559177;
+            
+            // aapt resource value: 0x7f0d030a
+            public const int tv_car_type = 2131559178;
+            
+            // aapt resource value: 0x7f0d030b
+            public const int tv_children = 2131559179;
+            
+            // aapt resource value: 0x7f0d030c
+            public const int tv_driver_age = 2131559180;
+            
+            // aapt resource value: 0x7f0d030d
+            public const int tv_drop_off_date = 2131559181;
+            
+            // aapt resource value: 0x7f0d030e
+            public const int tv_drop_off_time = 2131559182;
+            
+            // aapt resource value: 0x7f0d030f
+            public const int tv_footer = 2131559183;
+            
+            // aapt resource value: 0x7f0d0310
+            public const int tv_from_0 = 2131559184;
+            
+            // aapt resource value: 0x7f0d0311
+            public const int tv_hospitality_check_in = 2131559185;
+            
+            // aapt resource value: 0x7f0d0312
+            public const int tv_hospitality_check_out = 2131559186;
+            
+            // aapt resource value: 0x7f0d0313
+            public const int tv_item = 2131559187;
+            
+            // aapt resource value: 0x7f0d0314
+            public const int tv_item2 = 2131559188;
+            
+            // aapt resource value: 0x7f0d0315
+            public const int tv_navigation_system = 2131559189;
+            
+            // aapt resource value: 0x7f0d0316
+            public const int tv_pick_up_date = 2131559190;
+            
+            // aapt resource value: 0x7f0d0317
+            public const int tv_pick_up_time = 2131559191;
+            
+            // aapt resource value: 0x7f0d0318
+            public const int tv_rate = 2131559192;
+            
+            // aapt resource value: 0x7f0d0319
+            public const int tv_rate_content = 2131559193;
+            
+            // aapt resource value: 0x7f0d031a
+            public const int tv_special_equipment = 2131559194;
+            
+            // aapt resource value: 0x7f0d031b
+            public const int tv_text = 2131559195;
+            
+            // aapt resource value: 0x7f0d031c
+            public const int TvFirstDate = 2131559196;
+            
+            // aapt resource value: 0x7f0d031d
+            public const int tvFlyingFrom4 = 2131559197;
+            
+            // aapt resource value: 0x7f0d031e
+            public const int tvFlyingFrom5 = 2131559198;
+            
+            // aapt resource value: 0x7f0d031f
+            public const int TvSecondDate = 2131559199;
+            
+            // aapt resource value: 0x7f0d0320
+            public const int txt_allow_location = 2131559200;
+            
+            // aapt resource value: 0x7f0d0321
+            public const int txt_app_version = 2131559201;
+            
+            // aapt resource value: 0x7f0d0322
+            public const int txt_app_version_string = 2131559202;
+            
+            // aapt resource value: 0x7f0d0323
+            public const int txt_bottom_menu_my_picks = 2131559203;
+            
+            // aapt resource value: 0x7f0d0324
+            public const int txt_bottom_menu_plus = 2131559204;
+            
+            // aapt resource value: 0x7f0d0325
+            public const int txt_car_driver_age_label = 2131559205;
+            
+            // aapt resource value: 0x7f0d0326
+            public const int txt_check_interval = 2131559206;
+            
+            // aapt resource value: 0x7f0d0327
+            public const int txt_currency = 2131559207;
+            
+            // aapt resource value: 0x7f0d0328
+            public const int txt_current_country = 2131559208;
+            
+            // aapt resource value: 0x7f0d0329
+            public const int txt_dont_show_again = 2131559209;
+            
+            // aapt resource value: 0x7f0d032a
+            public const int txt_flight_travelers_and_class_of_serivce = 2131559210;
+            
+            // aapt resource value: 0x7f0d032b
+            public const int txt_help = 2131559211;
+            
+            // aapt resource value: 0x7f0d032c
+            public const int txt_home_country = 2131559212;
+            
+            // aapt resource value: 0x7f0d032d
+            public const int txt_rent_car_type_label = 2131559213;
+            
+            // aapt resource value: 0x7f0d032e
+            public const int txt_search = 2131559214;
+            
+            // aapt resource value: 0x7f0d032f
+            public const int txt_set_persistent_always_show_notification = 2131559215;
+            
+            // aapt resource value: 0x7f0d0330
+            public const int txt_site_not_found = 2131559216;
+            
+            // aapt resource value: 0x7f0d0331
+            public const int txt_travelers_main = 2131559217;
+            
+            // aapt resource value: 0x7f0d0332
+            public const int txtPersistentCross = 2131559218;
+            
+            // aapt resource value: 0x7f0d0333
+            public const int txtPersistentName = 2131559219;
+            
+            // aapt resource value: 0x7f0d0334
+            public const int value = 2131559220;
+            
+            // aapt resource value: 0x7f0d0335
+            public const int webview_panel = 2131559221;
+            
+            // aapt resource value: 0x7f0d0336
+            public const int wv_link = 2131559222;
+            
             static Id() {
                 global::Android.Runtime.ResourceIdManager.UpdateIdValues();
             }
@@ -1965,6 +2841,120 @@ namespace Fenrolix.Droid {
             // aapt resource value: 0x7f040075
             public const int view_holder_item_results = 2130968693;
             
+            // aapt resource value: 0x7f040076
+            public const int activity_splashscreen = 2130968694;
+            
+            // aapt resource value: 0x7f040077
+            public const int container_adults_children = 2130968695;
+            
+            // aapt resource value: 0x7f040078
+            public const int content_form_package = 2130968696;
+            
+            // aapt resource value: 0x7f040079
+            public const int dialog_email = 2130968697;
+            
+            // aapt resource value: 0x7f04007a
+            public const int dialog_rate = 2130968698;
+            
+            // aapt resource value: 0x7f04007b
+            public const int f_form = 2130968699;
+            
+            // aapt resource value: 0x7f04007c
+            public const int Form_Hotel_CC_FromTo = 2130968700;
+            
+            // aapt resource value: 0x7f04007d
+            public const int FragmentForm = 2130968701;
+            
+            // aapt resource value: 0x7f04007e
+            public const int HistoryQueryItem = 2130968702;
+            
+            // aapt resource value: 0x7f04007f
+            public const int InflinerFormFlight = 2130968703;
+            
+            // aapt resource value: 0x7f040080
+            public const int inliner_number_picker = 2130968704;
+            
+            // aapt resource value: 0x7f040081
+            public const int inliner_spinner_header = 2130968705;
+            
+            // aapt resource value: 0x7f040082
+            public const int inliner_spinner_item = 2130968706;
+            
+            // aapt resource value: 0x7f040083
+            public const int item_history_query = 2130968707;
+            
+            // aapt resource value: 0x7f040084
+            public const int item_new_trip_locations = 2130968708;
+            
+            // aapt resource value: 0x7f040085
+            public const int item_place = 2130968709;
+            
+            // aapt resource value: 0x7f040086
+            public const int item_results = 2130968710;
+            
+            // aapt resource value: 0x7f040087
+            public const int item_search_sites = 2130968711;
+            
+            // aapt resource value: 0x7f040088
+            public const int item_search_sites_add = 2130968712;
+            
+            // aapt resource value: 0x7f040089
+            public const int item_string_spinner = 2130968713;
+            
+            // aapt resource value: 0x7f04008a
+            public const int item_string_spinner_dropdown = 2130968714;
+            
+            // aapt resource value: 0x7f04008b
+            public const int NumberPicker = 2130968715;
+            
+            // aapt resource value: 0x7f04008c
+            public const int numberpicker_custom_view = 2130968716;
+            
+            // aapt resource value: 0x7f04008d
+            public const int page_form_cruise_fields = 2130968717;
+            
+            // aapt resource value: 0x7f04008e
+            public const int PersistentQueryItem = 2130968718;
+            
+            // aapt resource value: 0x7f04008f
+            public const int ResultsItem = 2130968719;
+            
+            // aapt resource value: 0x7f040090
+            public const int ResultsItemList = 2130968720;
+            
+            // aapt resource value: 0x7f040091
+            public const int row_recent_sites_left = 2130968721;
+            
+            // aapt resource value: 0x7f040092
+            public const int spinner = 2130968722;
+            
+            // aapt resource value: 0x7f040093
+            public const int spinner_custom_dropdown_item = 2130968723;
+            
+            // aapt resource value: 0x7f040094
+            public const int spinner_dropdown = 2130968724;
+            
+            // aapt resource value: 0x7f040095
+            public const int spinner_dropdown_example = 2130968725;
+            
+            // aapt resource value: 0x7f040096
+            public const int spinner_row_dropdown = 2130968726;
+            
+            // aapt resource value: 0x7f040097
+            public const int spinner_row_selected = 2130968727;
+            
+            // aapt resource value: 0x7f040098
+            public const int support_simple_spinner_dropdown_custom_item = 2130968728;
+            
+            // aapt resource value: 0x7f040099
+            public const int view_safenumberpicker = 2130968729;
+            
+            // aapt resource value: 0x7f04009a
+            public const int view_spinner_dropdown_item = 2130968730;
+            
+            // aapt resource value: 0x7f04009b
+            public const int view_spinner_item = 2130968731;
+            
             static Layout() {
                 global::Android.Runtime.ResourceIdManager.UpdateIdValues();
             }
@@ -1973,10 +2963,20 @@ namespace Fenrolix.Droid {
             }
         }
         
-        public partial class Mipmap {
+        public class Mipmap {
             
             // aapt resource value: 0x7f030000
             public const int ic_launcher = 2130903040;
+            
+            // aapt resource value: 0x7f030001
+            public const int icon_round_car_where = 2130903041;
+            
+            static Mipmap() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Mipmap() {
+            }
         }
         
         public class Integer
@@ -2023,6 +3023,583 @@ namespace Fenrolix.Droid {
             }
             
             private Integer() {
+            }
+        }
+        
+        public class String {
+            
+            // aapt resource value: 0x7f06005b
+            public const int FBAppId = 2131230811;
+            
+            // aapt resource value: 0x7f060030
+            public const int abc_action_bar_home_description = 2131230768;
+            
+            // aapt resource value: 0x7f060031
+            public const int abc_action_bar_up_description = 2131230769;
+            
+            // aapt resource value: 0x7f060032
+            public const int abc_action_menu_overflow_description = 2131230770;
+            
+            // aapt resource value: 0x7f060033
+            public const int abc_action_mode_done = 2131230771;
+            
+            // aapt resource value: 0x7f060034
+            public const int abc_activity_chooser_view_see_all = 2131230772;
+            
+            // aapt resource value: 0x7f060035
+            public const int abc_activitychooserview_choose_application = 2131230773;
+            
+            // aapt resource value: 0x7f060036
+            public const int abc_capital_off = 2131230774;
+            
+            // aapt resource value: 0x7f060037
+            public const int abc_capital_on = 2131230775;
+            
+            // aapt resource value: 0x7f060042
+            public const int abc_font_family_body_1_material = 2131230786;
+            
+            // aapt resource value: 0x7f060043
+            public const int abc_font_family_body_2_material = 2131230787;
+            
+            // aapt resource value: 0x7f060044
+            public const int abc_font_family_button_material = 2131230788;
+            
+            // aapt resource value: 0x7f060045
+            public const int abc_font_family_caption_material = 2131230789;
+            
+            // aapt resource value: 0x7f060046
+            public const int abc_font_family_display_1_material = 2131230790;
+            
+            // aapt resource value: 0x7f060047
+            public const int abc_font_family_display_2_material = 2131230791;
+            
+            // aapt resource value: 0x7f060048
+            public const int abc_font_family_display_3_material = 2131230792;
+            
+            // aapt resource value: 0x7f060049
+            public const int abc_font_family_display_4_material = 2131230793;
+            
+            // aapt resource value: 0x7f06004a
+            public const int abc_font_family_headline_material = 2131230794;
+            
+            // aapt resource value: 0x7f06004b
+            public const int abc_font_family_menu_material = 2131230795;
+            
+            // aapt resource value: 0x7f06004c
+            public const int abc_font_family_subhead_material = 2131230796;
+            
+            // aapt resource value: 0x7f06004d
+            public const int abc_font_family_title_material = 2131230797;
+            
+            // aapt resource value: 0x7f060038
+            public const int abc_search_hint = 2131230776;
+            
+            // aapt resource value: 0x7f060039
+            public const int abc_searchview_description_clear = 2131230777;
+            
+            // aapt resource value: 0x7f06003a
+            public const int abc_searchview_description_query = 2131230778;
+            
+            // aapt resource value: 0x7f06003b
+            public const int abc_searchview_description_search = 2131230779;
+            
+            // aapt resource value: 0x7f06003c
+            public const int abc_searchview_description_submit = 2131230780;
+            
+            // aapt resource value: 0x7f06003d
+            public const int abc_searchview_description_voice = 2131230781;
+            
+            // aapt resource value: 0x7f06003e
+            public const int abc_shareactionprovider_share_with = 2131230782;
+            
+            // aapt resource value: 0x7f06003f
+            public const int abc_shareactionprovider_share_with_application = 2131230783;
+            
+            // aapt resource value: 0x7f060040
+            public const int abc_toolbar_collapse_description = 2131230784;
+            
+            // aapt resource value: 0x7f06005a
+            public const int app_name = 2131230810;
+            
+            // aapt resource value: 0x7f06004e
+            public const int appbar_scrolling_view_behavior = 2131230798;
+            
+            // aapt resource value: 0x7f06004f
+            public const int bottom_sheet_behavior = 2131230799;
+            
+            // aapt resource value: 0x7f060050
+            public const int character_counter_pattern = 2131230800;
+            
+            // aapt resource value: 0x7f060018
+            public const int com_facebook_device_auth_instructions = 2131230744;
+            
+            // aapt resource value: 0x7f060019
+            public const int com_facebook_image_download_unknown_error = 2131230745;
+            
+            // aapt resource value: 0x7f06001a
+            public const int com_facebook_internet_permission_error_message = 2131230746;
+            
+            // aapt resource value: 0x7f06001b
+            public const int com_facebook_internet_permission_error_title = 2131230747;
+            
+            // aapt resource value: 0x7f06001c
+            public const int com_facebook_like_button_liked = 2131230748;
+            
+            // aapt resource value: 0x7f06001d
+            public const int com_facebook_like_button_not_liked = 2131230749;
+            
+            // aapt resource value: 0x7f06001e
+            public const int com_facebook_loading = 2131230750;
+            
+            // aapt resource value: 0x7f06001f
+            public const int com_facebook_loginview_cancel_action = 2131230751;
+            
+            // aapt resource value: 0x7f060020
+            public const int com_facebook_loginview_log_in_button = 2131230752;
+            
+            // aapt resource value: 0x7f060021
+            public const int com_facebook_loginview_log_in_button_continue = 2131230753;
+            
+            // aapt resource value: 0x7f060022
+            public const int com_facebook_loginview_log_in_button_long = 2131230754;
+            
+            // aapt resource value: 0x7f060023
+            public const int com_facebook_loginview_log_out_action = 2131230755;
+            
+            // aapt resource value: 0x7f060024
+            public const int com_facebook_loginview_log_out_button = 2131230756;
+            
+            // aapt resource value: 0x7f060025
+            public const int com_facebook_loginview_logged_in_as = 2131230757;
+            
+            // aapt resource value: 0x7f060026
+            public const int com_facebook_loginview_logged_in_using_facebook = 2131230758;
+            
+            // aapt resource value: 0x7f060027
+            public const int com_facebook_send_button_text = 2131230759;
+            
+            // aapt resource value: 0x7f060028
+            public const int com_facebook_share_button_text = 2131230760;
+            
+            // aapt resource value: 0x7f060029
+            public const int com_facebook_smart_device_instructions = 2131230761;
+            
+            // aapt resource value: 0x7f06002a
+            public const int com_facebook_smart_device_instructions_or = 2131230762;
+            
+            // aapt resource value: 0x7f06002b
+            public const int com_facebook_smart_login_confirmation_cancel = 2131230763;
+            
+            // aapt resource value: 0x7f06002c
+            public const int com_facebook_smart_login_confirmation_continue_as = 2131230764;
+            
+            // aapt resource value: 0x7f06002d
+            public const int com_facebook_smart_login_confirmation_title = 2131230765;
+            
+            // aapt resource value: 0x7f06002e
+            public const int com_facebook_tooltip_default = 2131230766;
+            
+            // aapt resource value: 0x7f060008
+            public const int common_google_play_services_enable_button = 2131230728;
+            
+            // aapt resource value: 0x7f060009
+            public const int common_google_play_services_enable_text = 2131230729;
+            
+            // aapt resource value: 0x7f06000a
+            public const int common_google_play_services_enable_title = 2131230730;
+            
+            // aapt resource value: 0x7f06000b
+            public const int common_google_play_services_install_button = 2131230731;
+            
+            // aapt resource value: 0x7f06000c
+            public const int common_google_play_services_install_text = 2131230732;
+            
+            // aapt resource value: 0x7f06000d
+            public const int common_google_play_services_install_title = 2131230733;
+            
+            // aapt resource value: 0x7f06000e
+            public const int common_google_play_services_notification_ticker = 2131230734;
+            
+            // aapt resource value: 0x7f060007
+            public const int common_google_play_services_unknown_issue = 2131230727;
+            
+            // aapt resource value: 0x7f06000f
+            public const int common_google_play_services_unsupported_text = 2131230735;
+            
+            // aapt resource value: 0x7f060010
+            public const int common_google_play_services_update_button = 2131230736;
+            
+            // aapt resource value: 0x7f060011
+            public const int common_google_play_services_update_text = 2131230737;
+            
+            // aapt resource value: 0x7f060012
+            public const int common_google_play_services_update_title = 2131230738;
+            
+            // aapt resource value: 0x7f060013
+            public const int common_google_play_services_updating_text = 2131230739;
+            
+            // aapt resource value: 0x7f060014
+            public const int common_google_play_services_wear_update_text = 2131230740;
+            
+            // aapt resource value: 0x7f060015
+            public const int common_open_on_phone = 2131230741;
+            
+            // aapt resource value: 0x7f060016
+            public const int common_signin_button_text = 2131230742;
+            
+            // aapt resource value: 0x7f060017
+            public const int common_signin_button_text_long = 2131230743;
+            
+            // aapt resource value: 0x7f060002
+            public const int default_web_client_id = 2131230722;
+            
+            // aapt resource value: 0x7f060057
+            public const int fab_scroll_shrink_grow_autohide_behavior = 2131230807;
+            
+            // aapt resource value: 0x7f060003
+            public const int firebase_database_url = 2131230723;
+            
+            // aapt resource value: 0x7f060000
+            public const int gcm_defaultSenderId = 2131230720;
+            
+            // aapt resource value: 0x7f060004
+            public const int google_api_key = 2131230724;
+            
+            // aapt resource value: 0x7f060001
+            public const int google_app_id = 2131230721;
+            
+            // aapt resource value: 0x7f060005
+            public const int google_crash_reporting_api_key = 2131230725;
+            
+            // aapt resource value: 0x7f060006
+            public const int google_storage_bucket = 2131230726;
+            
+            // aapt resource value: 0x7f060059
+            public const int hello = 2131230809;
+            
+            // aapt resource value: 0x7f06002f
+            public const int messenger_send_button_text = 2131230767;
+            
+            // aapt resource value: 0x7f060051
+            public const int password_toggle_content_description = 2131230801;
+            
+            // aapt resource value: 0x7f060052
+            public const int path_password_eye = 2131230802;
+            
+            // aapt resource value: 0x7f060053
+            public const int path_password_eye_mask_strike_through = 2131230803;
+            
+            // aapt resource value: 0x7f060054
+            public const int path_password_eye_mask_visible = 2131230804;
+            
+            // aapt resource value: 0x7f060055
+            public const int path_password_strike_through = 2131230805;
+            
+            // aapt resource value: 0x7f06005c
+            public const int rate_tag_id = 2131230812;
+            
+            // aapt resource value: 0x7f060041
+            public const int search_menu_title = 2131230785;
+            
+            // aapt resource value: 0x7f060056
+            public const int status_bar_notification_info_overflow = 2131230806;
+            
+            // aapt resource value: 0x7f06005f
+            public const int tag_key_site_form_hash = 2131230815;
+            
+            // aapt resource value: 0x7f060060
+            public const int tag_key_site_icon = 2131230816;
+            
+            // aapt resource value: 0x7f06005d
+            public const int tag_key_site_id = 2131230813;
+            
+            // aapt resource value: 0x7f06005e
+            public const int tag_key_site_is_visited = 2131230814;
+            
+            // aapt resource value: 0x7f060058
+            public const int view_scroll_translation_autohide_behavior = 2131230808;
+            static String() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private String() {
+            }
+        }
+        
+        public class Style {
+            
+            // aapt resource value: 0x7f0b0000
+            public const int MyTheme = 2131427328;
+            
+            // aapt resource value: 0x7f0b0001
+            public const int MyTheme_Gray = 2131427329;
+            
+            // aapt resource value: 0x7f0b0002
+            public const int MyTheme_White = 2131427330;
+            
+            // aapt resource value: 0x7f0b0003
+            public const int MyTheme_Yellow = 2131427331;
+            
+            // aapt resource value: 0x7f0b0004
+            public const int Theme_Custom_Dialog = 2131427332;
+            
+            static Style() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Style() {
+            }
+        }
+        
+        public class Xml {
+            
+            // aapt resource value: 0x7f070000
+            public const int Empty = 2131165184;
+            
+            static Xml() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Xml() {
+            }
+        }
+        
+        public class Attribute {
+            
+            // aapt resource value: 0x7f010000
+            public const int internalLabel = 2130771968;
+            
+            // aapt resource value: 0x7f010001
+            public const int internalLayout = 2130771969;
+            
+            // aapt resource value: 0x7f010002
+            public const int internalMax = 2130771970;
+            
+            // aapt resource value: 0x7f010003
+            public const int internalMin = 2130771971;
+            
+            // aapt resource value: 0x7f010004
+            public const int internalUnit = 2130771972;
+            
+            // aapt resource value: 0x7f010005
+            public const int internalValue = 2130771973;
+            
+            static Attribute() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Attribute() {
+            }
+        }
+        
+        public class Boolean {
+            
+            // aapt resource value: 0x7f050000
+            public const int isTablet = 2131034112;
+            
+            static Boolean() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Boolean() {
+            }
+        }
+        
+        public class Color {
+            
+            // aapt resource value: 0x7f0c0000
+            public const int BottomMenu = 2131492864;
+            
+            // aapt resource value: 0x7f0c0001
+            public const int color_blue = 2131492865;
+            
+            // aapt resource value: 0x7f0c0002
+            public const int color_gray = 2131492866;
+            
+            // aapt resource value: 0x7f0c0003
+            public const int color_white = 2131492867;
+            
+            // aapt resource value: 0x7f0c0004
+            public const int color_yelllow = 2131492868;
+            
+            // aapt resource value: 0x7f0c0005
+            public const int fenrolix_blue = 2131492869;
+            
+            static Color() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Color() {
+            }
+        }
+        
+        public class Dimension {
+            
+            // aapt resource value: 0x7f0a0000
+            public const int containerMainForm_left_upper_height = 2131361792;
+            
+            // aapt resource value: 0x7f0a0001
+            public const int fragment_container_main_padding_bottom = 2131361793;
+            
+            // aapt resource value: 0x7f0a0002
+            public const int fragment_container_main_padding_left = 2131361794;
+            
+            // aapt resource value: 0x7f0a0003
+            public const int fragment_container_main_padding_right = 2131361795;
+            
+            // aapt resource value: 0x7f0a0004
+            public const int fragment_container_main_padding_top = 2131361796;
+            
+            // aapt resource value: 0x7f0a0005
+            public const int fragment_results_container_height = 2131361797;
+            
+            // aapt resource value: 0x7f0a0006
+            public const int fragment_results_container_width = 2131361798;
+            
+            // aapt resource value: 0x7f0a0007
+            public const int left_right_head_both_side_width = 2131361799;
+            
+            // aapt resource value: 0x7f0a0008
+            public const int left_right_head_one_side_fullscreen_rightmargin = 2131361800;
+            
+            // aapt resource value: 0x7f0a0009
+            public const int left_right_head_one_side_fullscreen_width = 2131361801;
+            
+            // aapt resource value: 0x7f0a000a
+            public const int left_right_head_one_side_rightmargin = 2131361802;
+            
+            // aapt resource value: 0x7f0a000b
+            public const int micro_offset = 2131361803;
+            
+            // aapt resource value: 0x7f0a000c
+            public const int small_offset = 2131361804;
+            
+            // aapt resource value: 0x7f0a000d
+            public const int two_window_divider_width = 2131361805;
+            
+            static Dimension() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Dimension() {
+            }
+        }
+        
+        public class Drawable {
+            
+            // aapt resource value: 0x7f020000
+            public const int ab_left_both = 2130837504;
+            
+            // aapt resource value: 0x7f020001
+            public const int ab_left_fullscreen_red = 2130837505;
+            
+            // aapt resource value: 0x7f020002
+            public const int ab_right_fullscreen = 2130837506;
+            
+            // aapt resource value: 0x7f020003
+            public const int bell = 2130837507;
+            
+            // aapt resource value: 0x7f020004
+            public const int bell_hovered = 2130837508;
+            
+            // aapt resource value: 0x7f020005
+            public const int border_grey = 2130837509;
+            
+            // aapt resource value: 0x7f020006
+            public const int border_transparent = 2130837510;
+            
+            // aapt resource value: 0x7f020007
+            public const int btn_from_branches = 2130837511;
+            
+            // aapt resource value: 0x7f020008
+            public const int btn_inliner_form_gotofrom = 2130837512;
+            
+            // aapt resource value: 0x7f020009
+            public const int btn_inliner_form_oneway = 2130837513;
+            
+            // aapt resource value: 0x7f02000a
+            public const int btn_inliner_form_roundtrip = 2130837514;
+            
+            // aapt resource value: 0x7f02000b
+            public const int history_cruise_icon = 2130837515;
+            
+            // aapt resource value: 0x7f02000c
+            public const int ic_package = 2130837516;
+            
+            // aapt resource value: 0x7f02000d
+            public const int ic_shape_tab_select = 2130837517;
+            
+            // aapt resource value: 0x7f02000e
+            public const int ic_shape_tab_unselect_last = 2130837518;
+            
+            // aapt resource value: 0x7f02000f
+            public const int ic_shape_tab_unselect_middle = 2130837519;
+            
+            // aapt resource value: 0x7f020010
+            public const int ico_flight = 2130837520;
+            
+            // aapt resource value: 0x7f020011
+            public const int myAbout = 2130837521;
+            
+            // aapt resource value: 0x7f020012
+            public const int myAboutDisaled = 2130837522;
+            
+            // aapt resource value: 0x7f020013
+            public const int PersistentQuery = 2130837523;
+            
+            // aapt resource value: 0x7f020014
+            public const int spinner_item_bottom_border = 2130837524;
+            
+            // aapt resource value: 0x7f020015
+            public const int spinner_item_glow_line = 2130837525;
+            
+            // aapt resource value: 0x7f020016
+            public const int spinner_item_white = 2130837526;
+            
+            // aapt resource value: 0x7f020017
+            public const int window_bg = 2130837527;
+            
+            static Drawable() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Drawable() {
+            }
+        }
+        
+        public class Styleable {
+            
+            public static int[] SafeNumberPicker = new int[] {
+                    2130771968,
+                    2130771969,
+                    2130771970,
+                    2130771971,
+                    2130771972,
+                    2130771973};
+            
+            // aapt resource value: 0
+            public const int SafeNumberPicker_internalLabel = 0;
+            
+            // aapt resource value: 1
+            public const int SafeNumberPicker_internalLayout = 1;
+            
+            // aapt resource value: 2
+            public const int SafeNumberPicker_internalMax = 2;
+            
+            // aapt resource value: 3
+            public const int SafeNumberPicker_internalMin = 3;
+            
+            // aapt resource value: 4
+            public const int SafeNumberPicker_internalUnit = 4;
+            
+            // aapt resource value: 5
+            public const int SafeNumberPicker_internalValue = 5;
+            
+            static Styleable() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Styleable() {
             }
         }
     }

@@ -57,7 +57,7 @@ namespace Fenrolix.Droid.Controls.NumberPicker
 
         private void OnValueChangedDefault(int arg1, ActionEnum action)
         {
-            var message = $"SafeNumberPicker is {(action == ActionEnum.INCREMENT ? "incremented" : "decremented")} to {arg1}";
+            var message = $"SafeNumberPicker is {(action == ActionEnum.Increment ? "incremented" : "decremented")} to {arg1}";
             Log.Verbose(GetType().Name, message);
         }
 
@@ -254,8 +254,8 @@ namespace Fenrolix.Droid.Controls.NumberPicker
             {
                 return;
             }
-            ValueChanged?.Invoke(GetValue(), unit > 0 ? ActionEnum.INCREMENT : ActionEnum.DECREMENT);
-            ValueChangedNew?.Invoke(GetValue(), _id, unit > 0 ? ActionEnum.INCREMENT : ActionEnum.DECREMENT);
+            ValueChanged?.Invoke(GetValue(), unit > 0 ? ActionEnum.Increment : ActionEnum.Decrement);
+            ValueChangedNew?.Invoke(GetValue(), _id, unit > 0 ? ActionEnum.Increment : ActionEnum.Decrement);
         }
 
         #region Constants
