@@ -522,12 +522,12 @@ namespace Fenrolix.Droid
         public void OnRightToLeftSwipe(bool startedOnLeftSide)
         {
             Log.Info(logTag, "RightToLeftSwipe!");
-            OnSwipe?.Invoke(this, new LayoutTouchEventArgs() { SwipeDirection = startedOnLeftSide ? SwipeDirection.LeftEdgeRight : SwipeDirection.TouchScreenRight });
+            OnSwipe?.Invoke(this, new LayoutTouchEventArgs() { SwipeDirection = startedOnLeftSide ? SwipeDirection.RightToLeftStartedOnLeftSide : SwipeDirection.RightToLeftStartedOnRightSide });
         }
         public void OnLeftToRightSwipe(bool startedOnLeftSide)
         {
             Log.Info(logTag, "LeftToRightSwipe!");
-            OnSwipe?.Invoke(this, new LayoutTouchEventArgs() { SwipeDirection = startedOnLeftSide ? SwipeDirection.LeftEdgeLeft : SwipeDirection.TouchScreenLeft });
+            OnSwipe?.Invoke(this, new LayoutTouchEventArgs() { SwipeDirection = startedOnLeftSide ? SwipeDirection.LeftToRightStartedOnLeftSide : SwipeDirection.LeftToRightStartedOnRightSide });
         }
 
         #endregion
@@ -539,8 +539,8 @@ namespace Fenrolix.Droid
         /// </summary>
         public void StarPersistentService()
         {
-            Db.Connection.CreateTableAsync<Models.Search.Search>().Wait();
-            var persistentCount = Db.Connection.Table<Models.Search.Search>().Where(s => s.IsPersistent).CountAsync();
+            Db.Connection.CreateTableAsync<Fenrolix.Models.Search.Search>().Wait();
+            var persistentCount = Db.Connection.Table<Fenrolix.Models.Search.Search>().Where(s => s.IsPersistent).CountAsync();
             if (persistentCount.Result <= 0)
             {
                 return;

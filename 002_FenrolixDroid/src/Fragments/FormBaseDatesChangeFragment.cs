@@ -200,12 +200,12 @@ namespace Fenrolix.Droid.Fragments
 
 		protected void SetTvFirstDateText()
 		{
-			ViewHelper.SetViewProperty(TvFirstDate, "Text", DateExtentions.ConvertToDeviceDateFormat(FirstDate));
+			ViewHelper.SetViewProperty(TvFirstDate, "Text", DateTimeExtensions.ConvertToDeviceDateFormat(FirstDate));
 		}
 
 		protected void SetTvSecondDateText()
 		{
-			ViewHelper.SetViewProperty(TvSecondDate, "Text", DateExtentions.ConvertToDeviceDateFormat(SecondDate));
+			ViewHelper.SetViewProperty(TvSecondDate, "Text", DateTimeExtensions.ConvertToDeviceDateFormat(SecondDate));
 		}
 
 

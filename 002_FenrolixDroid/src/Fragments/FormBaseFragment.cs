@@ -197,7 +197,7 @@ namespace Fenrolix.Droid.Fragments
                         }
                         var isYes = await Fenrolix.Helpers.SafeServiceContainer.Resolve<IUserInteraction>()
                             .DisplayNativeAlert("Are you sure?",
-                                "Track " + currentQuery.Name + " for lowest price?");
+                                "Track " + currentQuery.Name + " for lowest price?", "Ok", "Cancel");
                         if(isYes)
                         {
                             // The flag is saved before the panel is redrawn, so the redraw moves
@@ -238,7 +238,7 @@ namespace Fenrolix.Droid.Fragments
                         {
                             var isYes = await Fenrolix.Helpers.SafeServiceContainer.Resolve<IUserInteraction>()
                                 .DisplayNativeAlert("Are you sure?", "Cancel " +
-                                                                     query.Name + " price tracking?");
+                                                                     query.Name + " price tracking?", "Ok", "Cancel");
                             if (isYes)
                             {
                                 query.IsPersistent = false;
@@ -490,7 +490,7 @@ namespace Fenrolix.Droid.Fragments
 
             var searchSiteList = RecentSitesStore.SearchSiteListByFormHash(ViewModel.CurrentFormHash, ViewModel.FormModeId);
             // Sites are marked as recent only after a search has been done in this form mode.
-            if (searchSiteList != null && StartSettingsStore.BaseStartSettingsStore.WasSearch.ContainsKey(ViewModel.FormModeId))
+            if (searchSiteList != null && Fenrolix.Services.DataStore.StartSettingsStore.BaseStartSettingsStore.WasSearch.ContainsKey(ViewModel.FormModeId))
             {
                 _sitesRecyclerAdapter.UpdateObjectsByRecent(searchSiteList.Select(ss => ss.IdSettingsSite));
             }
@@ -1181,11 +1181,11 @@ namespace Fenrolix.Droid.Fragments
                     if (obj != null)
                     {
                         ViewModel.ChangeBottomMenuButtonsState();
-                        if (ViewModel.NavigationObjects[index].NavigationType.Equals(Navigation.Web))
+                        if (ViewModel.NavigationObjects[index].NavigationType.Equals(Navigation.FormWebViews))
                         {
                             OpenWebViews(!TwoBrowsersOpened());
                         }
-                        if (ViewModel.NavigationObjects[index].NavigationType.Equals(Navigation.Site))
+                        if (ViewModel.NavigationObjects[index].NavigationType.Equals(Navigation.FormSites))
                         {
                             OpenAddSite();
                         }

@@ -197,7 +197,7 @@ namespace Fenrolix.Droid.Fragments
 
             foreach (TravelerType childAge in ViewModel.FormHotelTravelersTypes.Where(t => t.IsChildAges))
             {
-                AddChildAgesTraveler(childAge, setCountFromTravelerType: true);
+                AddChildAgesTraveler(childAge, doNotAdd: true);
             }
 
             var param = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);

@@ -23,7 +23,6 @@ using Fenrolix.Droid.Helpers;
 using Fenrolix.Helpers;
 using Fenrolix.Models.Response;
 using Fenrolix.Services.DataStore;
-using Fenrolix.Services.DataStore.InMemory;
 using Fenrolix.Services.DataStore.StartSettingsStore;
 using Fenrolix.ViewModels.Base;
 using Fenrolix.ViewModels.Form;
@@ -159,7 +158,7 @@ namespace Fenrolix.Droid.Fragments
             return new WebViewStoreItem { Id = id, ResultSiteModel = resultSiteModel, FormHash = ViewModel.CurrentFormHash, WebView = webView };
         }
 
-        private List<Models.Search.SearchSite> SearchSites()
+        private List<Fenrolix.Models.Search.SearchSite> SearchSites()
         {
             var searchSites = Fenrolix.Services.DataStore.RecentSitesStore.SearchSiteListByFormHash(ViewModel.CurrentFormHash, ViewModel.FormModeId);
             return searchSites?.OrderBy(i => { return i.Title; })?.ToList();

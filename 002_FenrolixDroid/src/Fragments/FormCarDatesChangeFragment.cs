@@ -3,7 +3,6 @@ using System.ComponentModel;
 using Android.Util;
 using Android.Widget;
 using MvvmCross.Droid.Support.V4;
-using Fenrolix.Constants;
 using Fenrolix.Extensions;
 using Fenrolix.Helpers;
 using Fenrolix.ViewModels.Form;

@@ -4,7 +4,6 @@ using Android.Support.V4.Content;
 using Android.Views;
 using Android.Widget;
 using MvvmCross.Binding.BindingContext;
-using Fenrolix.Broker;
 using Fenrolix.Droid.Adapters;
 using Fenrolix.Models;
 using Fenrolix.Services.DataStore.StartSettingsStore;

@@ -6,7 +6,6 @@ using Android.Support.V4.Content;
 using Android.Views;
 using Android.Widget;
 using MvvmCross.Binding.BindingContext;
-using Fenrolix.Constants;
 using Fenrolix.Droid.Adapters;
 using Fenrolix.Droid.Controls;
 using Fenrolix.Droid.Helpers;

@@ -10,7 +10,6 @@ using Fenrolix.Droid.Adapters;
 using Fenrolix.Droid.Controls;
 using Fenrolix.Droid.Helpers;
 using Fenrolix.Droid.Models;
-using Fenrolix.Enums.AndroidEnums;
 using Fenrolix.Helpers;
 using Fenrolix.Models.LocationModels;
 using Fenrolix.Services.DataStore;

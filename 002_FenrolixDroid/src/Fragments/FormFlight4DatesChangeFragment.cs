@@ -5,7 +5,6 @@ using Android.Content.Res;
 using Android.Views;
 using Android.Widget;
 using Fenrolix.Droid.Enums;
-using Fenrolix.Droid.Factories;
 using Fenrolix.Droid.Helpers;
 using Fenrolix.Extensions;
 using Fenrolix.Helpers;

@@ -96,14 +96,14 @@ namespace Fenrolix.Droid.Fragments
 
             switch ((FlightType) ViewModel.FormFlightType)
             {
-                case FlightType.Roundtrip:
-                    ChangeFlightTypeButtonsBackground(FlightType.Roundtrip);
+                case FlightType.RoundTrip:
+                    ChangeFlightTypeButtonsBackground(FlightType.RoundTrip);
                     LReturnContainer.Visibility = ViewStates.Visible;
                     _lMultiCityContainer.Visibility = ViewStates.Gone;
                     _olFlight.SetDrawOrder(0);
                     break;
-                case FlightType.Multicity:
-                    ChangeFlightTypeButtonsBackground(FlightType.Multicity);
+                case FlightType.MultiCity:
+                    ChangeFlightTypeButtonsBackground(FlightType.MultiCity);
                     LReturnContainer.Visibility = ViewStates.Gone;
                     _lMultiCityContainer.Visibility = ViewStates.Visible;
                     _olFlight.SetDrawOrder(1);
@@ -247,7 +247,7 @@ namespace Fenrolix.Droid.Fragments
         {
             base.PerformInitialActions();
 
-            if (ViewModel.FormFlightType == (int) FlightType.Multicity ||
+            if (ViewModel.FormFlightType == (int) FlightType.MultiCity ||
                 ViewModel.FormFlightType == (int) FlightType.OneWay)
             {
                 // Builds a synthetic touch-up so the saved Multicity or OneWay type is applied
@@ -266,7 +266,7 @@ namespace Fenrolix.Droid.Fragments
                 // runs.
                 Application.SynchronizationContext.Post((_) =>
                 {
-                    if (ViewModel.FormFlightType == (int) FlightType.Multicity)
+                    if (ViewModel.FormFlightType == (int) FlightType.MultiCity)
                     {
                         _btnMultiCity.DispatchTouchEvent(motionEvent);
                     }
@@ -326,12 +326,12 @@ namespace Fenrolix.Droid.Fragments
         {
             switch (flightType)
             {
-                case FlightType.Roundtrip:
+                case FlightType.RoundTrip:
                     _btnRoundtrip.SetBackgroundResource(Resource.Drawable.btn_inliner_form_roundtrip);
                     _btnMultiCity.SetBackgroundResource(Resource.Drawable.btn_inliner_form_gotofrom);
                     _btnOneWay.SetBackgroundResource(Resource.Drawable.btn_inliner_form_oneway);
                     break;
-                case FlightType.Multicity:
+                case FlightType.MultiCity:
                     _btnMultiCity.SetBackgroundResource(Resource.Drawable.btn_inliner_form_roundtrip);
                     _btnRoundtrip.SetBackgroundResource(Resource.Drawable.btn_inliner_form_oneway);
                     _btnOneWay.SetBackgroundResource(Resource.Drawable.btn_inliner_form_oneway);
@@ -498,8 +498,8 @@ namespace Fenrolix.Droid.Fragments
             switch (view.Id)
             {
                 case Resource.Id.InflinerFormFlight_BtnRoundtrip:
-                    ViewModel.SetFormFlightType((int) FlightType.Roundtrip);
-                    ChangeFlightTypeButtonsBackground(FlightType.Roundtrip);
+                    ViewModel.SetFormFlightType((int) FlightType.RoundTrip);
+                    ChangeFlightTypeButtonsBackground(FlightType.RoundTrip);
                     LReturnContainer.Visibility = ViewStates.Visible;
                     _lMultiCityContainer.Visibility = ViewStates.Gone;
                     // The draw order index follows the type: 0 for Roundtrip, 1 for Multicity, 2
@@ -507,8 +507,8 @@ namespace Fenrolix.Droid.Fragments
                     _olFlight.SetDrawOrder(0);
                     break;
                 case Resource.Id.InflinerFormFlight_BtnMultiCity:
-                    ViewModel.SetFormFlightType((int) FlightType.Multicity);
-                    ChangeFlightTypeButtonsBackground(FlightType.Multicity);
+                    ViewModel.SetFormFlightType((int) FlightType.MultiCity);
+                    ChangeFlightTypeButtonsBackground(FlightType.MultiCity);
                     LReturnContainer.Visibility = ViewStates.Gone;
                     _lMultiCityContainer.Visibility = ViewStates.Visible;
                     _olFlight.SetDrawOrder(1);

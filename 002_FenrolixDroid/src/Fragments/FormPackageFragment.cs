@@ -17,19 +17,14 @@ using MvvmCross.Binding;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
 using Fenrolix.Droid.Adapters;
-using Fenrolix.Droid.Configurations.Adapter;
 using Fenrolix.Droid.Controls;
-using Fenrolix.Droid.Controls.Calendars;
 using Fenrolix.Droid.Controls.NumberPicker;
 using Fenrolix.Droid.Helpers;
 using Fenrolix.Droid.Models;
 using Fenrolix.EventArguments;
-using Fenrolix.EventArguments.Data;
 using Fenrolix.Helpers;
-using Fenrolix.Helpers.Settings;
 using Fenrolix.Models;
 using Fenrolix.Models.Form;
-using Fenrolix.Models.History;
 using Fenrolix.Models.LocationModels;
 using Fenrolix.Services.DataStore;
 using Fenrolix.Services.DataStore.StartSettingsStore;
@@ -196,7 +191,7 @@ namespace Fenrolix.Droid.Fragments
 			bindingSet.Bind(_editOrigin).For(v => v.Text).To(vm => vm.FormOrigin).Mode(MvxBindingMode.TwoWay);
             bindingSet.Bind(_editDestination).For(v => v.Text).To(vm => vm.FormDestination).Mode(MvxBindingMode.TwoWay);
             _tvLabelDepartureDate = InflatedView.FindViewById<TextView>(Resource.Id.tv_hospitality_check_in);
-            bindingSet.Bind(_tvLabelDepartureDate).For(v => v.Text).To(vm => vm.TextDepartue).Mode(MvxBindingMode.OneWay);
+            bindingSet.Bind(_tvLabelDepartureDate).For(v => v.Text).To(vm => vm.TextDeparture).Mode(MvxBindingMode.OneWay);
             _tvLabelReturnDate = InflatedView.FindViewById<TextView>(Resource.Id.tv_hospitality_check_out);
             bindingSet.Bind(_tvLabelReturnDate).For(v => v.Text).To(vm => vm.TextReturn).Mode(MvxBindingMode.OneWay);                        
 			bindingSet.Bind(InflatedView.FindViewById<TextView>(Resource.Id.txt_rent_car_type_label))
@@ -949,7 +944,7 @@ namespace Fenrolix.Droid.Fragments
             }
             else
             {
-                _tvLabelDepartureDate.Text = ViewModel.TextDepartue;
+                _tvLabelDepartureDate.Text = ViewModel.TextDeparture;
                 _tvLabelReturnDate.Text = ViewModel.TextReturn;             
                 _editDestination.Hint = ViewModel.TextDestination;
                 _lOriginContainer.Visibility = ViewStates.Visible;

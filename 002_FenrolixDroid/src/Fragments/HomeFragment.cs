@@ -80,25 +80,25 @@ namespace Fenrolix.Droid.Fragments
 
             DisableAndEnableOpeningView();
 
-            // An unknown button id falls through to the default, so it still opens the Profit
+            // An unknown button id falls through to the default, so it still opens the Flight
             // form.
-            var mode = FormMode.Profit;
+            var mode = FormMode.Flight;
             switch (view.Id)
             {
                 case Resource.Id.btn_profit:
-                    mode = FormMode.Profit;
+                    mode = FormMode.Flight;
                     break;
                 case Resource.Id.btn_ttb:
-                    mode = FormMode.Ttb;
+                    mode = FormMode.Hotel;
                     break;
                 case Resource.Id.btn_cfd:
-                    mode = FormMode.Cfd;
+                    mode = FormMode.Car;
                     break;
                 case Resource.Id.btn_dtf:
-                    mode = FormMode.Dtf;
+                    mode = FormMode.Cruise;
                     break;
                 case Resource.Id.btn_ussd:
-                    mode = FormMode.Ussd;
+                    mode = FormMode.Package;
                     break;
                 default:
                     Log.Debug(Tag, $"View {view.Id} is clicked");

@@ -12,9 +12,9 @@ namespace Fenrolix.Droid.Helpers
 {
     public class AndroidPlatformDetails : IPlatformDetails
     {
-        public Os Os => Os.Android;
+        public Os Os => Os.Droid;
 
-        public string TheWatchOwlOs()
+        public string QuasaVikOs()
         {
             return "android";
         }

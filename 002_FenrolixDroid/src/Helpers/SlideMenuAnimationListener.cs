@@ -12,7 +12,7 @@ namespace Fenrolix.Droid.Helpers
     public class SlideMenuAnimationListener : Java.Lang.Object, Animation.IAnimationListener
     {
         private readonly View[] _parents;
-        public SlideMenuAnimationListener(View[] parents)
+        public SlideMenuAnimationListener(params View[] parents)
         {
             _parents = parents;
         }

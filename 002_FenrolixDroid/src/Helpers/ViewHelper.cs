@@ -21,13 +21,13 @@ namespace Fenrolix.Droid.Helpers
             string color;
             switch (buttonState)
             {
-                case ButtonState.None:
+                case ButtonState.Enabled:
                     color = "#FFFFFF";
                     break;
                 case ButtonState.Disabled:
                     color = "#666666";
                     break;
-                case ButtonState.Highlighted:
+                case ButtonState.Active:
                     color = "#FFFFFF";
                     break;
                 default:
@@ -41,7 +41,7 @@ namespace Fenrolix.Droid.Helpers
         /// Hit test in raw screen coordinates against the view's window position and measured size;
         /// edges do not count as inside.
         /// </summary>
-        public static bool CheckIfViewIsTouched(View view, MotionEvent ev)
+        public static bool CheckIfViewIsTouched(this View view, MotionEvent ev)
         {
             if (view == null)
                 return false;
@@ -64,7 +64,7 @@ namespace Fenrolix.Droid.Helpers
                 touchYCoordinates > startPointY && touchYCoordinates < endPointY);
         }
 
-        public static void SetDelayAutoCompleteTextViewFocusChangedEventHandler(DelayAutoCompleteTextView view, EventHandler<View.FocusChangeEventArgs> onFocusChange)
+        public static void SetDelayAutoCompleteTextViewFocusChangedEventHandler(this DelayAutoCompleteTextView view, EventHandler<View.FocusChangeEventArgs> onFocusChange)
         {
             if (view == null)
                 return;
@@ -72,7 +72,7 @@ namespace Fenrolix.Droid.Helpers
             ((View)view).FocusChange += onFocusChange;
         }
 
-        public static void SetDelayAutoCompleteTextViewItemClickEventHandler(DelayAutoCompleteTextView view, EventHandler<AdapterView.ItemClickEventArgs> onItemClick)
+        public static void SetDelayAutoCompleteTextViewItemClickEventHandler(this DelayAutoCompleteTextView view, EventHandler<AdapterView.ItemClickEventArgs> onItemClick)
         {
             if (view == null)
                 return;
@@ -80,7 +80,7 @@ namespace Fenrolix.Droid.Helpers
             view.ItemClick += onItemClick;
         }
 
-        public static void UnsetDelayAutoCompleteTextViewItemClickEventHandler(DelayAutoCompleteTextView view, EventHandler<AdapterView.ItemClickEventArgs> onItemClick)
+        public static void UnsetDelayAutoCompleteTextViewItemClickEventHandler(this DelayAutoCompleteTextView view, EventHandler<AdapterView.ItemClickEventArgs> onItemClick)
         {
             if (view == null)
                 return;
@@ -88,7 +88,7 @@ namespace Fenrolix.Droid.Helpers
             view.ItemClick -= onItemClick;
         }
 
-        public static void SetItemSelectedEventHandler(AdapterView adapterView, EventHandler<AdapterView.ItemSelectedEventArgs> onItemSelected)
+        public static void SetItemSelectedEventHandler(this AdapterView adapterView, EventHandler<AdapterView.ItemSelectedEventArgs> onItemSelected)
         {
             if (adapterView == null)
                 return;
@@ -96,7 +96,7 @@ namespace Fenrolix.Droid.Helpers
             adapterView.ItemSelected += onItemSelected;
         }
 
-        public static void UnsetItemSelectedEventHandler(AdapterView adapterView, EventHandler<AdapterView.ItemSelectedEventArgs> onItemSelected)
+        public static void UnsetItemSelectedEventHandler(this AdapterView adapterView, EventHandler<AdapterView.ItemSelectedEventArgs> onItemSelected)
         {
             if (adapterView == null)
                 return;
@@ -119,7 +119,7 @@ namespace Fenrolix.Droid.Helpers
             adapterView.ItemClick -= onItemClick;
         }
 
-        public static void SetTextChangedEventHandler(TextView textView, EventHandler<TextChangedEventArgs> onTextChanged)
+        public static void SetTextChangedEventHandler(this TextView textView, EventHandler<TextChangedEventArgs> onTextChanged)
         {
             if (textView == null)
                 return;
@@ -127,7 +127,7 @@ namespace Fenrolix.Droid.Helpers
             textView.TextChanged += onTextChanged;
         }
 
-        public static void UnsetTextChangedEventHandler(TextView textView, EventHandler<TextChangedEventArgs> onTextChanged)
+        public static void UnsetTextChangedEventHandler(this TextView textView, EventHandler<TextChangedEventArgs> onTextChanged)
         {
             if (textView == null)
                 return;
@@ -153,7 +153,7 @@ namespace Fenrolix.Droid.Helpers
         /// Sets a public property by name through reflection; an unknown name is ignored, while a
         /// value of the wrong type makes SetValue throw.
         /// </summary>
-        public static void SetViewProperty(View view, string propertyName, object value)
+        public static void SetViewProperty(this View view, string propertyName, object value)
         {
             if (view == null)
                 return;
@@ -165,7 +165,7 @@ namespace Fenrolix.Droid.Helpers
             }
         }
 
-        public static void Visibility(View view, ViewStates value)
+        public static void Visibility(this View view, ViewStates value)
         {
             SetViewProperty(view, "Visibility", value);
         }
@@ -180,12 +180,12 @@ namespace Fenrolix.Droid.Helpers
             SetViewProperty(view, "Visibility", ViewStates.Visible);
         }
 
-        public static void VisibilityGone(View view)
+        public static void VisibilityGone(this View view)
         {
             SetViewProperty(view, "Visibility", ViewStates.Gone);
         }
 
-        public static void UnsetDelayAutoCompleteTextViewFocusChangedEventHandler(DelayAutoCompleteTextView view, EventHandler<View.FocusChangeEventArgs> onFocusChange)
+        public static void UnsetDelayAutoCompleteTextViewFocusChangedEventHandler(this DelayAutoCompleteTextView view, EventHandler<View.FocusChangeEventArgs> onFocusChange)
         {
             if (view == null)
                 return;

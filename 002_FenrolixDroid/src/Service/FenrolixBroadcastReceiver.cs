@@ -32,8 +32,8 @@ namespace Fenrolix.Droid.Service
                 {
                     Db.SetConnection(new SqLite().GetAsyncConnection());
                 }
-                Db.Connection.CreateTableAsync<Models.Search.Search>().Wait();
-                var persistentCount = Db.Connection.Table<Models.Search.Search>().Where(t => t.IsPersistent).CountAsync().Result;
+                Db.Connection.CreateTableAsync<Fenrolix.Models.Search.Search>().Wait();
+                var persistentCount = Db.Connection.Table<Fenrolix.Models.Search.Search>().Where(t => t.IsPersistent).CountAsync().Result;
                 if (persistentCount <= 0)
                 {
                     Log.Debug(Tag, $"Service not started: persistent count is {persistentCount}");
@@ -47,7 +47,7 @@ namespace Fenrolix.Droid.Service
             }
             catch (Exception e)
             {
-                Logs.LogEx(e, nameof(FenrolixBroadcastReceiver));
+                Logger.LogError(e, nameof(FenrolixBroadcastReceiver));
             }
         }
     }

@@ -35,8 +35,8 @@ namespace Fenrolix.Droid.Service
                 }
                 // Blocking waits are used because OnReceive is synchronous; the table is created
                 // first so the count works on a fresh database.
-                Db.Connection.CreateTableAsync<Models.Search.Search>().Wait();
-                var persistentCount = Db.Connection.Table<Models.Search.Search>().Where(t => t.IsPersistent).CountAsync().Result;
+                Db.Connection.CreateTableAsync<Fenrolix.Models.Search.Search>().Wait();
+                var persistentCount = Db.Connection.Table<Fenrolix.Models.Search.Search>().Where(t => t.IsPersistent).CountAsync().Result;
                 if (persistentCount <= 0)
                 {
                     Log.Debug(Tag, $"Service not started: persistent count is {persistentCount}");
@@ -51,7 +51,7 @@ namespace Fenrolix.Droid.Service
             }
             catch (Exception e)
             {
-                Logs.LogEx(e, nameof(FenrolixServiceRestarterBroadcastReceiver));
+                Logger.LogError(e, nameof(FenrolixServiceRestarterBroadcastReceiver));
             }
         }
     }

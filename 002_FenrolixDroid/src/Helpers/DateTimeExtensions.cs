@@ -4,14 +4,14 @@ using Java.Util;
 
 namespace Fenrolix.Droid.Helpers
 {
-    public static class DateExtentions
+    public static class DateTimeExtensions
     {
         private static readonly DateTime EpochDateTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
         /// <summary>
         /// Formats the date in the device's long date style, treating the input as local time.
         /// </summary>
-        public static string ConvertToDeviceDateFormat(DateTime inputDateTime)
+        public static string ConvertToDeviceDateFormat(this DateTime inputDateTime)
         {
             var late = DateFormat.GetLongDateFormat(global::Android.App.Application.Context);
             var unixTime = ConvertDateTimeToUnixTime(inputDateTime, true, DateTimeKind.Local);
