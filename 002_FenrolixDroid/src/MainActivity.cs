@@ -244,7 +244,7 @@ namespace Fenrolix.Droid
                 StartLocationTimer();
             }
             base.OnResume();
-            var fragment = SupportFragmentManager.FindFragmentById(Resource.Id.main_content);
+            var fragment = SupportFragmentManager.FindFragmentById(Resource.Id.content_frame);
             // An empty content container after resume means no screen is shown yet, so the home
             // screen is opened.
             if (fragment == null)
@@ -409,7 +409,7 @@ namespace Fenrolix.Droid
         {
             // The fragment may consume back by returning false; on the home screen back asks
             // before closing every activity of the task.
-            if (SupportFragmentManager.FindFragmentById(Resource.Id.main_content) is BaseFragment fragment)
+            if (SupportFragmentManager.FindFragmentById(Resource.Id.content_frame) is BaseFragment fragment)
             {
                 if (!fragment.HandleBack())
                 {
@@ -438,7 +438,7 @@ namespace Fenrolix.Droid
         /// </summary>
         public override bool DispatchTouchEvent(MotionEvent ev)
         {
-            if (SupportFragmentManager.FindFragmentById(Resource.Id.main_content) is BaseFragment fragment)
+            if (SupportFragmentManager.FindFragmentById(Resource.Id.content_frame) is BaseFragment fragment)
             {
                 fragment.ViewOnTouch(ev);
             }

@@ -1727,9 +1727,6 @@ namespace Fenrolix.Droid {
             // aapt resource value: 0x7f0d023c
             public const int ContainerSlideMenuBg = 2131558972;
             
-            // aapt resource value: 0x7f0d023d
-            public const int dr_left_drawer = 2131558973;
-            
             // aapt resource value: 0x7f0d023e
             public const int e_picker_from = 2131558974;
             
@@ -1741,9 +1738,6 @@ namespace Fenrolix.Droid {
             
             // aapt resource value: 0x7f0d0241
             public const int edit_search = 2131558977;
-            
-            // aapt resource value: 0x7f0d0242
-            public const int edit_search_text = 2131558978;
             
             // aapt resource value: 0x7f0d0243
             public const int EditTextLocation_LoadingIndicator = 2131558979;
@@ -1846,9 +1840,6 @@ namespace Fenrolix.Droid {
             
             // aapt resource value: 0x7f0d0264
             public const int home_container = 2131559012;
-            
-            // aapt resource value: 0x7f0d0265
-            public const int home_controls = 2131559013;
             
             // aapt resource value: 0x7f0d0266
             public const int Hotel_EditText_Location = 2131559014;
@@ -2099,9 +2090,6 @@ namespace Fenrolix.Droid {
             // aapt resource value: 0x7f0d02b8
             public const int LSldeMenu = 2131559096;
             
-            // aapt resource value: 0x7f0d02b9
-            public const int main_content = 2131559097;
-            
             // aapt resource value: 0x7f0d02ba
             public const int mainFromFlightEditTextView4 = 2131559098;
             
@@ -2143,9 +2131,6 @@ namespace Fenrolix.Droid {
             
             // aapt resource value: 0x7f0d02c7
             public const int progressBar_to = 2131559111;
-            
-            // aapt resource value: 0x7f0d02c8
-            public const int r_placeholder_main_content = 2131559112;
             
             // aapt resource value: 0x7f0d02c9
             public const int results_container = 2131559113;
@@ -2865,9 +2850,6 @@ namespace Fenrolix.Droid {
             // aapt resource value: 0x7f04007d
             public const int FragmentForm = 2130968701;
             
-            // aapt resource value: 0x7f04007e
-            public const int HistoryQueryItem = 2130968702;
-            
             // aapt resource value: 0x7f04007f
             public const int InflinerFormFlight = 2130968703;
             
@@ -2915,15 +2897,6 @@ namespace Fenrolix.Droid {
             
             // aapt resource value: 0x7f04008e
             public const int PersistentQueryItem = 2130968718;
-            
-            // aapt resource value: 0x7f04008f
-            public const int ResultsItem = 2130968719;
-            
-            // aapt resource value: 0x7f040090
-            public const int ResultsItemList = 2130968720;
-            
-            // aapt resource value: 0x7f040091
-            public const int row_recent_sites_left = 2130968721;
             
             // aapt resource value: 0x7f040092
             public const int spinner = 2130968722;

@@ -186,7 +186,7 @@ namespace Fenrolix.Droid.Fragments
                 }
                 else
                 {
-                    var editText = InflatedView.FindViewById<EditText>(Resource.Id.edit_search_text);
+                    var editText = InflatedView.FindViewById<EditText>(Resource.Id.edit_search);
                     // Clears search focus so the soft keyboard does not stay over the menu.
                     editText?.ClearFocus();
 

@@ -322,7 +322,7 @@ namespace Fenrolix.Droid.Fragments
             }
             var settingsSites = ViewModel.SettingsSiteModelList;
             _sitesRecyclerAdapter = new ResultsRecyclerViewAdapter(Activity, settingsSites, OnItemClickSites,
-                Resource.Layout.ResultsItem);
+                Resource.Layout.item_search_sites_add);
             // An empty id list clears any recent-search marks on the fresh adapter.
             _sitesRecyclerAdapter.UpdateObjectsByRecent(new List<int>());
             _rvSites.SetAdapter(_sitesRecyclerAdapter);
@@ -367,7 +367,7 @@ namespace Fenrolix.Droid.Fragments
                 // The menu list index is used as the drawer child index, which assumes both lists
                 // were filled in the same order.
                 var index = MenuItems.IndexOf(histroyItem);
-                InflatedView.FindViewById<LinearLayout>(Resource.Id.dr_left_drawer).RemoveViewAt(index);
+                InflatedView.FindViewById<LinearLayout>(Resource.Id.SlideMenuItemsContainer).RemoveViewAt(index);
                 MenuItems.Remove(histroyItem);
             }
 
@@ -525,13 +525,13 @@ namespace Fenrolix.Droid.Fragments
         {
             var foundSitesList = RecentSitesStore.SearchSitesFromRecentSitesStore(ViewModel?.FormModeId);
             _rvResults.SetAdapter(new ResultsRecyclerViewAdapter(Activity, foundSitesList, OnItemClickResults,
-                Resource.Layout.ResultsItemList));
+                Resource.Layout.item_results));
         }
 
         private void SetRecyclerViewHistoryAdapter()
         {
             var searchList = RecentSitesStore.SearchList(ViewModel?.FormModeId);
-            _rvHistory.SetAdapter(new ResultsRecyclerViewAdapter(Activity, searchList, OnItemClickHistory, Resource.Layout.HistoryQueryItem));
+            _rvHistory.SetAdapter(new ResultsRecyclerViewAdapter(Activity, searchList, OnItemClickHistory, Resource.Layout.item_history_query));
         }
 
 

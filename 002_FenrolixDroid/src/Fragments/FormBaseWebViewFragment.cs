@@ -688,7 +688,7 @@ namespace Fenrolix.Droid.Fragments
                 if (_leftSiteId.Equals(s.Id) || _rightSiteId.Equals(s.Id))
                     s.IsVisited = true;
             });
-            _leftSitesRecyclerView.SetAdapter(new ResultsRecyclerViewAdapter(Activity, list, OnLeftSearchSiteClicked, Resource.Layout.row_recent_sites_left));
+            _leftSitesRecyclerView.SetAdapter(new ResultsRecyclerViewAdapter(Activity, list, OnLeftSearchSiteClicked, Resource.Layout.item_search_sites));
         }
 
         private void OnLeftSearchSiteClicked(int id, bool isVisited, int formHash)
@@ -712,7 +712,7 @@ namespace Fenrolix.Droid.Fragments
                 if (_leftSiteId.Equals(s.Id) || _rightSiteId.Equals(s.Id))
                     s.IsVisited = true;
             });
-            _rightSitesRecyclerView.SetAdapter(new ResultsRecyclerViewAdapter(Activity, list, OnRightSearchSiteClicked, Resource.Layout.row_recent_sites_left));
+            _rightSitesRecyclerView.SetAdapter(new ResultsRecyclerViewAdapter(Activity, list, OnRightSearchSiteClicked, Resource.Layout.item_search_sites));
         }
 
         private void OnRightSearchSiteClicked(int id, bool isVisited, int formHash)

@@ -19,7 +19,7 @@ namespace Fenrolix.Droid.Fragments
     /// The fragment is shown in the main content placeholder while StartViewModel is presented. The
     /// final true adds it to the back stack.
     /// </summary>
-    [MvxFragmentPresentation(typeof(StartViewModel), Resource.Id.r_placeholder_main_content, true)]
+    [MvxFragmentPresentation(typeof(StartViewModel), Resource.Id.content_frame, true)]
     public class FormCarFragment : FormCarLocationFragment
     {
         private string[] _carTypes;

@@ -21,7 +21,7 @@ namespace Fenrolix.Droid.Fragments
     /// from a title array kept in a field, and the item-selected handlers index that same array by
     /// position, so an array and its adapter must always be replaced together.
     /// </summary>
-    [MvxFragmentPresentation(typeof(StartViewModel), Resource.Id.fragment_form_cruise_container, true)]
+    [MvxFragmentPresentation(typeof(StartViewModel), Resource.Id.content_frame, true)]
     public class FormCruiseFragment : FormBaseWebViewFragment
     {
 
