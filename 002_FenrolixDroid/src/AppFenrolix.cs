@@ -1,13 +1,16 @@
+using Android.App;
 using Android.Content.PM;
 using Android.Content.Res;
+using MvvmCross.Droid.Support.V7.AppCompat;
 
 namespace Fenrolix.Droid
 {
     /// <summary>
     /// App-wide state shared by the activity, the fragments and the helpers for the life of the
-    /// process.
+    /// process. As the Application it registers the MvvmCross Setup.
     /// </summary>
-    public static class AppFenrolix
+    [Application]
+    public class AppFenrolix : MvxAppCompatApplication<Setup, App>
     {
         /// <summary>
         /// The two web views on screen (left and right pane) are always kept.

@@ -1,6 +1,6 @@
 // Stand-in for FFImageLoading (Xamarin.FFImageLoading), part of the device stand-in (stubs/Android): no registry here
 // serves it. The image service, its load task and the image view it loads into, with only the members the app's code
-// uses.
+// uses. Nothing is downloaded: the image view keeps the URL it was given.
 using System.Threading.Tasks;
 using Android.Content;
 using Android.Util;
@@ -14,18 +14,25 @@ namespace FFImageLoading
     {
         public static ImageService Instance { get; } = new ImageService();
 
-        public TaskParameter LoadUrl(string url) => new TaskParameter();
+        public TaskParameter LoadUrl(string url) => new TaskParameter { Url = url };
     }
 
     public static class TaskParameterExtensions
     {
-        public static Task IntoAsync(this TaskParameter parameters, ImageViewAsync imageView) => Task.CompletedTask;
+        public static Task IntoAsync(this TaskParameter parameters, ImageViewAsync imageView)
+        {
+            if (imageView != null) imageView.Source = parameters.Url;
+            return Task.CompletedTask;
+        }
     }
 }
 
 namespace FFImageLoading.Work
 {
-    public class TaskParameter { }
+    public class TaskParameter
+    {
+        internal string Url { get; set; }
+    }
 }
 
 namespace FFImageLoading.Views

@@ -1,8 +1,10 @@
 // Stand-in for Android.Graphics, Android.Graphics.Drawables, Android.Animation, Android.Text, Android.Text.Format and
 // Android.Util (Mono.Android), part of the device stand-in (stubs/Android): no registry here serves Mono.Android.
-// Only what the app's code uses.
+// Only what the app's code uses; Html gives the text of its markup and the length filter cuts text.
 using System;
 using System.Globalization;
+using System.Net;
+using System.Text.RegularExpressions;
 using Android.Content;
 using Java.Lang;
 
@@ -75,17 +77,42 @@ namespace Android.Text
         ICharSequence FilterFormatted(ICharSequence source, int start, int end, ISpanned dest, int dstart, int dend);
     }
 
+    /// <summary>Keeps at most max characters.</summary>
     public class InputFilterLengthFilter : Java.Lang.Object, IInputFilter
     {
-        public InputFilterLengthFilter(int max) { }
+        private readonly int _max;
 
-        public ICharSequence FilterFormatted(ICharSequence source, int start, int end, ISpanned dest, int dstart, int dend) => null;
+        public InputFilterLengthFilter(int max) { _max = max; }
+
+        public ICharSequence FilterFormatted(ICharSequence source, int start, int end, ISpanned dest, int dstart, int dend)
+        {
+            var keep = _max - ((dest?.ToString().Length ?? 0) - (dend - dstart));
+            if (keep <= 0) return new SpannedString("");
+            if (keep >= end - start) return null;
+            return new SpannedString(source.ToString().Substring(start, keep));
+        }
     }
 
+    /// <summary>HTML turned into its text (tags dropped, line breaks kept, entities decoded); styles are not kept.</summary>
     public class Html : Java.Lang.Object
     {
-        public static ISpanned FromHtml(string source) => null;
-        public static ISpanned FromHtml(string source, FromHtmlOptions flags) => null;
+        public static ISpanned FromHtml(string source) => FromHtml(source, FromHtmlOptions.ModeLegacy);
+
+        public static ISpanned FromHtml(string source, FromHtmlOptions flags)
+        {
+            var text = Regex.Replace(source ?? "", @"<br\s*/?>", "\n", RegexOptions.IgnoreCase);
+            return new SpannedString(WebUtility.HtmlDecode(Regex.Replace(text, "<[^>]*>", "")));
+        }
+    }
+
+    /// <summary>Text without markup.</summary>
+    internal sealed class SpannedString : Java.Lang.Object, ISpanned
+    {
+        private readonly string _text;
+
+        public SpannedString(string text) { _text = text; }
+
+        public override string ToString() => _text;
     }
 
     public class TextChangedEventArgs : EventArgs { }
@@ -95,7 +122,8 @@ namespace Android.Text.Format
 {
     public class DateFormat : Java.Lang.Object
     {
-        public static Java.Text.DateFormat GetLongDateFormat(Context context) => null;
+        /// <summary>The device's long date format.</summary>
+        public static Java.Text.DateFormat GetLongDateFormat(Context context) => Java.Text.DateFormat.GetDateInstance(Java.Text.DateFormat.Long);
     }
 }
 

@@ -90,53 +90,96 @@ namespace Java.Lang
         private static readonly Runtime Current = new Runtime();
         private Runtime() { }
         public static Runtime GetRuntime() => Current;
-        public long TotalMemory() => 0;
-        public long MaxMemory() => 0;
+        public long TotalMemory() => System.GC.GetTotalMemory(false);
+        public long MaxMemory() => System.GC.GetGCMemoryInfo().TotalAvailableMemoryBytes;
     }
 }
 
 namespace Java.Util
 {
+    /// <summary>The device's locale: the machine's culture, or en-US when the machine has none.</summary>
     public sealed class Locale : Java.Lang.Object
     {
-        public static Locale Default { get; internal set; }
+        private static Locale _default;
+
+        public static Locale Default
+        {
+            get
+            {
+                if (_default != null) return _default;
+                var culture = System.Globalization.CultureInfo.CurrentCulture;
+                if (culture.Equals(System.Globalization.CultureInfo.InvariantCulture) || culture.Name.Length == 0) culture = new System.Globalization.CultureInfo("en-US");
+                var region = culture.IsNeutralCulture ? null : new System.Globalization.RegionInfo(culture.Name);
+                return _default = new Locale { Language = culture.TwoLetterISOLanguageName, Country = region?.TwoLetterISORegionName ?? "", Culture = culture };
+            }
+            set => _default = value;
+        }
+
         public string Language { get; internal set; }
         public string Country { get; internal set; }
+        internal System.Globalization.CultureInfo Culture { get; set; }
     }
 
+    /// <summary>The device's time zone: the machine's.</summary>
     public class TimeZone : Java.Lang.Object
     {
-        public static TimeZone Default { get; internal set; }
+        public static TimeZone Default { get; } = new TimeZone { ID = TimeZoneInfo.Local.Id };
         public string ID { get; internal set; }
     }
 
     public class Date : Java.Lang.Object
     {
-        public Date(long date) { }
+        public Date(long date) { Time = date; }
+        public long Time { get; }
     }
 }
 
 namespace Java.Text
 {
+    /// <summary>Formats dates in the device's locale and time zone.</summary>
     public abstract class DateFormat : Java.Lang.Object
     {
-        public string Format(Java.Util.Date date) => null;
+        public const int Long = 1;
+        public const int Medium = 2;
+        public const int Short = 3;
+
+        public static DateFormat GetDateInstance(int style) => new Instance(style);
+
+        public string Format(Java.Util.Date date)
+        {
+            var culture = Java.Util.Locale.Default.Culture;
+            var time = TimeZoneInfo.ConvertTime(DateTimeOffset.FromUnixTimeMilliseconds(date.Time), TimeZoneInfo.Local).DateTime;
+            var pattern = Style == Long ? "MMMM d, yyyy" : Style == Medium ? "MMM d, yyyy" : culture.DateTimeFormat.ShortDatePattern;
+            return time.ToString(pattern, culture);
+        }
+
+        protected abstract int Style { get; }
+
+        private sealed class Instance : DateFormat
+        {
+            public Instance(int style) { Style = style; }
+            protected override int Style { get; }
+        }
     }
 }
 
 namespace Java.IO
 {
-    public abstract class Reader : Java.Lang.Object { }
+    public abstract class Reader : Java.Lang.Object
+    {
+        internal System.IO.TextReader Text { get; set; }
+    }
 
     public class FileReader : Reader
     {
-        public FileReader(string fileName) { }
+        public FileReader(string fileName) { Text = new System.IO.StreamReader(fileName); }
     }
 
     public class BufferedReader : Reader
     {
-        public BufferedReader(Reader @in) { }
-        public string ReadLine() => null;
+        public BufferedReader(Reader @in) { Text = @in.Text; }
+        public string ReadLine() => Text.ReadLine();
+        protected override void Dispose(bool disposing) { if (disposing) Text?.Dispose(); }
     }
 }
 

@@ -2,30 +2,38 @@
 // Mono.Android. Bundles, the build description, the uptime clock and AsyncTask, with only the members the app's
 // code uses.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Android.Runtime;
 
 namespace Android.OS
 {
     public class Bundle : Java.Lang.Object
     {
-        public bool ContainsKey(string key) => false;
+        private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
+
+        public bool ContainsKey(string key) => _values.ContainsKey(key);
+        internal void Put(string key, object value) => _values[key] = value;
+        internal object Get(string key) => _values.TryGetValue(key, out var value) ? value : null;
+        public override string ToString() => "Bundle[{" + string.Join(", ", _values.Select(v => v.Key + "=" + v.Value)) + "}]";
     }
 
     public sealed class PersistableBundle : Java.Lang.Object { }
 
     public interface IBinder : IJavaObject { }
 
+    /// <summary>The device's description (settable by the host).</summary>
     public static class Build
     {
-        public static string Brand { get; internal set; }
-        public static string Manufacturer { get; internal set; }
-        public static string Model { get; internal set; }
+        public static string Brand { get; set; } = "google";
+        public static string Manufacturer { get; set; } = "Google";
+        public static string Model { get; set; } = "Pixel 6";
 
         public static class VERSION
         {
-            public static string Release { get; internal set; }
-            public static string Sdk { get; internal set; }
-            public static BuildVersionCodes SdkInt { get; internal set; }
+            public static string Release { get; set; } = "13";
+            public static string Sdk => ((int)SdkInt).ToString();
+            public static BuildVersionCodes SdkInt { get; set; } = (BuildVersionCodes)33;
         }
     }
 
@@ -38,7 +46,7 @@ namespace Android.OS
 
     public static class SystemClock
     {
-        public static long UptimeMillis() => 0;
+        public static long UptimeMillis() => Environment.TickCount64;
     }
 
     /// <summary>Work run off the UI thread whose result is handed back on the UI thread.</summary>

@@ -172,6 +172,8 @@ namespace MvvmCross.Navigation
 {
     public interface IMvxNavigationService
     {
+        Task Navigate(Type viewModelType);
+
         Task Navigate<TViewModel>() where TViewModel : IMvxViewModel;
 
         Task Navigate<TViewModel, TParameter>(TParameter parameter) where TViewModel : IMvxViewModel<TParameter>;
@@ -184,6 +186,8 @@ namespace MvvmCross.Navigation
     /// </summary>
     public class MvxNavigationService : IMvxNavigationService
     {
+        public Task Navigate(Type viewModelType) => Show((IMvxViewModel)Mvx.IoCConstruct(viewModelType));
+
         public Task Navigate<TViewModel>() where TViewModel : IMvxViewModel =>
             Show((IMvxViewModel)Mvx.IoCConstruct(typeof(TViewModel)));
 
