@@ -298,7 +298,7 @@ namespace Fenrolix.Services.DataStore.SiteStores
         public static async Task<SiteSettings> GetSiteById(int id)
         {
             return (await Db.Connection.Table<SiteSettings>()
-                    .Where(s => s.Id.Equals(id)).ToListAsync())?.FirstOrDefault();
+                    .Where(s => s.Id.Equals(id)).ToListAsync().ConfigureAwait(false))?.FirstOrDefault();
         }
     }
 }
