@@ -1,0 +1,241 @@
+// The host of the device stand-in (stubs/Android), in place of the phone's launcher, screen and touch
+// panel: starts the app as Android does (Device.Boot: the Application, then the MainLauncher activity),
+// prints the screen as text and takes the user's touches as commands typed on standard input.
+using System.Text;
+using Android.App;
+using Android.Content;
+using Android.Support.V7.Widget;
+using Android.Views;
+using Android.Widget;
+
+namespace Fenrolix.Host
+{
+    internal static class Program
+    {
+        private const string Help = @"Commands (one per line; the screen is printed after each):
+  tap <id|text> [n]    tap the visible view with that id name or text, the n-th (from 0) of several;
+                       in a dialog, its button's text
+  type <id> <text>     type text into a field (replaces its text)
+  pick <id> <n>        pick item n (from 0) of a spinner, list, auto-complete drop-down or recycler view
+  back                 the Back key
+  swipe left|right     swipe across the screen
+  notification <n>     open notification n
+  broadcast <action>   send a broadcast with that action
+  screen               print the screen again
+  help                 this text
+  quit                 leave";
+
+        /// <summary>A user's touches on different views come no faster than this (the app throttles some: the
+        /// menu's 750 ms); the same touch repeated comes at once (the logo's five taps within 3 s).</summary>
+        private const int Pace = 1000;
+
+        /// <summary>How long the UI thread may stay busy before the app counts as not responding.</summary>
+        private const int NotResponding = 15000;
+
+        private static int _toasts, _outside, _errors;
+
+        private static void Main()
+        {
+            Console.WriteLine("Starting the app (help lists the commands)");
+            Answer(() => Device.Boot(), 30000);
+            Print();
+            string line, previous = null;
+            while ((line = Console.ReadLine()) != null)
+            {
+                line = line.Trim();
+                if (line.Length == 0)
+                    continue;
+                Console.WriteLine("> " + line);
+                if (line == "quit")
+                    break;
+                var started = Environment.TickCount64;
+                try
+                {
+                    var shown = false;
+                    Answer(() => Device.Run(() => shown = Execute(line)), NotResponding);
+                    if (!shown)
+                        continue;
+                }
+                catch (Refused e)
+                {
+                    Console.WriteLine("! " + e.Message);
+                    continue;
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("! " + e);
+                }
+                Device.WaitIdle();
+                if (line != previous)
+                    Thread.Sleep((int)Math.Max(0, Pace - (Environment.TickCount64 - started)));
+                previous = line;
+                Print();
+            }
+        }
+
+        /// <summary>Waits for work that needs the UI thread; if it stays blocked, the app is not responding and the host stops.</summary>
+        private static void Answer(Action work, int timeoutMs)
+        {
+            var task = Task.Run(work);
+            if (!((IAsyncResult)task).AsyncWaitHandle.WaitOne(timeoutMs))
+            {
+                Console.WriteLine($"! the app is not responding: its UI thread has been blocked for {timeoutMs / 1000} s");
+                Environment.Exit(1);
+            }
+            task.GetAwaiter().GetResult();
+        }
+
+        /// <summary>Runs a command on the UI thread; false when there is nothing new to print.</summary>
+        private static bool Execute(string line)
+        {
+            var parts = line.Split(' ', 2, StringSplitOptions.TrimEntries);
+            var arg = parts.Length > 1 ? parts[1] : "";
+            switch (parts[0])
+            {
+                case "tap":
+                    var dialog = TopDialog();
+                    if (dialog != null && dialog.ButtonTexts.Any(b => string.Equals(b, arg, StringComparison.OrdinalIgnoreCase)))
+                        dialog.PerformButton(arg);
+                    else
+                        ViewDump.Tap(Find(arg));
+                    return true;
+                case "type":
+                    var typed = arg.Split(' ', 2);
+                    var field = Find(typed[0]) as TextView ?? throw new Refused(typed[0] + " takes no text");
+                    field.RequestFocus();
+                    field.Text = typed.Length > 1 ? typed[1] : "";
+                    return true;
+                case "pick":
+                    var picked = arg.Split(' ');
+                    Pick(Find(picked[0]), picked.Length > 1 && int.TryParse(picked[1], out var n) ? n : -1);
+                    return true;
+                case "back":
+                    Device.Back();
+                    return true;
+                case "swipe":
+                    Swipe(arg == "right");
+                    return true;
+                case "notification":
+                    lock (Device.Notifications)
+                        if (!int.TryParse(arg, out n) || n < 0 || n >= Device.Notifications.Count)
+                            throw new Refused("no notification " + arg);
+                    Device.OpenNotification(n);
+                    return true;
+                case "broadcast":
+                    Device.SendBroadcast(new Intent(arg));
+                    return true;
+                case "screen":
+                    return true;
+                default:
+                    Console.WriteLine(Help);
+                    return false;
+            }
+        }
+
+        private static void Pick(View view, int n)
+        {
+            var (count, pick) = view switch
+            {
+                AutoCompleteTextView auto => (auto.IsPopupShowing ? Count(auto.Adapter) : 0, () => auto.PerformCompletion(n)),
+                Spinner spinner => (Count(spinner.Adapter), () => spinner.PerformItemClick(n)),
+                AdapterView list => (int.MaxValue, () => list.PerformItemClick(n)),
+                RecyclerView recycler => (recycler.ChildCount, () => recycler.GetChildAt(n).PerformClick()),
+                _ => (0, (Action)null),
+            };
+            if (n < 0 || n >= count)
+                throw new Refused($"no item {n} to pick in {Device.ResourceName(view.Id)}");
+            pick();
+        }
+
+        private static int Count(IAdapter adapter) => (adapter as BaseAdapter)?.Count ?? 0;
+
+        /// <summary>A quick move across most of the screen's width.</summary>
+        private static void Swipe(bool toRight)
+        {
+            var top = Device.Top ?? throw new Refused("the app is closed");
+            float from = Device.ScreenWidth * (toRight ? 0.1f : 0.9f), to = Device.ScreenWidth * (toRight ? 0.9f : 0.1f), y = Device.ScreenHeight / 2f;
+            var time = Environment.TickCount64;
+            top.DispatchTouchEvent(MotionEvent.Obtain(time, time, MotionEventActions.Down, from, y, 0));
+            top.DispatchTouchEvent(MotionEvent.Obtain(time, time, MotionEventActions.Up, to, y, 0));
+        }
+
+        private static Dialog TopDialog()
+        {
+            lock (Device.Dialogs)
+                return Device.Dialogs.LastOrDefault();
+        }
+
+        /// <summary>The visible view with that id name, else with that text, in the topmost window; "name n" is
+        /// the n-th (from 0) of several.</summary>
+        private static View Find(string name)
+        {
+            var dialog = TopDialog();
+            var views = Visible(dialog == null ? Device.Top?.ContentView : dialog.ContentView).ToList();
+            var space = name.LastIndexOf(' ');
+            var nth = -1;
+            var numbered = space > 0 && int.TryParse(name[(space + 1)..], out nth) && nth >= 0;
+            foreach (var (key, index) in numbered ? new[] { (name, 0), (name[..space], nth) } : new[] { (name, 0) })
+            {
+                var found = views.Where(v => v.Id != View.NoId && Device.ResourceName("id", v.Id) == key).ToList();
+                if (found.Count == 0)
+                    found = views.Where(v => v is TextView t && string.Equals(t.Text, key, StringComparison.OrdinalIgnoreCase)).ToList();
+                if (index < found.Count)
+                    return found[index];
+            }
+            throw new Refused("no visible view " + name);
+        }
+
+        private static IEnumerable<View> Visible(View view)
+        {
+            if (view == null || view.Visibility != ViewStates.Visible)
+                yield break;
+            yield return view;
+            if (view is ViewGroup group)
+                for (var i = 0; i < group.ChildCount; i++)
+                    foreach (var child in Visible(group.GetChildAt(i)))
+                        yield return child;
+        }
+
+        /// <summary>The top activity, the showing dialogs, and what came up since the last print.</summary>
+        private static void Print()
+        {
+            var screen = new StringBuilder();
+            Answer(() => Device.Run(() => Screen(screen)), NotResponding);
+            Console.Write(screen);
+        }
+
+        private static void Screen(StringBuilder screen)
+        {
+            var top = Device.Top;
+            screen.AppendLine("== " + (top == null ? "(the app is closed)" : top.GetType().Name));
+            if (top != null)
+                screen.Append(ViewDump.Text(top.ContentView));
+            foreach (var dialog in Device.Dialogs.ToList())
+            {
+                screen.AppendLine(string.Join(": ", new[] { "-- dialog", dialog.Title, (dialog as AlertDialog)?.Message }.Where(t => !string.IsNullOrEmpty(t))));
+                if (dialog.ContentView != null)
+                    foreach (var view in ViewDump.Text(dialog.ContentView).Split('\n', StringSplitOptions.RemoveEmptyEntries))
+                        screen.AppendLine("   " + view);
+                if (dialog.ButtonTexts.Count > 0)
+                    screen.AppendLine("   buttons: " + string.Join(" | ", dialog.ButtonTexts));
+            }
+            lock (Device.Toasts)
+                for (; _toasts < Device.Toasts.Count; _toasts++)
+                    screen.AppendLine("toast: " + Device.Toasts[_toasts]);
+            lock (Device.Notifications)
+                for (var i = 0; i < Device.Notifications.Count; i++)
+                    screen.AppendLine($"notification {i}: {Device.Notifications[i].Title}: {Device.Notifications[i].Text}");
+            lock (Device.Outside)
+                for (; _outside < Device.Outside.Count; _outside++)
+                    screen.AppendLine("leaves the app: " + Describe(Device.Outside[_outside]));
+            lock (Device.Errors)
+                for (; _errors < Device.Errors.Count; _errors++)
+                    screen.AppendLine("error: " + Device.Errors[_errors]);
+        }
+
+        private static string Describe(Intent intent) => string.Join(" ", new[] { intent.Action, intent.Data?.ToString(), intent.Type }.Where(s => !string.IsNullOrEmpty(s)));
+
+        /// <summary>A command the screen does not allow (no such view, nothing to pick).</summary>
+        private sealed class Refused(string message) : Exception(message);
+    }
+}
