@@ -48,20 +48,23 @@ namespace Android.App
         /// <summary>Starts the UI thread, creates the application and starts the launcher activity.</summary>
         public static void Boot()
         {
-            if (_ui != null) return;
             // The app's files folder (Personal) exists on a device from install on.
             Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create);
-            var ready = new ManualResetEventSlim();
-            _ui = new Thread(() =>
+            if (_ui == null)
             {
-                var context = new UiSynchronizationContext();
-                SynchronizationContext.SetSynchronizationContext(context);
-                Application.SynchronizationContext = context;
-                ready.Set();
-                Loop();
-            }) { IsBackground = true, Name = "main" };
-            _ui.Start();
-            ready.Wait();
+                var ready = new ManualResetEventSlim();
+                _ui = new Thread(() =>
+                {
+                    var context = new UiSynchronizationContext();
+                    SynchronizationContext.SetSynchronizationContext(context);
+                    Application.SynchronizationContext = context;
+                    ready.Set();
+                    Loop();
+                }) { IsBackground = true, Name = "main" };
+                _ui.Start();
+                ready.Wait();
+            }
+            if (Application != null) return;
             Run(() =>
             {
                 var type = App.GetTypes().FirstOrDefault(t => typeof(Application).IsAssignableFrom(t) && t.GetCustomAttributes(typeof(ApplicationAttribute), false).Length > 0);
@@ -73,6 +76,23 @@ namespace Android.App
                 if (launcher != null) StartActivity(app, new Intent(app, launcher));
             });
             WaitIdle();
+        }
+
+        /// <summary>The app's process dies: its activities, dialogs, services and MvvmCross setup are gone and
+        /// what the screen showed is cleared; the next Boot starts it anew.</summary>
+        public static void Kill()
+        {
+            if (Application == null) return;
+            Run(() =>
+            {
+                lock (Activities) Activities.Clear();
+                lock (Dialogs) Dialogs.Clear();
+                Services.Clear();
+                foreach (var list in new System.Collections.IList[] { Toasts, Notifications, Outside, Errors })
+                    lock (list) list.Clear();
+                Application = null;
+                MvvmCross.Core.MvxSetup.Reset();
+            });
         }
 
         public static void Post(Action action) => PostDelayed(action, 0);

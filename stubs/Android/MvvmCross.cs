@@ -41,6 +41,9 @@ namespace MvvmCross.Core
 
         public static MvxSetup Instance { get; private set; }
 
+        /// <summary>The process is gone: the next EnsureInitialized runs the setup again.</summary>
+        internal static void Reset() => Instance = null;
+
         public static void RegisterSetupType<TMvxSetup>() where TMvxSetup : MvxSetup, new() => _factory = () => new TMvxSetup();
 
         /// <summary>

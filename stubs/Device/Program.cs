@@ -10,7 +10,7 @@ using Android.Widget;
 
 namespace Fenrolix.Host
 {
-    internal static class Program
+    public static class Program
     {
         private const string Help = @"Commands (one per line; the screen is printed after each):
   tap <id|text> [n]    tap the visible view with that id name or text, the n-th (from 0) of several;
@@ -33,55 +33,68 @@ namespace Fenrolix.Host
         private const int NotResponding = 15000;
 
         private static int _toasts, _outside, _errors;
+        private static string _previous;
 
         private static void Main()
         {
             Console.WriteLine("Starting the app (help lists the commands)");
-            Answer(() => Device.Boot(), 30000);
-            Print();
-            string line, previous = null;
-            while ((line = Console.ReadLine()) != null)
+            try
             {
-                line = line.Trim();
-                if (line.Length == 0)
-                    continue;
-                Console.WriteLine("> " + line);
-                if (line == "quit")
-                    break;
-                var started = Environment.TickCount64;
-                try
-                {
-                    var shown = false;
-                    Answer(() => Device.Run(() => shown = Execute(line)), NotResponding);
-                    if (!shown)
-                        continue;
-                }
-                catch (Refused e)
-                {
-                    Console.WriteLine("! " + e.Message);
-                    continue;
-                }
-                catch (Exception e)
-                {
-                    Console.WriteLine("! " + e);
-                }
-                Device.WaitIdle();
-                if (line != previous)
-                    Thread.Sleep((int)Math.Max(0, Pace - (Environment.TickCount64 - started)));
-                previous = line;
-                Print();
+                Console.Write(Start());
+                string line;
+                while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+                    if (line.Trim().Length > 0)
+                        Console.Write("> " + line.Trim() + Environment.NewLine + Do(line.Trim()));
+            }
+            catch (TimeoutException e)
+            {
+                Console.WriteLine("! " + e.Message);
+                Environment.Exit(1);
             }
         }
 
-        /// <summary>Waits for work that needs the UI thread; if it stays blocked, the app is not responding and the host stops.</summary>
+        /// <summary>Starts the app as a new process of it (Device.Boot) and gives the screen.</summary>
+        public static string Start()
+        {
+            Device.Kill();
+            _toasts = _outside = _errors = 0;
+            _previous = null;
+            Answer(() => Device.Boot(), 30000);
+            return Print();
+        }
+
+        /// <summary>Runs one command and gives the screen after it, or why the screen refused it.</summary>
+        public static string Do(string line)
+        {
+            var started = Environment.TickCount64;
+            try
+            {
+                var shown = false;
+                Answer(() => Device.Run(() => shown = Execute(line)), NotResponding);
+                if (!shown)
+                    return Help + Environment.NewLine;
+            }
+            catch (Refused e)
+            {
+                return "! " + e.Message + Environment.NewLine;
+            }
+            catch (Exception e) when (e is not TimeoutException)
+            {
+                return "! " + e + Environment.NewLine;
+            }
+            Device.WaitIdle();
+            if (line != _previous)
+                Thread.Sleep((int)Math.Max(0, Pace - (Environment.TickCount64 - started)));
+            _previous = line;
+            return Print();
+        }
+
+        /// <summary>Waits for work that needs the UI thread; if it stays blocked, the app is not responding and it throws.</summary>
         private static void Answer(Action work, int timeoutMs)
         {
             var task = Task.Run(work);
             if (!((IAsyncResult)task).AsyncWaitHandle.WaitOne(timeoutMs))
-            {
-                Console.WriteLine($"! the app is not responding: its UI thread has been blocked for {timeoutMs / 1000} s");
-                Environment.Exit(1);
-            }
+                throw new TimeoutException($"the app is not responding: its UI thread has been blocked for {timeoutMs / 1000} s");
             task.GetAwaiter().GetResult();
         }
 
@@ -127,7 +140,6 @@ namespace Fenrolix.Host
                 case "screen":
                     return true;
                 default:
-                    Console.WriteLine(Help);
                     return false;
             }
         }
@@ -197,11 +209,11 @@ namespace Fenrolix.Host
         }
 
         /// <summary>The top activity, the showing dialogs, and what came up since the last print.</summary>
-        private static void Print()
+        private static string Print()
         {
             var screen = new StringBuilder();
             Answer(() => Device.Run(() => Screen(screen)), NotResponding);
-            Console.Write(screen);
+            return screen.ToString();
         }
 
         private static void Screen(StringBuilder screen)

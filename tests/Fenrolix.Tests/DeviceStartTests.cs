@@ -1,54 +1,23 @@
-using Android.App;
-using Android.Views;
-using MvvmCross;
-using MvvmCross.Base;
+using static Fenrolix.Host.Program;
 
 namespace Fenrolix.Tests;
 
 /// <summary>
-/// The app started as the device host starts it (Device.Boot); afterwards it is closed and the core's
-/// main thread is the caller's again, as the other tests expect.
+/// The app on the device stand-in, started and touched as the device host does it.
 /// </summary>
-public sealed class DeviceStartTests : IDisposable
+public class DeviceStartTests
 {
     [Fact]
     public void TheAppStartsToTheHomeScreenWithTheFiveProductsAndTheMenu()
     {
-        TestPlatform.Reset();
+        var home = TestPlatform.StartApp();
+        var menu = Do("tap l_slide_menu_icon");
 
-        Device.Boot();
-        var screen = "";
-        for (var i = 0; i < 100 && !screen.Contains("btn_ussd"); i++)
-        {
-            Device.WaitIdle();
-            Device.Run(() => screen = ViewDump.Text(Device.Top.ContentView));
-        }
-        var menu = "";
-        Device.Run(() => ViewDump.Tap(Device.Top.FindViewById(Device.ResourceId("id", "l_slide_menu_icon"))));
-        Device.WaitIdle();
-        Device.Run(() => menu = ViewDump.Text(Device.Top.ContentView));
-
-        Assert.Equal("MainActivity", Device.Top.GetType().Name);
+        Assert.StartsWith("== MainActivity", home);
         foreach (var product in new[] { "btn_profit", "btn_ttb", "btn_cfd", "btn_dtf", "btn_ussd" })
-            Assert.Contains(product, screen);
+            Assert.Contains(product, home);
         foreach (var item in new[] { "Home", "FAQ", "User agreement", "Privacy policy", "Send feedback", "Rate this app", "About", "Settings", "Skins" })
             Assert.Contains($"\"{item}\"", menu);
-        Assert.Empty(Device.Errors);
-    }
-
-    public void Dispose()
-    {
-        Device.Run(() => Device.Top?.FinishAffinity());
-        Device.WaitIdle();
-        Mvx.RegisterSingleton<IMvxMainThreadDispatcher>(new CallersThread());
-    }
-
-    private sealed class CallersThread : IMvxMainThreadDispatcher
-    {
-        public bool RequestMainThreadAction(Action action, bool maskExceptions = true)
-        {
-            action();
-            return true;
-        }
+        Assert.DoesNotContain("error:", home + menu);
     }
 }

@@ -9,7 +9,9 @@ using Fenrolix.Services;
 using Fenrolix.Services.DataStore;
 using Fenrolix.Services.DataStore.StartSettingsStore;
 using Fenrolix.ViewModels.Home;
+using Fenrolix.Host;
 using MvvmCross;
+using MvvmCross.Base;
 using MvvmCross.ViewModels;
 using MvvmCross.Views;
 using SQLite;
@@ -55,9 +57,19 @@ public static class TestPlatform
         Mvx.RegisterSingleton<IDeviceHelper>(new TestDeviceHelper());
         Mvx.RegisterSingleton<IUserInteraction>(UserInteraction);
         Mvx.RegisterSingleton<IMvxViewPresenter>(Presenter);
+        Mvx.RegisterSingleton<IMvxMainThreadDispatcher>(new CallersThread());
         Db.SetConnection(sqLite.GetAsyncConnection());
         foreach (var store in BaseStartSettingsStore.All)
             store.IsPrepared = false;
+    }
+
+    /// <summary>
+    /// The app on a fresh install, started as the device host starts it; gives its screen.
+    /// </summary>
+    public static string StartApp()
+    {
+        Reset();
+        return Program.Start();
     }
 
     /// <summary>
@@ -112,6 +124,15 @@ public static class TestPlatform
         Environment.SetEnvironmentVariable("FENROLIX_API_HOST", server.Url);
         Environment.SetEnvironmentVariable("FENROLIX_GEO_HOST", server.Url);
         return server;
+    }
+}
+
+public class CallersThread : IMvxMainThreadDispatcher
+{
+    public bool RequestMainThreadAction(Action action, bool maskExceptions = true)
+    {
+        action();
+        return true;
     }
 }
 
