@@ -364,6 +364,7 @@ namespace Fenrolix.Droid.Adapters
             vh.Caption.Text = search.Name;
 
             vh.Container.SetTag(Resource.Id.tag_site_id, search.Id);
+            vh.Container.SetTag(Resource.Id.tag_site_is_visited, false);
             vh.Container.SetTag(Resource.Id.tag_site_form_hash, search.FormHash);
         }
     }

@@ -424,7 +424,7 @@ namespace Fenrolix.Droid.Fragments
 
         private bool FullScreenEnabled()
         {
-            var siteModeCount = Fenrolix.Services.DataStore.RecentSitesStore.SearchSitesFromRecentSitesStore(ViewModel?.FormModeId)?.Count;
+            var siteModeCount = Fenrolix.Services.DataStore.RecentSitesStore.SearchSiteListByFormHash(ViewModel?.CurrentFormHash ?? 0, ViewModel?.FormModeId ?? 0)?.Count;
             return siteModeCount > 1;
         }
 

@@ -64,6 +64,16 @@ namespace Fenrolix.Services.DataStore.StartSettingsStore
         /// </summary>
         public async Task UpdateSettings(bool overrideValidTill)
         {
+            // One update at a time per form: the start's update and a form's would both insert the settings row.
+            await _updating.WaitAsync();
+            try { await UpdateSettingsOnce(overrideValidTill); }
+            finally { _updating.Release(); }
+        }
+
+        private readonly System.Threading.SemaphoreSlim _updating = new System.Threading.SemaphoreSlim(1, 1);
+
+        private async Task UpdateSettingsOnce(bool overrideValidTill)
+        {
             Error = null;
             var stored = await Db.Connection.Table<StartSettings>().Where(s => s.FormMode == FormModeId).FirstOrDefaultAsync();
 
