@@ -1,5 +1,4 @@
 using System;
-using System.Threading;
 using Android.App;
 using Android.Content;
 using Android.OS;
@@ -25,8 +24,9 @@ namespace Fenrolix.Droid.Service
         private const string RestartServiceAction = "com.fenrolix.app.Broadcast.RestartService";
         private const string ChannelId = "fenrolix_price_alerts";
 
-        private readonly object _timerLock = new object();
-        private Timer _checkTimer;
+        private readonly Handler _handler = new Handler(Looper.MainLooper);
+        private Action _check;
+        private long _interval;
 
         public override IBinder OnBind(Intent intent)
         {
@@ -51,17 +51,16 @@ namespace Fenrolix.Droid.Service
             var idQuery = intent?.GetIntExtra("idQuery", 0) ?? 0;
             if (hasNewQuery && idQuery > 0)
             {
-                ThreadPool.QueueUserWorkItem(_ => CheckNewQuery(idQuery));
+                _handler.Post(() => CheckNewQuery(idQuery));
             }
 
             // E.g. with a 10 min interval and the last check 4 min ago, the next one runs in 6 min.
-            var sinceLastCheck = NowMilliseconds() - Settings.PersistantCheckedTime;
+            var sinceLastCheck = Java.Lang.JavaSystem.CurrentTimeMillis() - Settings.PersistantCheckedTime;
             var dueTime = Math.Max(0, Math.Min(interval, interval - sinceLastCheck));
-            lock (_timerLock)
-            {
-                _checkTimer?.Dispose();
-                _checkTimer = new Timer(_ => CheckPersistentSearches(), null, dueTime, interval);
-            }
+            _interval = interval;
+            _handler.RemoveCallbacks(_check);
+            _check = CheckAndRepeat;
+            _handler.PostDelayed(_check, dueTime);
             return StartCommandResult.Sticky;
         }
 
@@ -71,13 +70,19 @@ namespace Fenrolix.Droid.Service
         /// </summary>
         public override void OnDestroy()
         {
-            lock (_timerLock)
-            {
-                _checkTimer?.Dispose();
-                _checkTimer = null;
-            }
+            _handler.RemoveCallbacks(_check);
+            _check = null;
             SendBroadcast(new Intent(RestartServiceAction));
             base.OnDestroy();
+        }
+
+        /// <summary>
+        /// The next check is posted first, so a check that stops the service takes it off again.
+        /// </summary>
+        private void CheckAndRepeat()
+        {
+            _handler.PostDelayed(_check, _interval);
+            CheckPersistentSearches();
         }
 
         private void CheckPersistentSearches()
@@ -85,7 +90,7 @@ namespace Fenrolix.Droid.Service
             try
             {
                 EnsureDatabase();
-                Settings.PersistantCheckedTime = NowMilliseconds();
+                Settings.PersistantCheckedTime = Java.Lang.JavaSystem.CurrentTimeMillis();
                 var searches = RecentSitesStore.Persistent();
                 if (searches.Count == 0)
                 {
@@ -173,11 +178,6 @@ namespace Fenrolix.Droid.Service
                 Db.SetConnection(new SqLite().GetAsyncConnection());
             }
             Db.Connection.CreateTableAsync<Search>().Wait();
-        }
-
-        private static long NowMilliseconds()
-        {
-            return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
         }
     }
 }

@@ -102,8 +102,9 @@ namespace Fenrolix.ViewModels.Form
 
         /// <summary>
         /// A saved search opened from a price-alert notification (App.IdQuery) is restored and,
-        /// unless the notification says otherwise, its site opened; posted so that the view's
-        /// handlers are attached first.
+        /// unless the notification says otherwise, its site opened; posted from a pool thread (on
+        /// the UI thread the dispatcher runs work at once) so that the view's handlers are attached
+        /// first.
         /// </summary>
         public override void ViewAppear()
         {
@@ -113,7 +114,7 @@ namespace Fenrolix.ViewModels.Form
 
             var idQuery = App.IdQuery;
             App.IdQuery = 0;
-            InvokeOnMainThread(() => OpenSavedSearch(idQuery));
+            Task.Run(() => InvokeOnMainThread(() => OpenSavedSearch(idQuery)));
         }
 
         protected override void InitFormDefaults()
