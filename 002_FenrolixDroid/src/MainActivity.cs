@@ -83,19 +83,19 @@ namespace Fenrolix.Droid
             switch (Settings.BackgroundColorId)
             {
                 case 1:
-                    theme = Resource.Style.MyTheme_Yellow;
-                    bg = Resource.Color.color_yelllow;
-                    statusBar = Resource.Color.color_yelllow;
+                    theme = Resource.Style.MyTheme_Blue;
+                    bg = Resource.Color.color_blue;
+                    statusBar = Resource.Color.color_blue;
                     break;
                 case 2:
-                    theme = Resource.Style.MyTheme_White;
-                    bg = Resource.Color.color_white;
-                    statusBar = Resource.Color.color_white;
-                    break;
-                case 3:
                     theme = Resource.Style.MyTheme_Gray;
                     bg = Resource.Color.color_gray;
                     statusBar = Resource.Color.color_gray;
+                    break;
+                case 3:
+                    theme = Resource.Style.MyTheme_DarkGray;
+                    bg = Resource.Color.color_dark_gray;
+                    statusBar = Resource.Color.color_dark_gray;
                     break;
                 default:
                     theme = Resource.Style.MyTheme;
@@ -556,7 +556,7 @@ namespace Fenrolix.Droid
         {
             if (_serviceIntent == null)
             {
-                return;
+                _serviceIntent = new Intent(this, typeof(Droid.Service.FenrolixService));
             }
             StopService(_serviceIntent);
         }

@@ -1628,6 +1628,39 @@ namespace Fenrolix.Droid {
             // aapt resource value: 0x7f0d021b
             public const int btn_question = 2131558939;
             
+            // aapt resource value: 0x7f0d0380
+            public const int btn_rate_0 = 2131559296;
+            
+            // aapt resource value: 0x7f0d0381
+            public const int btn_rate_1 = 2131559297;
+            
+            // aapt resource value: 0x7f0d0382
+            public const int btn_rate_2 = 2131559298;
+            
+            // aapt resource value: 0x7f0d0383
+            public const int btn_rate_3 = 2131559299;
+            
+            // aapt resource value: 0x7f0d0384
+            public const int btn_rate_4 = 2131559300;
+            
+            // aapt resource value: 0x7f0d0385
+            public const int btn_rate_5 = 2131559301;
+            
+            // aapt resource value: 0x7f0d0386
+            public const int btn_rate_6 = 2131559302;
+            
+            // aapt resource value: 0x7f0d0387
+            public const int btn_rate_7 = 2131559303;
+            
+            // aapt resource value: 0x7f0d0388
+            public const int btn_rate_8 = 2131559304;
+            
+            // aapt resource value: 0x7f0d0389
+            public const int btn_rate_9 = 2131559305;
+            
+            // aapt resource value: 0x7f0d038a
+            public const int btn_rate_10 = 2131559306;
+            
             // aapt resource value: 0x7f0d021c
             public const int btn_rate_it_now = 2131558940;
             
@@ -3308,10 +3341,10 @@ namespace Fenrolix.Droid {
             public const int MyTheme_Gray = 2131427329;
             
             // aapt resource value: 0x7f0b0002
-            public const int MyTheme_White = 2131427330;
+            public const int MyTheme_DarkGray = 2131427330;
             
             // aapt resource value: 0x7f0b0003
-            public const int MyTheme_Yellow = 2131427331;
+            public const int MyTheme_Blue = 2131427331;
             
             // aapt resource value: 0x7f0b0004
             public const int Theme_Custom_Dialog = 2131427332;
@@ -3393,7 +3426,7 @@ namespace Fenrolix.Droid {
             public const int color_white = 2131492867;
             
             // aapt resource value: 0x7f0c0004
-            public const int color_yelllow = 2131492868;
+            public const int color_dark_gray = 2131492868;
             
             // aapt resource value: 0x7f0c0005
             public const int fenrolix_blue = 2131492869;

@@ -172,6 +172,7 @@ namespace Fenrolix.Droid.Fragments
             {
                 SetViewPropertyVisibility(Resource.Id.txt_app_version, ViewStates.Visible);
                 SetViewPropertyVisibility(Resource.Id.txt_app_version_string, ViewStates.Visible);
+                SetViewPropertyText(Resource.Id.txt_app_version_string, new AndroidPlatformDetails().AppVersion());
             }
         }
 
