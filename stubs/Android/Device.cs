@@ -20,6 +20,7 @@ namespace Android.App
         private static Thread _ui;
         private static long _lastPost;
         private static bool _busy;
+        private static long _advanced;
 
         /// <summary>The app's assembly (the stand-in is compiled into it).</summary>
         public static Assembly App => typeof(Device).Assembly;
@@ -87,6 +88,7 @@ namespace Android.App
             {
                 lock (Activities) Activities.Clear();
                 lock (Dialogs) Dialogs.Clear();
+                lock (Gate) Queue.Clear();
                 Services.Clear();
                 foreach (var list in new System.Collections.IList[] { Toasts, Notifications, Outside, Errors })
                     lock (list) list.Clear();
@@ -101,9 +103,37 @@ namespace Android.App
         {
             lock (Gate)
             {
-                Queue.Add((Environment.TickCount64 + Math.Max(0, delayMillis), action));
+                Queue.Add((Uptime + Math.Max(0, delayMillis), action));
                 _lastPost = Environment.TickCount64;
                 Monitor.PulseAll(Gate);
+            }
+        }
+
+        /// <summary>Takes the work not yet run off the UI thread's queue.</summary>
+        public static void RemoveCallbacks(Action action)
+        {
+            lock (Gate) Queue.RemoveAll(q => q.Work == action);
+        }
+
+        /// <summary>The device's clocks: the machine's, moved on by the time the user waited (Wait).</summary>
+        public static long Uptime => Environment.TickCount64 + Interlocked.Read(ref _advanced);
+        public static long CurrentTimeMillis => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + Interlocked.Read(ref _advanced);
+
+        /// <summary>The user leaves the device for a while: its clocks move on, and what is posted to run by then
+        /// runs in its turn.</summary>
+        public static void Wait(long millis)
+        {
+            var end = Uptime + millis;
+            while (true)
+            {
+                lock (Gate)
+                {
+                    var next = Queue.Count == 0 ? end : Math.Min(end, Queue.Min(q => q.Due));
+                    if (next > Uptime) Interlocked.Add(ref _advanced, next - Uptime);
+                    Monitor.PulseAll(Gate);
+                    if (next >= end) return;
+                }
+                if (!WaitIdle()) return;
             }
         }
 
@@ -128,7 +158,7 @@ namespace Android.App
                 lock (Gate)
                 {
                     var now = Environment.TickCount64;
-                    var due = Queue.Any(q => q.Due <= now + 300);
+                    var due = Queue.Any(q => q.Due <= Uptime + 300);
                     if (!due && !_busy && now - _lastPost >= 300) return true;
                 }
                 Thread.Sleep(20);
@@ -145,7 +175,7 @@ namespace Android.App
                 {
                     while (work == null)
                     {
-                        var now = Environment.TickCount64;
+                        var now = Uptime;
                         var index = Queue.FindIndex(q => q.Due <= now);
                         if (index >= 0) { work = Queue[index].Work; Queue.RemoveAt(index); _busy = true; break; }
                         var next = Queue.Count == 0 ? -1 : (int)Math.Max(1, Queue.Min(q => q.Due) - now);
@@ -286,6 +316,14 @@ namespace Android.App
             return intent.Component;
         }
 
+        /// <summary>Whether a service of the app of that type is running (as the phone's running-services list shows).</summary>
+        public static bool ServiceRunning(Type type)
+        {
+            var running = false;
+            Run(() => running = Services.ContainsKey(type));
+            return running;
+        }
+
         public static bool StopService(Context from, Intent intent)
         {
             var type = intent?.ComponentType;
@@ -420,5 +458,7 @@ namespace Android.App
         public static string InstallerPackageName { get; set; }
         /// <summary>Runtime permissions the user has granted.</summary>
         public static HashSet<string> Permissions { get; } = new HashSet<string>();
+        /// <summary>The last location fix the device has (null: none yet).</summary>
+        public static Android.Locations.Location LastLocation { get; set; }
     }
 }

@@ -85,6 +85,12 @@ namespace Java.Lang
         public NumberFormatException(string message) : base(message) { }
     }
 
+    public sealed class JavaSystem : Object
+    {
+        /// <summary>The device's wall clock.</summary>
+        public static long CurrentTimeMillis() => Android.App.Device.CurrentTimeMillis;
+    }
+
     public class Runtime : Object
     {
         private static readonly Runtime Current = new Runtime();

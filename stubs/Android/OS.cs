@@ -1,6 +1,6 @@
 // Stand-in for Android.OS (Mono.Android), part of the device stand-in (stubs/Android): no registry here serves
-// Mono.Android. Bundles, the build description, the uptime clock and AsyncTask, with only the members the app's
-// code uses.
+// Mono.Android. Bundles, the build description, the uptime clock, the main looper's handler and AsyncTask, with only
+// the members the app's code uses.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -46,7 +46,21 @@ namespace Android.OS
 
     public static class SystemClock
     {
-        public static long UptimeMillis() => Environment.TickCount64;
+        public static long UptimeMillis() => Android.App.Device.Uptime;
+    }
+
+    public sealed class Looper : Java.Lang.Object
+    {
+        public static Looper MainLooper { get; } = new Looper();
+    }
+
+    /// <summary>Posts work to the UI thread's queue (the only looper), at once or after a delay on the uptime clock.</summary>
+    public class Handler : Java.Lang.Object
+    {
+        public Handler(Looper looper) { }
+        public bool Post(Action action) { Android.App.Device.Post(action); return true; }
+        public bool PostDelayed(Action action, long delayMillis) { Android.App.Device.PostDelayed(action, delayMillis); return true; }
+        public void RemoveCallbacks(Action action) => Android.App.Device.RemoveCallbacks(action);
     }
 
     /// <summary>Work run off the UI thread whose result is handed back on the UI thread.</summary>

@@ -73,7 +73,7 @@ namespace Android.Locations
     public class LocationManager : Java.Lang.Object
     {
         public const string PassiveProvider = "passive";
-        public Location GetLastKnownLocation(string provider) => null;
+        public Location GetLastKnownLocation(string provider) => Device.LastLocation;
     }
 
     public class Location : Java.Lang.Object

@@ -17,10 +17,15 @@ namespace Fenrolix.Host
                        in a dialog, its button's text
   type <id> <text>     type text into a field (replaces its text)
   pick <id> <n>        pick item n (from 0) of a spinner, list, auto-complete drop-down or recycler view
+  date [<id>] <yyyy-mm-dd>  set the date on the visible date picker (or the one with that id)
   back                 the Back key
   swipe left|right     swipe across the screen
   notification <n>     open notification n
-  broadcast <action>   send a broadcast with that action
+  broadcast <action> [<name>=<text> ...]
+                       send a broadcast with that action (and those string extras)
+  wait <minutes>       leave the device for that long (its clock moves on)
+  location <lat> <lng> the device's last location fix
+  location allow|deny  allow or deny the app the location permissions (phone settings)
   screen               print the screen again
   help                 this text
   quit                 leave";
@@ -35,11 +40,14 @@ namespace Fenrolix.Host
         private static int _toasts, _outside, _errors;
         private static string _previous;
 
-        private static void Main()
+        /// <summary>Commands given as arguments run before the app starts (e.g. the device's location).</summary>
+        private static void Main(string[] args)
         {
-            Console.WriteLine("Starting the app (help lists the commands)");
             try
             {
+                foreach (var command in args)
+                    Console.Write("> " + command + Environment.NewLine + Do(command));
+                Console.WriteLine("Starting the app (help lists the commands)");
                 Console.Write(Start());
                 string line;
                 while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
@@ -70,7 +78,10 @@ namespace Fenrolix.Host
             try
             {
                 var shown = false;
-                Answer(() => Device.Run(() => shown = Execute(line)), NotResponding);
+                if (line.StartsWith("wait ") && double.TryParse(line[5..], System.Globalization.CultureInfo.InvariantCulture, out var minutes) && minutes >= 0)
+                    Answer(() => { Device.Wait((long)(minutes * 60000)); shown = true; }, NotResponding);
+                else
+                    Answer(() => Device.Run(() => shown = Execute(line)), NotResponding);
                 if (!shown)
                     return Help + Environment.NewLine;
             }
@@ -122,6 +133,13 @@ namespace Fenrolix.Host
                     var picked = arg.Split(' ');
                     Pick(Find(picked[0]), picked.Length > 1 && int.TryParse(picked[1], out var n) ? n : -1);
                     return true;
+                case "date":
+                    var dated = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                    var picker = (dated.Length > 1 ? Find(dated[0]) : Visible(TopDialog()?.ContentView ?? Device.Top?.ContentView).OfType<DatePicker>().FirstOrDefault()) as DatePicker ?? throw new Refused("no visible date picker");
+                    if (dated.Length == 0 || !DateTime.TryParseExact(dated[^1], "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var day))
+                        throw new Refused("date takes a date as yyyy-mm-dd");
+                    picker.UpdateDate(day.Year, day.Month - 1, day.Day);
+                    return true;
                 case "back":
                     Device.Back();
                     return true;
@@ -135,13 +153,35 @@ namespace Fenrolix.Host
                     Device.OpenNotification(n);
                     return true;
                 case "broadcast":
-                    Device.SendBroadcast(new Intent(arg));
+                    var words = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                    var broadcast = new Intent(words.FirstOrDefault() ?? "");
+                    foreach (var extra in words.Skip(1).Select(w => w.Split('=', 2)))
+                        broadcast.PutExtra(extra[0], extra.Length > 1 ? extra[1] : "");
+                    Device.SendBroadcast(broadcast);
+                    return true;
+                case "location":
+                    Location(arg);
                     return true;
                 case "screen":
                     return true;
                 default:
                     return false;
             }
+        }
+
+        private static void Location(string arg)
+        {
+            var permissions = new[] { Android.Manifest.Permission.AccessFineLocation, Android.Manifest.Permission.AccessCoarseLocation };
+            var numbers = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (arg == "allow")
+                Device.Permissions.UnionWith(permissions);
+            else if (arg == "deny")
+                Device.Permissions.ExceptWith(permissions);
+            else if (numbers.Length == 2 && double.TryParse(numbers[0], System.Globalization.CultureInfo.InvariantCulture, out var latitude)
+                     && double.TryParse(numbers[1], System.Globalization.CultureInfo.InvariantCulture, out var longitude))
+                Device.LastLocation = new Android.Locations.Location { Latitude = latitude, Longitude = longitude };
+            else
+                throw new Refused("location takes allow, deny or a latitude and a longitude");
         }
 
         private static void Pick(View view, int n)

@@ -41,6 +41,14 @@ namespace Fenrolix.Server
 
         public string Url { get; }
 
+        /// <summary>
+        /// What was received so far on the calls that are only stored: path and body.
+        /// </summary>
+        public IReadOnlyList<JObject> Received
+        {
+            get { lock (_received) return _received.ToList(); }
+        }
+
         public void Dispose()
         {
             _listener.Close();
@@ -159,7 +167,7 @@ namespace Fenrolix.Server
 
         private JObject Store(string path, JToken body)
         {
-            _received.Add(new JObject { ["path"] = path, ["body"] = body });
+            lock (_received) _received.Add(new JObject { ["path"] = path, ["body"] = body });
             return Envelope(true, null, null, null);
         }
 
