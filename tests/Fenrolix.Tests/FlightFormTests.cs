@@ -224,6 +224,7 @@ public class FlightFormTests
         var webViews = false;
         opened.OpenWebViews = _ => webViews = true;
         opened.ViewAppear();
+        SpinWait.SpinUntil(() => idQueries.Count == 2, 10000);
 
         Assert.Equal(new[] { search.Id, 0 }, idQueries);
         Assert.Equal(0, App.IdQuery);

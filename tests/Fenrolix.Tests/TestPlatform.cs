@@ -47,7 +47,15 @@ public static class TestPlatform
         Environment.SetEnvironmentVariable("HOME", folder);
         DeveloperOptions.PRODUCTION = true;
         DeveloperOptions.DEVELOPER_MODE = false;
+        // What dies with the app's process: a test is a new one.
         App.IdQuery = 0;
+        App.TwoWindowMode = false;
+        App.DoNotOpenWebView = false;
+        App.SiteNamePersistant = null;
+        ViewModels.Form.FormViewModel.SavedStates.Clear();
+        CheckRateHelper.ShowRateDialog = null;
+        CheckRateHelper.ShowEmailDialog = null;
+        Droid.Helpers.WebViewStore.WebViewDictionary = null;
         UserInteraction.Messages.Clear();
         BaseStartSettingsStore.WasSearch.Clear();
         new App().Initialize();

@@ -35,7 +35,7 @@ namespace Fenrolix.ViewModels.Form
         /// </summary>
         public const int SitesSelectCountToRate = 3;
 
-        private static readonly Dictionary<int, string> SavedStates = new Dictionary<int, string>();
+        internal static readonly Dictionary<int, string> SavedStates = new Dictionary<int, string>();
 
         private CancellationTokenSource _tokenSource;
         private bool _cancelRequestButtonEnable;

@@ -1,0 +1,313 @@
+using static Fenrolix.Host.Program;
+
+namespace Fenrolix.Tests;
+
+/// <summary>
+/// The search jobs (J5–J16) on the device stand-in, touched as a user does through the device host.
+/// </summary>
+public class DeviceSearchTests
+{
+    /// <summary>The screen once it shows the text (a form opens after its settings come from the server).</summary>
+    private static string Until(string text, string command = "screen")
+    {
+        var screen = Do(command);
+        for (var i = 0; i < 40 && !screen.Contains(text); i++)
+        {
+            Thread.Sleep(250);
+            screen = Do("screen");
+        }
+        Has(screen, text);
+        return screen;
+    }
+
+    /// <summary>A fresh install started as a new process: the app's statics (live web views, two-pane mode) go with the old one.</summary>
+    /// <summary>A flight search JFK–LAX with its site list shown and the help overlay left.</summary>
+    private static string FlightSites()
+    {
+        TestPlatform.StartApp();
+        Until("textFlyingFrom", "tap btn_profit");
+        Do("type textFlyingFrom JFK");
+        Do("type textFlyingTo LAX");
+        return Until("tv_item", "tap btn_go");
+    }
+
+    private static string OpenSkyFare()
+    {
+        FlightSites();
+        Do("tap cb_dont_show_again");
+        var screen = Until("url=", "pick rv_settings_sites 2");
+        Do("tap containerDialogHelp");
+        return screen;
+    }
+
+    private static void Has(string screen, string text) => Assert.True(screen.Contains(text), $"no {text} on the screen:\n{screen}");
+
+    private static void NoErrors(string screen) => Assert.DoesNotContain("error:", screen);
+
+    [Fact]
+    public void J5_EachHomeButtonOpensItsForm()
+    {
+        TestPlatform.StartApp();
+        foreach (var (button, field) in new[] { ("btn_profit", "textFlyingFrom"), ("btn_ttb", "Hotel_EditText_Location"), ("btn_cfd", "fl_fcl_et_from"), ("btn_dtf", "spinner_form_cruise_destination"), ("btn_ussd", "e_picker_from") })
+        {
+            NoErrors(Until(field, "tap " + button));
+            Until("btn_ussd", "back");
+        }
+    }
+
+    [Fact]
+    public void J6_RoundTripWithPickedDatesShowsTheSitesAndOpensTheSearchUrl()
+    {
+        TestPlatform.StartApp();
+        Until("textFlyingFrom", "tap btn_profit");
+        Do("type textFlyingFrom JFK");
+        Do("type textFlyingTo LAX");
+        Do("tap lDeparture");
+        var dated = Do("date 2027-02-03");
+        Do("tap lReturn");
+        Do("date 2027-02-10");
+        var sites = Until("tv_item", "tap btn_go");
+        var web = Until("url=", "pick rv_settings_sites 2");
+
+        Has(dated, "\"February 3, 2027\"");
+        Has(sites, "\"SkyFare\"");
+        Has(web, "url=https://www.skyfare.example/flights/JFK-LAX/2027-02-03?return=2027-02-10&nonstop=false");
+    }
+
+    [Fact]
+    public void J6_MultiCityChecksTheSecondLegThenSearchesBoth()
+    {
+        TestPlatform.StartApp();
+        Until("textFlyingFrom", "tap btn_profit");
+        Do("tap InflinerFormFlight_BtnMultiCity");
+        Do("type textFlyingFrom JFK");
+        Do("type textFlyingTo LAX");
+        Do("tap InflinerFormFlight_BtnMultiCityPlus");
+        var check = Do("tap btn_go");
+        Do("tap OK");
+        Do("type form_flying_from_2_edit_text LAX");
+        Do("type form_flying_to_2_edit_text ORD");
+        Do("pick form_flying_to_2_edit_text 0");
+        var sites = Until("tv_item", "tap btn_go");
+
+        Has(check, "dialog: Second Flight From must be set");
+        Has(sites, "\"AirHopper\"");
+        Assert.DoesNotContain("\"JetCompare\"", sites);
+    }
+
+    [Fact]
+    public void FormChecksAnswerAnEmptyOrRepeatedAirportAndShowNoSites()
+    {
+        TestPlatform.StartApp();
+        Until("textFlyingFrom", "tap btn_profit");
+        Do("type textFlyingFrom");
+        var empty = Do("tap btn_go");
+        Do("tap OK");
+        Do("type textFlyingFrom JFK");
+        Do("type textFlyingTo JFK");
+        var same = Do("tap btn_go");
+
+        Has(empty, "dialog: Flight From must be set");
+        Has(same, "dialog: Flight From and To must be different");
+        Assert.DoesNotContain("rv_settings_sites", same);
+    }
+
+    [Fact]
+    public void J7_HotelSearchSendsLocationDatesAndRooms()
+    {
+        TestPlatform.StartApp();
+        Until("Hotel_EditText_Location", "tap btn_ttb");
+        Do("type Hotel_EditText_Location Paris");
+        Do("pick Hotel_EditText_Location 2");
+        Do("tap increment");
+        Do("tap SecondDateContainer");
+        Do("date 2026-12-26");
+        Until("tv_item", "tap btn_go");
+        var web = Until("url=", "pick rv_settings_sites 2");
+
+        Has(web, "url=https://www.staynest.example/hotels/Paris%2C%20FR?checkin=2026-12-21&checkout=2026-12-26&rooms=2");
+    }
+
+    [Fact]
+    public void J8_CarSearchWantsTheOtherReturnPlaceThenSearches()
+    {
+        TestPlatform.StartApp();
+        Until("fl_fcl_et_from", "tap btn_cfd");
+        Do("type fl_fcl_et_from LAX");
+        Do("tap fl_fcl_cb_return_diff_location");
+        var check = Do("tap btn_go");
+        Do("tap OK");
+        Do("type fl_fcl_et_to ORD");
+        Do("pick fl_fcl_et_to 0");
+        Do("pick sp_driver_age 1");
+        Until("tv_item", "tap btn_go");
+        var web = Until("url=", "pick rv_settings_sites 1");
+
+        Has(check, "dialog: Drop-off location must be set");
+        Has(web, "url=https://www.rentaride.example/rent?at=");
+        Has(web, "&from=2026-12-21&until=2026-12-24");
+    }
+
+    [Fact]
+    public void J9_CruiseSearchSendsThePickedSpinners()
+    {
+        TestPlatform.StartApp();
+        Until("spinner_form_cruise_destination", "tap btn_dtf");
+        Do("pick spinner_form_cruise_destination 1");
+        Do("pick spinner_form_cruise_length 1");
+        Do("pick spinner_form_cruise_departure_month 1");
+        Do("pick spinner_form_cruise_line 1");
+        Until("tv_item", "tap btn_go");
+        var web = Until("url=", "pick rv_settings_sites 2");
+
+        Has(web, "url=https://www.wavecruise.example/cruises?dest=2&len=2&month=2027-02&line=2");
+    }
+
+    [Fact]
+    public void J10_PackageTabsChangeTheFieldsAndTheSitesOffered()
+    {
+        TestPlatform.StartApp();
+        Until("e_picker_from", "tap btn_ussd");
+        Do("type e_picker_from JFK");
+        Do("type e_picker_to Paris");
+        Do("pick e_picker_to 2");
+        var flightHotel = Do("tap t_package_flight_hotel");
+        var sites = Until("tv_item", "tap btn_go");
+        var web = Until("url=", "pick rv_settings_sites 2");
+
+        Assert.DoesNotContain("spinner_car_type", flightHotel);
+        Has(sites, "\"SkyFare Packages\"");
+        Has(web, "url=https://www.tripbundle.example/packages/");
+        Has(web, "&type=1");
+    }
+
+    [Fact]
+    public void J11_TheFilterNarrowsTheSitesAndPlusAddsAnother()
+    {
+        FlightSites();
+        var filtered = Do("type edit_search sky");
+        Do("type edit_search ");
+        Do("tap cb_dont_show_again");
+        Until("url=", "pick rv_settings_sites 2");
+        Do("tap containerDialogHelp");
+        Do("tap container_bottom_menu_plus");
+        var second = Until("jetcompare", "pick rv_settings_sites 1");
+
+        Has(filtered, "\"SkyFare\"");
+        Assert.DoesNotContain("\"JetCompare\"", filtered);
+        Has(second, "left_txtWebTitle \"JetCompare\"");
+    }
+
+    [Fact]
+    public void J12_SitesSwitchByDropDownAndSwipeAndShowInTwoPanes()
+    {
+        OpenSkyFare();
+        var alone = Do("tap left_btnWebTwo");
+        Do("tap container_bottom_menu_plus");
+        Until("jetcompare", "pick rv_settings_sites 1");
+        Do("tap left_btnSitesDropDown");
+        var dropped = Do("pick left_recyclerView_sites 0");
+        var swiped = Do("swipe left");
+        var two = Do("tap left_btnWebTwo");
+
+        Assert.DoesNotContain("right_container", alone);
+        Has(dropped, "left_txtWebTitle \"SkyFare\"");
+        Has(swiped, "left_txtWebTitle \"JetCompare\"");
+        Has(two, "right_txtWebTitle");
+        Has(two, "url=https://www.skyfare.example/");
+        Has(two, "url=https://www.jetcompare.example/");
+        NoErrors(alone + dropped + swiped + two);
+    }
+
+    [Fact]
+    public void J12_TwoPanesNeedTwoSitesOfThisSearchNotOfEarlierOnes()
+    {
+        OpenSkyFare();
+        Do("tap container_bottom_menu_plus");
+        Until("jetcompare", "pick rv_settings_sites 1");
+        foreach (var _ in Enumerable.Range(0, 4))
+            Do("back");
+        Do("type textFlyingTo ORD");
+        Do("pick textFlyingTo 0");
+        Until("tv_item", "tap btn_go");
+        Do("pick rv_settings_sites 2");
+        Do("tap btn_cancel");
+        var screen = Do("tap left_btnWebTwo");
+
+        Has(screen, "JFK-ORD");
+        Assert.DoesNotContain("right_container", screen);
+        NoErrors(screen);
+    }
+
+    [Fact]
+    public void J14_HistoryIsEmptyOnAFreshInstallAndRestoresAnEarlierSearch()
+    {
+        TestPlatform.StartApp();
+        Until("textFlyingFrom", "tap btn_profit");
+        var none = Do("tap imageHistorryButton");
+        Do("tap OK");
+        Do("type textFlyingFrom JFK");
+        Do("type textFlyingTo LAX");
+        Until("tv_item", "tap btn_go");
+        Do("tap cb_dont_show_again");
+        Until("url=", "pick rv_settings_sites 2");
+        Do("tap containerDialogHelp");
+        Do("back");
+        Do("back");
+        Do("type textFlyingTo ORD");
+        Do("pick textFlyingTo 0");
+        Until("tv_item", "tap btn_go");
+        Do("pick rv_settings_sites 2");
+        Do("tap btn_cancel");
+        Do("back");
+        Do("back");
+        var list = Do("tap imageHistorryButton");
+        var restored = Do("pick rv_history_result 1");
+
+        Has(none, "dialog: No recent searches");
+        Has(list, "\"JFK - ORD, 2026-12-21\"");
+        Has(list, "\"JFK - LAX, 2026-12-21\"");
+        var to = restored.Split('\n').Single(l => l.Contains("textFlyingTo "));
+        Assert.Contains("LAX", to);
+        Assert.DoesNotContain("ORD", to);
+        NoErrors(restored);
+    }
+
+    [Fact]
+    public void J15_MyPicksListsTheOpenedSiteAndReopensIt()
+    {
+        OpenSkyFare();
+        Do("back");
+        Do("back");
+        var picks = Do("tap container_bottom_menu_my_picks");
+        var reopened = Do("pick rv_foundSites 0");
+
+        Has(picks, "rv_foundSites");
+        Has(picks, "\"SkyFare\"");
+        Has(reopened, "url=https://www.skyfare.example/flights/JFK-LAX/");
+    }
+
+    [Fact]
+    public void J16_ShareShowsTheChooser()
+    {
+        TestPlatform.StartApp();
+        Until("textFlyingFrom", "tap btn_profit");
+        var screen = Do("tap img_share");
+
+        Has(screen, "leaves the app: android.intent.action.PICK_ACTIVITY");
+    }
+
+    [Fact]
+    public async Task SettingsUpdatedTwiceAtOnceAreStoredOnceWithoutFailing()
+    {
+        TestPlatform.Reset();
+        await new Fenrolix.Services.DataStore.MigrationDb().Run(Fenrolix.Services.Db.Connection);
+        var store = Fenrolix.Services.DataStore.StartSettingsStore.FlightStartSettingsStore.Instance;
+
+        // The start's update (after the critical-update check) and the form's, as when a form is opened at once.
+        await Task.WhenAll(Enumerable.Range(0, 4).Select(i => Task.Run(() => store.UpdateSettings(i % 2 == 0))));
+
+        Assert.Equal(1, await Fenrolix.Services.Db.Connection.Table<Fenrolix.Models.StartSettings>().Where(s => s.FormMode == 1).CountAsync());
+        Assert.True(await store.CheckIfSettingsPrepare());
+    }
+}
