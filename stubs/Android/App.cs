@@ -91,7 +91,7 @@ namespace Android.App
         internal virtual void DestroyFragments() { }
     }
 
-    public enum Result { Canceled = 0 }
+    public enum Result { Canceled = 0, Ok = -1 }
 
     /// <summary>Names the application class in the manifest.</summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]

@@ -133,12 +133,14 @@ namespace Android.Content
     public sealed class ComponentName : Java.Lang.Object
     {
         internal ComponentName(string package, Type type) { PackageName = package; Type = type; }
+        internal ComponentName(string package, string className) { PackageName = package; _className = className; }
 
+        private readonly string _className;
         public string PackageName { get; }
         internal Type Type { get; }
-        public string ClassName => Type?.FullName;
+        public string ClassName => Type?.FullName ?? _className;
 
-        public string FlattenToShortString() => PackageName + "/" + ClassName;
+        public string FlattenToShortString() => PackageName + "/" + (ClassName.StartsWith(PackageName + ".") ? ClassName.Substring(PackageName.Length) : ClassName);
     }
 
     public class ActivityNotFoundException : Java.Lang.RuntimeException

@@ -88,6 +88,7 @@ namespace Android.App
             {
                 lock (Activities) Activities.Clear();
                 lock (Dialogs) Dialogs.Clear();
+                Chooser = null;
                 lock (Gate) Queue.Clear();
                 Services.Clear();
                 foreach (var list in new System.Collections.IList[] { Toasts, Notifications, Outside, Errors })
@@ -201,7 +202,13 @@ namespace Android.App
         public static void StartActivity(Context from, Intent intent, int requestCode = -1)
         {
             var type = intent?.ComponentType;
-            if (type == null || !typeof(Activity).IsAssignableFrom(type)) { lock (Outside) Outside.Add(intent); return; }
+            if (type == null || !typeof(Activity).IsAssignableFrom(type))
+            {
+                lock (Outside) Outside.Add(intent);
+                if (intent?.Action == Intent.ActionPickActivity && from is Activity asking && requestCode >= 0)
+                    Chooser = (asking, requestCode, intent.Extras?.Get(Intent.ExtraIntent) as Intent);
+                return;
+            }
             Run(() =>
             {
                 var flags = intent.Flags;
@@ -285,9 +292,34 @@ namespace Android.App
             Post(() => { foreach (var a in Enumerable.Reverse(Activities.ToList())) Destroy(a); });
         }
 
-        /// <summary>The Back key: the top dialog if cancelable, else the top activity's OnBackPressed.</summary>
+        /// <summary>The apps on the device that take a share, as package/activity.</summary>
+        public static List<string> ShareTargets { get; } = new List<string> { "com.android.messaging/.ShareActivity", "com.android.email/.ComposeActivity" };
+
+        /// <summary>The activity picker showing over the app: who asked, its request code, the intent to hand on.</summary>
+        public static (Activity From, int RequestCode, Intent Target)? Chooser { get; private set; }
+
+        /// <summary>Picks share target n in the activity picker, or backs out of it (n &lt; 0); the asking activity gets the result.</summary>
+        public static void Choose(int n)
+        {
+            Run(() =>
+            {
+                if (Chooser is not { } chooser) return;
+                Chooser = null;
+                Intent data = null;
+                if (n >= 0)
+                {
+                    var target = ShareTargets[n].Split('/');
+                    data = new Intent { Action = chooser.Target?.Action, Extras = chooser.Target?.Extras, Component = new ComponentName(target[0], target[0] + target[1]) };
+                    data.SetType(chooser.Target?.Type);
+                }
+                chooser.From.PerformActivityResult(chooser.RequestCode, n >= 0 ? Result.Ok : Result.Canceled, data);
+            });
+        }
+
+        /// <summary>The Back key: the activity picker, the top dialog if cancelable, else the top activity's OnBackPressed.</summary>
         public static void Back()
         {
+            if (Chooser != null) { Choose(-1); return; }
             Run(() =>
             {
                 Dialog dialog;

@@ -18,6 +18,7 @@ namespace Fenrolix.Host
   type <id> <text>     type text into a field (replaces its text)
   pick <id> <n>        pick item n (from 0) of a spinner, list, auto-complete drop-down or recycler view
   date [<id>] <yyyy-mm-dd>  set the date on the visible date picker (or the one with that id)
+  choose <n>           in the share picker, share with app n (back backs out)
   back                 the Back key
   swipe left|right     swipe across the screen
   notification <n>     open notification n
@@ -139,6 +140,11 @@ namespace Fenrolix.Host
                     if (dated.Length == 0 || !DateTime.TryParseExact(dated[^1], "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var day))
                         throw new Refused("date takes a date as yyyy-mm-dd");
                     picker.UpdateDate(day.Year, day.Month - 1, day.Day);
+                    return true;
+                case "choose":
+                    if (Device.Chooser == null || !int.TryParse(arg, out var target) || target < 0 || target >= Device.ShareTargets.Count)
+                        throw new Refused("no share target " + arg);
+                    Device.Choose(target);
                     return true;
                 case "back":
                     Device.Back();
@@ -280,6 +286,8 @@ namespace Fenrolix.Host
             lock (Device.Outside)
                 for (; _outside < Device.Outside.Count; _outside++)
                     screen.AppendLine("leaves the app: " + Describe(Device.Outside[_outside]));
+            if (Device.Chooser != null)
+                screen.AppendLine("-- share with: " + string.Join(" | ", Device.ShareTargets.Select((t, i) => $"{i} {t}")));
             lock (Device.Errors)
                 for (; _errors < Device.Errors.Count; _errors++)
                     screen.AppendLine("error: " + Device.Errors[_errors]);

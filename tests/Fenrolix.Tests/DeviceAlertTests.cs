@@ -60,6 +60,7 @@ public class DeviceAlertTests : IDisposable
         var name = SetAlert();
         Do("tap img_home");
         var opened = Do("notification 0");
+        Eventually(() => (opened = Do("screen")).Contains("left_txtWebTitle \"AirHopper\""));
         var touchable = Device.Touchable;
         var beforeInterval = Do("wait 239");
         var afterInterval = Do("wait 1");

@@ -10,17 +10,11 @@ public class DeviceSearchTests
     /// <summary>The screen once it shows the text (a form opens after its settings come from the server).</summary>
     private static string Until(string text, string command = "screen")
     {
-        var screen = Do(command);
-        for (var i = 0; i < 40 && !screen.Contains(text); i++)
-        {
-            Thread.Sleep(250);
-            screen = Do("screen");
-        }
+        var screen = TestPlatform.Until(text, command);
         Has(screen, text);
         return screen;
     }
 
-    /// <summary>A fresh install started as a new process: the app's statics (live web views, two-pane mode) go with the old one.</summary>
     /// <summary>A flight search JFK–LAX with its site list shown and the help overlay left.</summary>
     private static string FlightSites()
     {
@@ -288,13 +282,23 @@ public class DeviceSearchTests
     }
 
     [Fact]
-    public void J16_ShareShowsTheChooser()
+    public void J16_ShareSendsTheChosenAppOnlyWhenOneIsPicked()
     {
         TestPlatform.StartApp();
         Until("textFlyingFrom", "tap btn_profit");
-        var screen = Do("tap img_share");
+        var before = TestPlatform.Received("statistics").Count;
+        var chooser = Do("tap img_share");
+        Do("back");
+        Thread.Sleep(1000);
+        var backedOut = TestPlatform.Received("statistics").Count;
+        Do("tap img_share");
+        var shared = Do("choose 1");
+        var sent = TestPlatform.WaitFor("statistics", backedOut);
 
-        Has(screen, "leaves the app: android.intent.action.PICK_ACTIVITY");
+        Has(chooser, "leaves the app: android.intent.action.PICK_ACTIVITY");
+        Has(shared, "leaves the app: android.intent.action.SEND text/plain");
+        Assert.Equal(before, backedOut);
+        Assert.Contains("com.android.email/.ComposeActivity", (string)sent["share_app_info"]);
     }
 
     [Fact]

@@ -7,6 +7,7 @@ using Fenrolix.ViewModels.Form;
 using MvvmCross.Droid.Support.V4;
 using Newtonsoft.Json.Linq;
 using static Fenrolix.Host.Program;
+using static Fenrolix.Tests.TestPlatform;
 
 namespace Fenrolix.Tests;
 
@@ -411,18 +412,6 @@ public class DeviceSettingsTests
         return Do("tap Show alert");
     }
 
-    /// <summary>The screen once it shows the text (work the app does in the background), or after 10 s.</summary>
-    private static string Until(string text)
-    {
-        var screen = Do("screen");
-        for (var i = 0; i < 50 && !screen.Contains(text); i++)
-        {
-            Thread.Sleep(200);
-            screen = Do("screen");
-        }
-        return screen;
-    }
-
     private static string TapTimes(string view, int times)
     {
         var screen = "";
@@ -436,21 +425,6 @@ public class DeviceSettingsTests
         MvxFragment fragment = null;
         Device.Run(() => fragment = (MvxFragment)((MainActivity)Device.Top).SupportFragmentManager.FindFragmentById(Droid.Resource.Id.content_frame));
         return fragment;
-    }
-
-    private static List<JToken> Received(string call)
-    {
-        return TestPlatform.Server.Received.Where(r => (string)r["path"] == "api/" + call).Select(r => r["body"]).ToList();
-    }
-
-    /// <summary>The call after the first <paramref name="before"/> of its kind (they are sent in the background).</summary>
-    private static JToken WaitFor(string call, int before)
-    {
-        for (var i = 0; i < 100 && Received(call).Count <= before; i++)
-            Thread.Sleep(100);
-        var received = Received(call);
-        Assert.True(received.Count > before, "the server got no " + call);
-        return received[before];
     }
 
     private static string Resources(string file, string name)

@@ -81,6 +81,38 @@ public static class TestPlatform
     }
 
     /// <summary>
+    /// The screen once it shows the text (work the app does in the background), or after 10 s.
+    /// </summary>
+    public static string Until(string text, string command = "screen")
+    {
+        var screen = Program.Do(command);
+        for (var i = 0; i < 40 && !screen.Contains(text); i++)
+        {
+            Thread.Sleep(250);
+            screen = Program.Do("screen");
+        }
+        return screen;
+    }
+
+    /// <summary>
+    /// What the server got on a call that it only stores, in order.
+    /// </summary>
+    public static List<Newtonsoft.Json.Linq.JToken> Received(string call) =>
+        Server.Received.Where(r => (string)r["path"] == "api/" + call).Select(r => r["body"]).ToList();
+
+    /// <summary>
+    /// The call after the first <paramref name="before"/> of its kind (they are sent in the background).
+    /// </summary>
+    public static Newtonsoft.Json.Linq.JToken WaitFor(string call, int before)
+    {
+        for (var i = 0; i < 100 && Received(call).Count <= before; i++)
+            Thread.Sleep(100);
+        var received = Received(call);
+        Assert.True(received.Count > before, "the server got no " + call);
+        return received[before];
+    }
+
+    /// <summary>
     /// A fresh app state and a form made directly (a test's subclass may reach its protected
     /// steps), its database and settings ready.
     /// </summary>
