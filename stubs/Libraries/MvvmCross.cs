@@ -188,8 +188,7 @@ namespace MvvmCross.Navigation
     {
         public Task Navigate(Type viewModelType) => Show((IMvxViewModel)Mvx.IoCConstruct(viewModelType));
 
-        public Task Navigate<TViewModel>() where TViewModel : IMvxViewModel =>
-            Show((IMvxViewModel)Mvx.IoCConstruct(typeof(TViewModel)));
+        public Task Navigate<TViewModel>() where TViewModel : IMvxViewModel => Navigate(typeof(TViewModel));
 
         public Task Navigate<TViewModel, TParameter>(TParameter parameter) where TViewModel : IMvxViewModel<TParameter>
         {
