@@ -111,7 +111,7 @@ public class DeviceSearchTests
     {
         TestPlatform.StartApp();
         Until("Hotel_EditText_Location", "tap btn_ttb");
-        Do("type Hotel_EditText_Location Paris");
+        Until("Paris, FR", "type Hotel_EditText_Location Paris");
         Do("pick Hotel_EditText_Location 2");
         Do("tap increment");
         Do("tap SecondDateContainer");
