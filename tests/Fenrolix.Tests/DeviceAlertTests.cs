@@ -164,8 +164,13 @@ public class DeviceAlertTests : IDisposable
     /// </summary>
     private static string SearchJfkToLax()
     {
-        foreach (var command in new[] { "tap btn_profit", "type textFlyingFrom JFK", "type textFlyingTo LAX", "tap btn_go", "tap AirHopper", "back", "back" })
-            Do(command);
+        TestPlatform.Until("textFlyingFrom", "tap btn_profit");
+        Do("type textFlyingFrom JFK");
+        Do("type textFlyingTo LAX");
+        TestPlatform.Until("AirHopper", "tap btn_go");
+        TestPlatform.Until("url=", "tap AirHopper");
+        Do("back");
+        Do("back");
         return Regex.Match(Do("tap imgAlert"), "txtPersistentName \"(JFK - LAX[^\"]*)\"").Groups[1].Value;
     }
 

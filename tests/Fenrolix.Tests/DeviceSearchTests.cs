@@ -185,7 +185,7 @@ public class DeviceSearchTests
         Until("url=", "pick rv_settings_sites 2");
         Do("tap containerDialogHelp");
         Do("tap container_bottom_menu_plus");
-        var second = Until("jetcompare", "pick rv_settings_sites 1");
+        var second = Until("url=https://www.jetcompare", "pick rv_settings_sites 1");
 
         Has(filtered, "\"SkyFare\"");
         Assert.DoesNotContain("\"JetCompare\"", filtered);
@@ -198,7 +198,7 @@ public class DeviceSearchTests
         OpenSkyFare();
         var alone = Do("tap left_btnWebTwo");
         Do("tap container_bottom_menu_plus");
-        Until("jetcompare", "pick rv_settings_sites 1");
+        Until("url=https://www.jetcompare", "pick rv_settings_sites 1");
         Do("tap left_btnSitesDropDown");
         var dropped = Do("pick left_recyclerView_sites 0");
         var swiped = Do("swipe left");
@@ -218,13 +218,13 @@ public class DeviceSearchTests
     {
         OpenSkyFare();
         Do("tap container_bottom_menu_plus");
-        Until("jetcompare", "pick rv_settings_sites 1");
+        Until("url=https://www.jetcompare", "pick rv_settings_sites 1");
         foreach (var _ in Enumerable.Range(0, 4))
             Do("back");
-        Do("type textFlyingTo ORD");
+        Until("- 0:", "type textFlyingTo ORD");
         Do("pick textFlyingTo 0");
         Until("tv_item", "tap btn_go");
-        Do("pick rv_settings_sites 2");
+        Until("url=", "pick rv_settings_sites 2");
         Do("tap btn_cancel");
         var screen = Do("tap left_btnWebTwo");
 
@@ -248,10 +248,10 @@ public class DeviceSearchTests
         Do("tap containerDialogHelp");
         Do("back");
         Do("back");
-        Do("type textFlyingTo ORD");
+        Until("- 0:", "type textFlyingTo ORD");
         Do("pick textFlyingTo 0");
         Until("tv_item", "tap btn_go");
-        Do("pick rv_settings_sites 2");
+        Until("url=", "pick rv_settings_sites 2");
         Do("tap btn_cancel");
         Do("back");
         Do("back");

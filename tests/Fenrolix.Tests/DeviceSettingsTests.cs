@@ -91,7 +91,7 @@ public class DeviceSettingsTests
         Settings.SitesSelectCount = 2;
         var rated = Received("rate").Count;
         OpenForm();
-        Do("tap btn_go");
+        Until("containerDialogHelp", "tap btn_go");
         Do("tap containerDialogHelp");
         var rating = Do("pick rv_settings_sites 0");
         Do("tap Cancel");
@@ -237,7 +237,7 @@ public class DeviceSettingsTests
     public void TenTapsOnTheCruiseFormSwitchToDebugWhichShowsTheVersionInSettingsAndBack()
     {
         TestPlatform.StartApp();
-        Do("tap btn_dtf");
+        Until("fragment_form_cruise_container", "tap btn_dtf");
         var debug = TapTimes("fragment_form_cruise_container", 10);
         var wasProduction = DeveloperOptions.PRODUCTION;
         Do("back");
@@ -277,7 +277,7 @@ public class DeviceSettingsTests
     {
         TestPlatform.StartApp();
         var queried = Received("test-query/1").Count;
-        Do("tap btn_profit");
+        Until("textFlyingFrom", "tap btn_profit");
         Do("type textFlyingFrom JFK");
         Do("pick textFlyingFrom 0");
         Do("type textFlyingTo JFK");
@@ -340,9 +340,9 @@ public class DeviceSettingsTests
     {
         TestPlatform.StartApp();
         OpenForm();
-        Do("tap btn_go");
+        Until("containerDialogHelp", "tap btn_go");
         Do("tap containerDialogHelp");
-        Do("pick rv_settings_sites 0");
+        Until("url=", "pick rv_settings_sites 0");
         File.WriteAllText(Path.Combine(TestPlatform.ServerData, "app.json"), "{\"min_app_build\":1000,\"upgrade_message\":\"Please update the app.\"}");
         Start();
         OpenForm();
@@ -379,7 +379,7 @@ public class DeviceSettingsTests
     /// </summary>
     private static string OpenForm()
     {
-        Do("tap btn_profit");
+        Until("textFlyingFrom", "tap btn_profit");
         return FillFlight();
     }
 
@@ -395,11 +395,11 @@ public class DeviceSettingsTests
     private static string OpenThreeSites()
     {
         OpenForm();
-        Do("tap btn_go");
+        Until("containerDialogHelp", "tap btn_go");
         Do("tap containerDialogHelp");
-        Do("pick rv_settings_sites 0");
+        Until("url=", "pick rv_settings_sites 0");
         Do("back");
-        Do("pick rv_settings_sites 1");
+        Until("url=", "pick rv_settings_sites 1");
         Do("back");
         return Do("pick rv_settings_sites 2");
     }
