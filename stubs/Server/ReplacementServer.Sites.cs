@@ -90,10 +90,15 @@ namespace Fenrolix.Server
 
         /// <summary>
         /// The sites serving the request's type (and named in ids_site, when it names any), each
-        /// with its URL filled from the request.
+        /// with its URL filled from the request; FENROLIX_SERVER_SEARCH_DELAY seconds later when set.
         /// </summary>
         private JObject Search(int pluginId, JToken body)
         {
+            var delay = Environment.GetEnvironmentVariable("FENROLIX_SERVER_SEARCH_DELAY");
+            if (!string.IsNullOrEmpty(delay))
+            {
+                Thread.Sleep(TimeSpan.FromSeconds(double.Parse(delay, System.Globalization.CultureInfo.InvariantCulture)));
+            }
             var settings = FindPlugin(Load("settings.json"), pluginId);
             var plugin = FindPlugin(Load("sites.json"), pluginId);
             if (settings == null || plugin == null)

@@ -234,6 +234,35 @@ public class DeviceSearchTests
     }
 
     [Fact]
+    public void J13_CancelStopsTheRunningSearchAndItsLateAnswerShowsNothing()
+    {
+        TestPlatform.StartApp();
+        Until("textFlyingFrom", "tap btn_profit");
+        Do("type textFlyingFrom JFK");
+        Do("type textFlyingTo LAX");
+        Environment.SetEnvironmentVariable("FENROLIX_SERVER_SEARCH_DELAY", "3");
+        string running, cancelled;
+        try
+        {
+            running = Until("btn_cancel_request", "tap btn_go");
+            cancelled = Do("tap btn_cancel_request");
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("FENROLIX_SERVER_SEARCH_DELAY", null);
+        }
+        Thread.Sleep(3000);
+        var late = Do("screen");
+
+        Has(running, "btn_go \"Go\" disabled");
+        Assert.DoesNotContain("btn_cancel_request", cancelled);
+        Has(cancelled, "btn_go \"Go\" (tap)");
+        Assert.DoesNotContain("tv_item", late);
+        Assert.DoesNotContain("-- dialog", late);
+        Until("tv_item", "tap btn_go");
+    }
+
+    [Fact]
     public void J14_HistoryIsEmptyOnAFreshInstallAndRestoresAnEarlierSearch()
     {
         TestPlatform.StartApp();
