@@ -224,7 +224,7 @@ public class DeviceSearchTests
         Until("- 0:", "type textFlyingTo ORD");
         Do("pick textFlyingTo 0");
         Until("tv_item", "tap btn_go");
-        Until("url=", "pick rv_settings_sites 2");
+        Until("btn_send_rate", "pick rv_settings_sites 2");
         Do("tap btn_cancel");
         var screen = Do("tap left_btnWebTwo");
 
@@ -280,7 +280,7 @@ public class DeviceSearchTests
         Until("- 0:", "type textFlyingTo ORD");
         Do("pick textFlyingTo 0");
         Until("tv_item", "tap btn_go");
-        Until("url=", "pick rv_settings_sites 2");
+        Until("btn_send_rate", "pick rv_settings_sites 2");
         Do("tap btn_cancel");
         Do("back");
         Do("back");

@@ -93,7 +93,7 @@ public class DeviceSettingsTests
         OpenForm();
         Until("containerDialogHelp", "tap btn_go");
         Do("tap containerDialogHelp");
-        var rating = Do("pick rv_settings_sites 0");
+        var rating = Until("tv_rate", "pick rv_settings_sites 0");
         Do("tap Cancel");
 
         Assert.Contains("tv_rate \"How likely", rating);
@@ -401,7 +401,7 @@ public class DeviceSettingsTests
         Do("back");
         Until("url=", "pick rv_settings_sites 1");
         Do("back");
-        return Do("pick rv_settings_sites 2");
+        return Until("tv_rate", "pick rv_settings_sites 2");
     }
 
     /// <summary>The rate prompt as the developer menu's "Show alert" brings it.</summary>
