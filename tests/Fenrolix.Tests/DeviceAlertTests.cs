@@ -32,10 +32,10 @@ public class DeviceAlertTests : IDisposable
         var asked = Do("tap " + name);
         var keptAsItWas = Do("tap Cancel");
         Do("tap " + name);
-        var set = Do("tap Ok");
+        var set = TestPlatform.Until("bell_hovered", "tap Ok");
         var runsAfterSet = Device.ServiceRunning(typeof(FenrolixService));
         var askedToCancel = Do("tap " + name);
-        var cancelled = Do("tap Ok");
+        var cancelled = TestPlatform.Until("No alerts have been set yet", "tap Ok");
 
         Assert.Contains($"Track {name} for lowest price?", asked);
         Assert.Contains("No alerts have been set yet", keptAsItWas);
@@ -171,7 +171,7 @@ public class DeviceAlertTests : IDisposable
         TestPlatform.Until("url=", "tap AirHopper");
         Do("back");
         Do("back");
-        return Regex.Match(Do("tap imgAlert"), "txtPersistentName \"(JFK - LAX[^\"]*)\"").Groups[1].Value;
+        return Regex.Match(TestPlatform.Until("JFK - LAX", "tap imgAlert"), "txtPersistentName \"(JFK - LAX[^\"]*)\"").Groups[1].Value;
     }
 
     private static string SetAlert()

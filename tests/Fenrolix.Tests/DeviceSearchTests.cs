@@ -80,7 +80,7 @@ public class DeviceSearchTests
         var check = Do("tap btn_go");
         Do("tap OK");
         Do("type form_flying_from_2_edit_text LAX");
-        Do("type form_flying_to_2_edit_text ORD");
+        Until("- 0:", "type form_flying_to_2_edit_text ORD");
         Do("pick form_flying_to_2_edit_text 0");
         var sites = Until("tv_item", "tap btn_go");
 
@@ -131,7 +131,7 @@ public class DeviceSearchTests
         Do("tap fl_fcl_cb_return_diff_location");
         var check = Do("tap btn_go");
         Do("tap OK");
-        Do("type fl_fcl_et_to ORD");
+        Until("- 0:", "type fl_fcl_et_to ORD");
         Do("pick fl_fcl_et_to 0");
         Do("pick sp_driver_age 1");
         Until("tv_item", "tap btn_go");
@@ -163,7 +163,7 @@ public class DeviceSearchTests
         TestPlatform.StartApp();
         Until("e_picker_from", "tap btn_ussd");
         Do("type e_picker_from JFK");
-        Do("type e_picker_to Paris");
+        Until("- 2:", "type e_picker_to Paris");
         Do("pick e_picker_to 2");
         var flightHotel = Do("tap t_package_flight_hotel");
         var sites = Until("tv_item", "tap btn_go");
@@ -200,8 +200,8 @@ public class DeviceSearchTests
         Do("tap container_bottom_menu_plus");
         Until("url=https://www.jetcompare", "pick rv_settings_sites 1");
         Do("tap left_btnSitesDropDown");
-        var dropped = Do("pick left_recyclerView_sites 0");
-        var swiped = Do("swipe left");
+        var dropped = Until("left_txtWebTitle \"SkyFare\"", "pick left_recyclerView_sites 0");
+        var swiped = Until("left_txtWebTitle \"JetCompare\"", "swipe left");
         var two = Do("tap left_btnWebTwo");
 
         Assert.DoesNotContain("right_container", alone);
@@ -267,7 +267,7 @@ public class DeviceSearchTests
     {
         TestPlatform.StartApp();
         Until("textFlyingFrom", "tap btn_profit");
-        var none = Do("tap imageHistorryButton");
+        var none = Until("dialog: No recent searches", "tap imageHistorryButton");
         Do("tap OK");
         Do("type textFlyingFrom JFK");
         Do("type textFlyingTo LAX");
@@ -280,12 +280,11 @@ public class DeviceSearchTests
         Until("- 0:", "type textFlyingTo ORD");
         Do("pick textFlyingTo 0");
         Until("tv_item", "tap btn_go");
-        Until("btn_send_rate", "pick rv_settings_sites 2");
-        Do("tap btn_cancel");
+        Until("url=", "pick rv_settings_sites 2");
         Do("back");
         Do("back");
-        var list = Do("tap imageHistorryButton");
-        var restored = Do("pick rv_history_result 1");
+        var list = Until("JFK - LAX", "tap imageHistorryButton");
+        var restored = Until("(LAX)", "pick rv_history_result 1");
 
         Has(none, "dialog: No recent searches");
         Has(list, "\"JFK - ORD, 2026-12-21\"");
@@ -302,8 +301,8 @@ public class DeviceSearchTests
         OpenSkyFare();
         Do("back");
         Do("back");
-        var picks = Do("tap container_bottom_menu_my_picks");
-        var reopened = Do("pick rv_foundSites 0");
+        var picks = Until("\"SkyFare\"", "tap container_bottom_menu_my_picks");
+        var reopened = Until("url=", "pick rv_foundSites 0");
 
         Has(picks, "rv_foundSites");
         Has(picks, "\"SkyFare\"");
