@@ -15,13 +15,19 @@ public class DeviceSearchTests
         return screen;
     }
 
-    /// <summary>A flight search JFK–LAX with its site list shown and the help overlay left.</summary>
-    private static string FlightSites()
+    /// <summary>The flight form with JFK–LAX typed in.</summary>
+    private static void FlightForm()
     {
         TestPlatform.StartApp();
         Until("textFlyingFrom", "tap btn_profit");
         Do("type textFlyingFrom JFK");
         Do("type textFlyingTo LAX");
+    }
+
+    /// <summary>A flight search JFK–LAX with its site list shown and the help overlay left.</summary>
+    private static string FlightSites()
+    {
+        FlightForm();
         return Until("tv_item", "tap btn_go");
     }
 
@@ -52,10 +58,7 @@ public class DeviceSearchTests
     [Fact]
     public void J6_RoundTripWithPickedDatesShowsTheSitesAndOpensTheSearchUrl()
     {
-        TestPlatform.StartApp();
-        Until("textFlyingFrom", "tap btn_profit");
-        Do("type textFlyingFrom JFK");
-        Do("type textFlyingTo LAX");
+        FlightForm();
         Do("tap lDeparture");
         var dated = Do("date 2027-02-03");
         Do("tap lReturn");
@@ -236,10 +239,7 @@ public class DeviceSearchTests
     [Fact]
     public void J13_CancelStopsTheRunningSearchAndItsLateAnswerShowsNothing()
     {
-        TestPlatform.StartApp();
-        Until("textFlyingFrom", "tap btn_profit");
-        Do("type textFlyingFrom JFK");
-        Do("type textFlyingTo LAX");
+        FlightForm();
         Environment.SetEnvironmentVariable("FENROLIX_SERVER_SEARCH_DELAY", "3");
         string running, cancelled;
         try
