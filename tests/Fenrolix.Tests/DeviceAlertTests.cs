@@ -165,8 +165,8 @@ public class DeviceAlertTests : IDisposable
     private static string SearchJfkToLax()
     {
         TestPlatform.Until("textFlyingFrom", "tap btn_profit");
-        Do("type textFlyingFrom JFK");
-        Do("type textFlyingTo LAX");
+        TestPlatform.Until("(JFK)", "type textFlyingFrom JFK");
+        TestPlatform.Until("(LAX)", "type textFlyingTo LAX");
         TestPlatform.Until("AirHopper", "tap btn_go");
         TestPlatform.Until("url=", "tap AirHopper");
         Do("back");

@@ -20,8 +20,8 @@ public class DeviceSearchTests
     {
         TestPlatform.StartApp();
         Until("textFlyingFrom", "tap btn_profit");
-        Do("type textFlyingFrom JFK");
-        Do("type textFlyingTo LAX");
+        Until("(JFK)", "type textFlyingFrom JFK");
+        Until("(LAX)", "type textFlyingTo LAX");
     }
 
     /// <summary>A flight search JFK–LAX with its site list shown and the help overlay left.</summary>
@@ -77,8 +77,8 @@ public class DeviceSearchTests
         TestPlatform.StartApp();
         Until("textFlyingFrom", "tap btn_profit");
         Do("tap InflinerFormFlight_BtnMultiCity");
-        Do("type textFlyingFrom JFK");
-        Do("type textFlyingTo LAX");
+        Until("(JFK)", "type textFlyingFrom JFK");
+        Until("(LAX)", "type textFlyingTo LAX");
         Do("tap InflinerFormFlight_BtnMultiCityPlus");
         var check = Do("tap btn_go");
         Do("tap OK");
@@ -100,8 +100,8 @@ public class DeviceSearchTests
         Do("type textFlyingFrom");
         var empty = Do("tap btn_go");
         Do("tap OK");
-        Do("type textFlyingFrom JFK");
-        Do("type textFlyingTo JFK");
+        Until("(JFK)", "type textFlyingFrom JFK");
+        Until("textFlyingTo \"New York", "type textFlyingTo JFK");
         var same = Do("tap btn_go");
 
         Has(empty, "dialog: Flight From must be set");
@@ -269,8 +269,8 @@ public class DeviceSearchTests
         Until("textFlyingFrom", "tap btn_profit");
         var none = Until("dialog: No recent searches", "tap imageHistorryButton");
         Do("tap OK");
-        Do("type textFlyingFrom JFK");
-        Do("type textFlyingTo LAX");
+        Until("(JFK)", "type textFlyingFrom JFK");
+        Until("(LAX)", "type textFlyingTo LAX");
         Until("tv_item", "tap btn_go");
         Do("tap cb_dont_show_again");
         Until("url=", "pick rv_settings_sites 2");

@@ -278,17 +278,14 @@ public class DeviceSettingsTests
         TestPlatform.StartApp();
         var queried = Received("test-query/1").Count;
         Until("textFlyingFrom", "tap btn_profit");
-        Do("type textFlyingFrom JFK");
-        Do("pick textFlyingFrom 0");
-        Do("type textFlyingTo JFK");
-        Do("pick textFlyingTo 0");
+        Until("(JFK)", "type textFlyingFrom JFK");
+        Until("textFlyingTo \"New York", "type textFlyingTo JFK");
         var form = (FormViewModel)ShownFragment().ViewModel;
         Device.Run(() => form.SendQueryCommand.Execute(null));
         var mistake = Until("-- dialog: Flight From and To must be different");
         var sentOnMistake = Received("test-query/1").Count;
         Do("tap OK");
-        Do("type textFlyingTo LAX");
-        Do("pick textFlyingTo 0");
+        Until("(LAX)", "type textFlyingTo LAX");
         Device.Run(() => form.SendQueryCommand.Execute(null));
         Do("screen");
 
@@ -385,10 +382,8 @@ public class DeviceSettingsTests
 
     private static string FillFlight()
     {
-        Do("type textFlyingFrom JFK");
-        Do("pick textFlyingFrom 0");
-        Do("type textFlyingTo LAX");
-        return Do("pick textFlyingTo 0");
+        Until("(JFK)", "type textFlyingFrom JFK");
+        return Until("(LAX)", "type textFlyingTo LAX");
     }
 
     /// <summary>A flight search, then three sites opened one after another: the rating screen comes.</summary>
