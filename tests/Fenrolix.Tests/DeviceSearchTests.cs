@@ -80,7 +80,7 @@ public class DeviceSearchTests
         Until("(JFK)", "type textFlyingFrom JFK");
         Until("(LAX)", "type textFlyingTo LAX");
         Do("tap InflinerFormFlight_BtnMultiCityPlus");
-        var check = Do("tap btn_go");
+        var check = Until("dialog:", "tap btn_go");
         Do("tap OK");
         Do("type form_flying_from_2_edit_text LAX");
         Until("- 0:", "type form_flying_to_2_edit_text ORD");
@@ -98,11 +98,11 @@ public class DeviceSearchTests
         TestPlatform.StartApp();
         Until("textFlyingFrom", "tap btn_profit");
         Do("type textFlyingFrom");
-        var empty = Do("tap btn_go");
+        var empty = Until("dialog:", "tap btn_go");
         Do("tap OK");
         Until("(JFK)", "type textFlyingFrom JFK");
         Until("textFlyingTo \"New York", "type textFlyingTo JFK");
-        var same = Do("tap btn_go");
+        var same = Until("dialog:", "tap btn_go");
 
         Has(empty, "dialog: Flight From must be set");
         Has(same, "dialog: Flight From and To must be different");
@@ -130,9 +130,9 @@ public class DeviceSearchTests
     {
         TestPlatform.StartApp();
         Until("fl_fcl_et_from", "tap btn_cfd");
-        Do("type fl_fcl_et_from LAX");
+        Until("(LAX)", "type fl_fcl_et_from LAX");
         Do("tap fl_fcl_cb_return_diff_location");
-        var check = Do("tap btn_go");
+        var check = Until("dialog:", "tap btn_go");
         Do("tap OK");
         Until("- 0:", "type fl_fcl_et_to ORD");
         Do("pick fl_fcl_et_to 0");
