@@ -56,6 +56,7 @@ public static class TestPlatform
         CheckRateHelper.ShowRateDialog = null;
         CheckRateHelper.ShowEmailDialog = null;
         Droid.Helpers.WebViewStore.WebViewDictionary = null;
+        ((List<Action>)typeof(Droid.Helpers.ActionQueue).GetField("Actions", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)!.GetValue(null)!).Clear();
         UserInteraction.Messages.Clear();
         BaseStartSettingsStore.WasSearch.Clear();
         new App().Initialize();
