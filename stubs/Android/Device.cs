@@ -38,6 +38,8 @@ namespace Android.App
         public static List<Notification> Notifications { get; } = new List<Notification>();
         /// <summary>Intents that leave the app (market, share, browser, dial).</summary>
         public static List<Intent> Outside { get; } = new List<Intent>();
+        /// <summary>The names of the print jobs the app sent to the print service.</summary>
+        public static List<string> PrintJobs { get; } = new List<string>();
         /// <summary>Exceptions thrown by work on the UI thread: recorded, not fatal.</summary>
         public static List<Exception> Errors { get; } = new List<Exception>();
 
@@ -46,8 +48,20 @@ namespace Android.App
         /// <summary>False while the top activity's window is flagged not touchable (touches do not reach it).</summary>
         public static bool Touchable => Top != null && (Top.Window.Attributes.Flags & Android.Views.WindowManagerFlags.NotTouchable) == 0;
 
-        /// <summary>Starts the UI thread, creates the application and starts the launcher activity.</summary>
+        /// <summary>Starts the app's process and its launcher activity.</summary>
         public static void Boot()
+        {
+            StartProcess();
+            Run(() =>
+            {
+                var launcher = App.GetTypes().FirstOrDefault(t => typeof(Activity).IsAssignableFrom(t) && t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
+                if (launcher != null) StartActivity(Application, new Intent(Application, launcher));
+            });
+            WaitIdle();
+        }
+
+        /// <summary>Starts the UI thread and, unless it runs, the app's process: creates the application.</summary>
+        private static void StartProcess()
         {
             // The app's files folder (Personal) exists on a device from install on.
             Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create);
@@ -65,18 +79,15 @@ namespace Android.App
                 _ui.Start();
                 ready.Wait();
             }
-            if (Application != null) return;
             Run(() =>
             {
+                if (Application != null) return;
                 var type = App.GetTypes().FirstOrDefault(t => typeof(Application).IsAssignableFrom(t) && t.GetCustomAttributes(typeof(ApplicationAttribute), false).Length > 0);
                 var app = type == null ? new Application() : (Application)Activator.CreateInstance(type, true);
                 Application = app;
                 Application.Context = app;
                 app.OnCreate();
-                var launcher = App.GetTypes().FirstOrDefault(t => typeof(Activity).IsAssignableFrom(t) && t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
-                if (launcher != null) StartActivity(app, new Intent(app, launcher));
             });
-            WaitIdle();
         }
 
         /// <summary>The app's process dies: its activities, dialogs, services and MvvmCross setup are gone and
@@ -91,7 +102,7 @@ namespace Android.App
                 Chooser = null;
                 lock (Gate) Queue.Clear();
                 Services.Clear();
-                foreach (var list in new System.Collections.IList[] { Toasts, Notifications, Outside, Errors })
+                foreach (var list in new System.Collections.IList[] { Toasts, Notifications, Outside, PrintJobs, Errors })
                     lock (list) list.Clear();
                 Application = null;
                 MvvmCross.Core.MvxSetup.Reset();
@@ -356,6 +367,9 @@ namespace Android.App
             return running;
         }
 
+        /// <summary>The names of the app's running services (read on the UI thread).</summary>
+        public static List<string> RunningServices => Services.Keys.Select(t => t.Name).ToList();
+
         public static bool StopService(Context from, Intent intent)
         {
             var type = intent?.ComponentType;
@@ -370,13 +384,15 @@ namespace Android.App
             return stopped;
         }
 
-        /// <summary>Delivers a broadcast to the app's receivers whose intent filter names its action.</summary>
+        /// <summary>Delivers a broadcast to the app's receivers whose intent filter names its action, starting
+        /// the app's process if it is not running.</summary>
         public static void SendBroadcast(Intent intent)
         {
+            StartProcess();
             var receivers = App.GetTypes().Where(t => typeof(BroadcastReceiver).IsAssignableFrom(t) && !t.IsAbstract
                 && t.GetCustomAttributes<IntentFilterAttribute>().Any(f => f.Actions?.Contains(intent.Action) == true)).ToList();
             foreach (var type in receivers)
-                Post(() => ((BroadcastReceiver)Activator.CreateInstance(type, true)).OnReceive((Context)Application ?? Application.Context, intent));
+                Post(() => ((BroadcastReceiver)Activator.CreateInstance(type, true)).OnReceive(Application, intent));
         }
 
         // Notifications
@@ -473,7 +489,7 @@ namespace Android.App
 
         /// <summary>The installed WebView package's version.</summary>
         public static string WebViewVersion { get; set; } = "120.0.6099.230";
-        public static string UserAgent { get; set; } = "Mozilla/5.0 (Linux; Android 13; Pixel 6) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/120.0.6099.230 Mobile Safari/537.36";
+        public static string UserAgent => $"Mozilla/5.0 (Linux; Android {Build.VERSION.Release}; {Build.Model}) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/{WebViewVersion} Mobile Safari/537.36";
         public static int ScreenWidth { get; set; } = 1080;
         public static int ScreenHeight { get; set; } = 1920;
         public static float Density { get; set; } = 3f;

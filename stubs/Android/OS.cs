@@ -31,7 +31,9 @@ namespace Android.OS
 
         public static class VERSION
         {
-            public static string Release { get; set; } = "13";
+            /// <summary>The Android release of the API level (21 is 5.0, 33 is 13).</summary>
+            public static string Release => Releases[Math.Clamp((int)SdkInt - 21, 0, Releases.Length - 1)];
+            private static readonly string[] Releases = { "5.0", "5.1", "6.0", "7.0", "7.1", "8.0", "8.1", "9", "10", "11", "12", "12L", "13", "14", "15", "16" };
             public static string Sdk => ((int)SdkInt).ToString();
             public static BuildVersionCodes SdkInt { get; set; } = (BuildVersionCodes)33;
         }

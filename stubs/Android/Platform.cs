@@ -87,7 +87,11 @@ namespace Android.Print
 {
     public sealed class PrintManager : Java.Lang.Object
     {
-        public PrintJob Print(string printJobName, PrintDocumentAdapter documentAdapter, PrintAttributes attributes) => null;
+        public PrintJob Print(string printJobName, PrintDocumentAdapter documentAdapter, PrintAttributes attributes)
+        {
+            lock (Device.PrintJobs) Device.PrintJobs.Add(printJobName);
+            return new PrintJob();
+        }
     }
 
     public abstract class PrintDocumentAdapter : Java.Lang.Object { }

@@ -4,6 +4,7 @@
 using System.Text;
 using Android.App;
 using Android.Content;
+using Android.OS;
 using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
@@ -27,6 +28,9 @@ namespace Fenrolix.Host
   wait <minutes>       leave the device for that long (its clock moves on)
   location <lat> <lng> the device's last location fix
   location allow|deny  allow or deny the app the location permissions (phone settings)
+  android <api level>  the device's Android version (e.g. 23 for Android 6.0)
+  webview <version>    the installed WebView's version (e.g. 48.0.2564.106)
+  reboot               restart the device: the app's process ends, then the boot broadcast is sent
   screen               print the screen again
   help                 this text
   quit                 leave";
@@ -38,7 +42,7 @@ namespace Fenrolix.Host
         /// <summary>How long the UI thread may stay busy before the app counts as not responding.</summary>
         private const int NotResponding = 15000;
 
-        private static int _toasts, _outside, _errors;
+        private static int _toasts, _outside, _prints, _errors;
         private static string _previous;
 
         /// <summary>Commands given as arguments run before the app starts (e.g. the device's location).</summary>
@@ -65,11 +69,17 @@ namespace Fenrolix.Host
         /// <summary>Starts the app as a new process of it (Device.Boot) and gives the screen.</summary>
         public static string Start()
         {
-            Device.Kill();
-            _toasts = _outside = _errors = 0;
+            Kill();
             _previous = null;
             Answer(() => Device.Boot(), 30000);
             return Print();
+        }
+
+        /// <summary>The app's process ends; what the screen listed goes with it.</summary>
+        private static void Kill()
+        {
+            Device.Kill();
+            _toasts = _outside = _prints = _errors = 0;
         }
 
         /// <summary>Runs one command and gives the screen after it, or why the screen refused it.</summary>
@@ -167,6 +177,16 @@ namespace Fenrolix.Host
                     return true;
                 case "location":
                     Location(arg);
+                    return true;
+                case "android":
+                    Build.VERSION.SdkInt = int.TryParse(arg, out var level) && level > 0 ? (BuildVersionCodes)level : throw new Refused("android takes an API level, e.g. 23");
+                    return true;
+                case "webview":
+                    Device.WebViewVersion = int.TryParse(arg.Split('.')[0], out _) ? arg : throw new Refused("webview takes a version, e.g. 48.0.2564.106");
+                    return true;
+                case "reboot":
+                    Kill();
+                    Device.SendBroadcast(new Intent(Intent.ActionBootCompleted));
                     return true;
                 case "screen":
                     return true;
@@ -283,9 +303,14 @@ namespace Fenrolix.Host
             lock (Device.Notifications)
                 for (var i = 0; i < Device.Notifications.Count; i++)
                     screen.AppendLine($"notification {i}: {Device.Notifications[i].Title}: {Device.Notifications[i].Text}");
+            foreach (var service in Device.RunningServices)
+                screen.AppendLine("service: " + service);
             lock (Device.Outside)
                 for (; _outside < Device.Outside.Count; _outside++)
                     screen.AppendLine("leaves the app: " + Describe(Device.Outside[_outside]));
+            lock (Device.PrintJobs)
+                for (; _prints < Device.PrintJobs.Count; _prints++)
+                    screen.AppendLine("print: " + Device.PrintJobs[_prints]);
             if (Device.Chooser != null)
                 screen.AppendLine("-- share with: " + string.Join(" | ", Device.ShareTargets.Select((t, i) => $"{i} {t}")));
             lock (Device.Errors)

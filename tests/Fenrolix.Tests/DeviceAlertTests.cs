@@ -15,8 +15,6 @@ namespace Fenrolix.Tests;
 /// </summary>
 public class DeviceAlertTests : IDisposable
 {
-    private const string Boot = "android.intent.action.BOOT_COMPLETED";
-
     public void Dispose()
     {
         Device.Permissions.Clear();
@@ -89,8 +87,7 @@ public class DeviceAlertTests : IDisposable
     {
         Build.VERSION.SdkInt = BuildVersionCodes.N;
         TestPlatform.StartApp();
-        Device.Kill();
-        Do("broadcast " + Boot);
+        Do("reboot");
         var withoutAlert = Device.ServiceRunning(typeof(FenrolixService));
         TestPlatform.StartApp();
         SetAlert();
@@ -98,8 +95,7 @@ public class DeviceAlertTests : IDisposable
         Do("back");
         var exited = Do("tap Ok");
         var restarted = Device.ServiceRunning(typeof(FenrolixService));
-        Device.Kill();
-        Do("broadcast " + Boot);
+        Do("reboot");
 
         Assert.False(withoutAlert);
         Assert.Contains("(the app is closed)", exited);
@@ -116,8 +112,7 @@ public class DeviceAlertTests : IDisposable
         Do("back");
         Do("tap Ok");
         var restarted = Device.ServiceRunning(typeof(FenrolixService));
-        Device.Kill();
-        Do("broadcast " + Boot);
+        Do("reboot");
 
         Assert.False(restarted);
         Assert.False(Device.ServiceRunning(typeof(FenrolixService)));
