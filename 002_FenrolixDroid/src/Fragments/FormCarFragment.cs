@@ -54,17 +54,19 @@ namespace Fenrolix.Droid.Fragments
 
         public override async void OnResume()
         {
-            // The store's settings are awaited before base.OnResume, so the lists read during
-            // resume come from a loaded store. OnResume is async void, so Android does not wait
-            // for this await, and an exception thrown here never reaches the lifecycle caller.
-            await CarStartSettingsStore.Instance.GetSetingsAsync();
+            // base.OnResume runs before the await, as Android requires, and the lists it reads
+            // come from the store HomeViewModel loaded before opening the form. OnResume is async
+            // void, so Android does not wait for the refresh awaited below, and an exception thrown
+            // there never reaches the lifecycle caller.
             base.OnResume();
             if (ViewModel != null)
             {
-                // The update handler is attached only while the fragment is resumed. This means
-                // list refreshes never touch a paused fragment's views.
+                // The update handler is attached only while the fragment is resumed, before the
+                // await so that a pause during it detaches it. This means list refreshes never
+                // touch a paused fragment's views.
                 ViewModel.OnFormParamsUpdated += ViewModelOnFormParamsUpdated;
             }
+            await CarStartSettingsStore.Instance.GetSetingsAsync();
         }
 
         protected override void InflateLayouts()

@@ -82,21 +82,20 @@ namespace Fenrolix.Droid.Fragments
         }
 
         /// <summary>
-        /// The cruise settings are awaited before base.OnResume and UpdateSpinners because the
-        /// spinners are built from the store's lists. Those lists need to be loaded before the
-        /// adapters are made.
+        /// base.OnResume runs before the await, as Android requires. The cruise settings are
+        /// awaited before UpdateSpinners because the spinners are built from the store's lists.
+        /// Those lists need to be loaded before the adapters are made.
         /// </summary>
         public override async void OnResume()
         {
-            await CruiseStartSettingsStore.Instance.GetSetingsAsync();
             base.OnResume();
-            UpdateSpinners();
             if (ViewModel != null)
             {
-                // Subscribed only after the spinners are built, so a params update cannot rebuild
-                // them while the first fill is still running.
+                // Subscribed before the await, so a pause while the settings load removes it.
                 ViewModel.OnFormParamsUpdated += ViewModelOnFormParamsUpdated;
             }
+            await CruiseStartSettingsStore.Instance.GetSetingsAsync();
+            UpdateSpinners();
         }
 
         #region init data

@@ -61,14 +61,13 @@ namespace Fenrolix.Droid.Fragments
         private Spinner _spinner;
 
         /// <summary>
-        /// Settings are awaited before base.OnResume, because the class-of-service list they load
-        /// feeds the spinner adapter. Since the method is async void, base.OnResume and the
-        /// subscriptions below run after the await finishes, not when Android calls OnResume.
+        /// base.OnResume and the subscriptions below run when Android calls OnResume, before the
+        /// await, since the method is async void. The class-of-service list that feeds the spinner
+        /// adapter comes from the store HomeViewModel loaded before opening the form; the await
+        /// refreshes it for later updates.
         /// </summary>
         public override async void OnResume()
         {
-            await FlightStartSettingsStore.Instance.GetSetingsAsync();
-            
             base.OnResume();
             if (ViewModel != null)
             {
@@ -78,6 +77,8 @@ namespace Fenrolix.Droid.Fragments
                 ViewModel.OnSetIdQuery += ViewModelOnSetIdQuery;
                 ChangeFlightTypeButtonsBackground((FlightType) ViewModel.FormFlightType);
             }
+
+            await FlightStartSettingsStore.Instance.GetSetingsAsync();
         }
         
         public override void OnPause()

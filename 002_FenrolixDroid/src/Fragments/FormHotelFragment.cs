@@ -75,21 +75,22 @@ namespace Fenrolix.Droid.Fragments
         }
 
         /// <summary>
-        /// async void: base.OnResume runs only after the settings load finishes, so the base sees
-        /// loaded settings.
+        /// async void: base.OnResume and the subscription run before the await, as Android
+        /// requires; the update is raised only after the settings load finishes, so the handler
+        /// sees loaded settings.
         /// </summary>
         public override async void OnResume()
         {
-            await HotelStartSettingsStore.Instance.GetSetingsAsync();
             base.OnResume();
 
             if (ViewModel != null)
             {
                 // Subscribed in OnResume and removed in OnPause so a paused fragment never handles
-                // updates.
+                // updates, even one raised after a pause during the await.
                 ViewModel.OnFormParamsUpdated += ViewModelOnFormParamsUpdated;
-                ViewModel.AfterPropertyChangedEventSet();
             }
+            await HotelStartSettingsStore.Instance.GetSetingsAsync();
+            ViewModel?.AfterPropertyChangedEventSet();
         }
 
         protected override void InflateLayouts()

@@ -79,11 +79,10 @@ namespace Fenrolix.Droid.Fragments
 
 		public override async void OnResume()
 		{
-			// Settings are loaded before base.OnResume so the spinner lists built from
-			// PackageStartSettingsStore have data; ConfigureAwait(true) keeps the rest of the
-			// method on the UI thread. Because the method is async void, an exception here is not
-			// observed by the caller.
-			await PackageStartSettingsStore.Instance.GetSetingsAsync().ConfigureAwait(true);
+			// base.OnResume runs before the await, as Android requires. Settings are loaded before
+			// the update is raised so the spinner lists built from PackageStartSettingsStore have
+			// data; ConfigureAwait(true) keeps the rest of the method on the UI thread. Because the
+			// method is async void, an exception here is not observed by the caller.
 			base.OnResume();
 
 			if (ViewModel == null)
@@ -91,10 +90,11 @@ namespace Fenrolix.Droid.Fragments
 				return;
 			}
 
-			// Subscribed here and removed in OnPause, so the handler is attached once per visible
-			// period. Subscribing twice without the matching removal would run InitTravelers and
-			// SetSpinners twice per update.
+			// Subscribed here, before the await, and removed in OnPause, so the handler is
+			// attached once per visible period. Subscribing twice without the matching removal
+			// would run InitTravelers and SetSpinners twice per update.
 			ViewModel.OnFormParamsUpdated += ViewModelOnFormParamsUpdated;
+			await PackageStartSettingsStore.Instance.GetSetingsAsync().ConfigureAwait(true);
 			ViewModel.AfterPropertyChangedEventSet();
 		}
 
