@@ -37,6 +37,7 @@ namespace Fenrolix.Droid.Fragments
         public override void OnPause()
         {
             base.OnPause();
+            _spinnerPickUpTime.ItemSelected -= SpinnerPickUpTimeOnItemSelected;
             _spinnerDropOffTime.ItemSelected -= SpinnerDropOffTimeOnItemSelected;
             _spinnerCarType.ItemSelected -= SpinnerCarTypeOnItemSelected;
             _spinnerDriverAge.ItemSelected -= SpinnerDriverAgeOnItemSelected;
@@ -233,6 +234,7 @@ namespace Fenrolix.Droid.Fragments
             int spinnerPosition = tArrayAdapter.GetPosition(ViewModel.FormPickUpTime);
 
             _spinnerPickUpTime.SetSelection(spinnerPosition);
+            _spinnerPickUpTime.ItemSelected -= SpinnerPickUpTimeOnItemSelected;
             _spinnerPickUpTime.ItemSelected += SpinnerPickUpTimeOnItemSelected;
         }
 
@@ -244,6 +246,7 @@ namespace Fenrolix.Droid.Fragments
 
             int spinnerPosition = tArrayAdapter.GetPosition(ViewModel.FormDropOffTime);
             _spinnerDropOffTime.SetSelection(spinnerPosition);
+            _spinnerDropOffTime.ItemSelected -= SpinnerDropOffTimeOnItemSelected;
             _spinnerDropOffTime.ItemSelected += SpinnerDropOffTimeOnItemSelected;
 
         }
@@ -256,6 +259,7 @@ namespace Fenrolix.Droid.Fragments
 
             int spinnerPosition = tArrayAdapter.GetPosition(ViewModel.FormCarTypeModels);
             _spinnerCarType.SetSelection(spinnerPosition);
+            _spinnerCarType.ItemSelected -= SpinnerCarTypeOnItemSelected;
             _spinnerCarType.ItemSelected += SpinnerCarTypeOnItemSelected;
         }
        
@@ -267,6 +271,7 @@ namespace Fenrolix.Droid.Fragments
 
             int spinnerPosition = tArrayAdapter.GetPosition(ViewModel.FormDriversAge);
             _spinnerDriverAge.SetSelection(spinnerPosition);
+            _spinnerDriverAge.ItemSelected -= SpinnerDriverAgeOnItemSelected;
             _spinnerDriverAge.ItemSelected += SpinnerDriverAgeOnItemSelected;
         }
 

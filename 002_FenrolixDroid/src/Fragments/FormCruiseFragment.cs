@@ -177,6 +177,7 @@ namespace Fenrolix.Droid.Fragments
             {
                 _cruiseDay = ViewModel.CruiseDayList.ToArray();
                 _dayArrayAdapter = new StringArrayAdapter(Activity, Resource.Layout.view_spinner_item, _cruiseDay);
+                _dayArrayAdapter.SetDropDownViewResource(Resource.Layout.view_spinner_dropdown_item);
                 _spinnerCruiseDay.Adapter = _dayArrayAdapter;
 
                 int id = _dayArrayAdapter.GetPosition(ViewModel.FormCruiseDay);

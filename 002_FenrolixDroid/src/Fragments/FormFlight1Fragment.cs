@@ -170,8 +170,7 @@ namespace Fenrolix.Droid.Fragments
             }
             else
             {
-                // Only the departure side blanks the code on clear; the destination keeps its last
-                // code.
+                // A clear blanks the code, as on the destination side.
                 ViewModel.FormFlyingFrom = string.Empty;
             }
 
@@ -290,8 +289,10 @@ namespace Fenrolix.Droid.Fragments
                 ViewModel.FormFlyingTo = ViewModel.FormFlyingToAutoFilledCode = airport.Code;
                 PluginsValues.ToAirport = airport;
             }
-            // This runs even when airport is null, so the id is reset while the destination code
-            // keeps its old value.
+            else
+            {
+                ViewModel.FormFlyingTo = string.Empty;
+            }
             ViewModel.FormIdFlyingToAirport = Airport.GetAirportId(airport);
             SetTextTo(set);
         }

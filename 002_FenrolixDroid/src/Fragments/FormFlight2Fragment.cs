@@ -203,10 +203,10 @@ namespace Fenrolix.Droid.Fragments
             // filter rather than the UI thread.
             Android.App.Application.SynchronizationContext.Post(_ =>
             {
-                EditFlyingFrom2.Text = text;
                 // Filtering is off while the label is written, so setting the text does not start
                 // a new airport search.
                 EditFlyingFrom2.FilteringDisabled = true;
+                EditFlyingFrom2.Text = text;
                 // Focus moves to the arrival field only while it is still empty; once both ends
                 // are set, the keyboard is hidden.
                 if (string.IsNullOrEmpty(((FormFlight2ViewModel)ViewModel).FormFlyingTo2))
@@ -275,8 +275,8 @@ namespace Fenrolix.Droid.Fragments
             ((FormFlight2ViewModel)ViewModel).FormFlyingTo2AutoFilledFormatted = text;
             Android.App.Application.SynchronizationContext.Post(_ =>
             {
-                EditFlyingTo2.Text = text;
                 EditFlyingTo2.FilteringDisabled = true;
+                EditFlyingTo2.Text = text;
                 // Mirrors the departure handler: focus goes back to departure only if that field
                 // is still empty.
                 if(string.IsNullOrEmpty(((FormFlight2ViewModel)ViewModel).FormFlyingFrom2))

@@ -196,8 +196,8 @@ namespace Fenrolix.Droid.Fragments
             // does not start a new search.
             Android.App.Application.SynchronizationContext.Post(_ =>
             {
-                EditFlyingFrom3.Text = text;
                 EditFlyingFrom3.FilteringDisabled = true;
+                EditFlyingFrom3.Text = text;
                 // Focus moves on to arrival while it is empty; otherwise the keyboard closes
                 // because the leg is complete.
                 if (string.IsNullOrEmpty(((FormFlight3ViewModel)ViewModel).FormFlyingTo3))
@@ -262,8 +262,8 @@ namespace Fenrolix.Droid.Fragments
             // typing searches again.
             Android.App.Application.SynchronizationContext.Post(_ =>
             {
-                EditFlyingTo3.Text = text;
                 EditFlyingTo3.FilteringDisabled = true;
+                EditFlyingTo3.Text = text;
                 if (string.IsNullOrEmpty(((FormFlight3ViewModel)ViewModel).FormFlyingFrom3))
                 {
                     EditFlyingFrom3.RequestFocus();

@@ -230,10 +230,10 @@ namespace Fenrolix.Droid.Fragments
             // callback ends.
             Android.App.Application.SynchronizationContext.Post(_ =>
             {
-                EditFlyingFrom4.Text = text;
                 // Filtering is off only while the text is set, so putting in the formatted name
                 // does not start a new airport search.
                 EditFlyingFrom4.FilteringDisabled = true;
+                EditFlyingFrom4.Text = text;
 
                 // When the destination is still empty, focus moves there; otherwise both ends are
                 // filled and the keyboard is closed.
@@ -305,8 +305,8 @@ namespace Fenrolix.Droid.Fragments
             ((FormFlight4ViewModel)ViewModel).FormFlyingTo4AutoFilledFormatted = text;
             Android.App.Application.SynchronizationContext.Post(_ =>
             {
-                EditFlyingTo4.Text = text;
                 EditFlyingTo4.FilteringDisabled = true;
+                EditFlyingTo4.Text = text;
 
                 if (string.IsNullOrEmpty(((FormFlight4ViewModel)ViewModel).FormFlyingFrom4))
                     EditFlyingFrom4.RequestFocus();

@@ -207,8 +207,8 @@ namespace Fenrolix.Droid.Fragments
             // the text is set, so no new search starts.
             Android.App.Application.SynchronizationContext.Post(_ =>
             {
-                EditFlyingFrom5.Text = text;
                 EditFlyingFrom5.FilteringDisabled = true;
+                EditFlyingFrom5.Text = text;
 
                 // An empty destination gets focus next; otherwise the keyboard is closed.
                 if (string.IsNullOrEmpty(((FormFlight5ViewModel)ViewModel).FormFlyingTo5))
@@ -277,8 +277,8 @@ namespace Fenrolix.Droid.Fragments
             ((FormFlight5ViewModel)ViewModel).FormFlyingTo5AutoFilledFormatted = text;
             Android.App.Application.SynchronizationContext.Post(_ =>
             {
-                EditFlyingTo5.Text = text;
                 EditFlyingTo5.FilteringDisabled = true;
+                EditFlyingTo5.Text = text;
 
                 if (string.IsNullOrEmpty(((FormFlight5ViewModel)ViewModel).FormFlyingFrom5))
                     EditFlyingFrom5.RequestFocus();

@@ -311,9 +311,9 @@ namespace Fenrolix.Droid.Fragments
 			bool isOriginTouched = ViewHelper.CheckIfViewIsTouched(_editOrigin, ev);
 			bool isDestinationTouched = ViewHelper.CheckIfViewIsTouched(_editDestination, ev);
 
-			// The keyboard stays up only when the touch lands on both fields at once; a touch on
-			// just one of them still hides it on Up.
-			if (isOriginTouched && isDestinationTouched) return;
+			// The keyboard stays up when the touch lands on either field; a touch elsewhere hides
+			// it on Up.
+			if (isOriginTouched || isDestinationTouched) return;
 
 			if (ev.Action.Equals(MotionEventActions.Up))
 			{
@@ -347,8 +347,9 @@ namespace Fenrolix.Droid.Fragments
 			// then given that value unchanged.
 			int itemSelectedPosition = adapter.GetPosition(ViewModel.FormCarTypeModels);
             _spinnerCarType.SetSelection(itemSelectedPosition);
-            // This handler is attached here and again in SetCarTypeEvents, and SetSpinners runs
-            // again on every form update, so the same handler can be attached several times.
+            // This handler is attached here and again in SetCarTypeEvents. SetSpinners runs again
+            // on every form update, so it is detached first to be attached only once here.
+            _spinnerCarType.ItemSelected -= SpinnerCarTypeOnItemSelected;
             _spinnerCarType.ItemSelected += SpinnerCarTypeOnItemSelected;
 		}
 
@@ -359,6 +360,7 @@ namespace Fenrolix.Droid.Fragments
             _spinnerFlightClass.Adapter = adapter;
 			int itemSelectedPosition = adapter.GetPosition(ViewModel.FormClassOfService);
             _spinnerFlightClass.SetSelection(itemSelectedPosition);
+            _spinnerFlightClass.ItemSelected -= SpinnerFlightClassOnItemSelected;
             _spinnerFlightClass.ItemSelected += SpinnerFlightClassOnItemSelected;
 		}
 
@@ -369,6 +371,7 @@ namespace Fenrolix.Droid.Fragments
             _spinnerDriverAge.Adapter = adapter;
 			int itemSelectedPosition = adapter.GetPosition(ViewModel.FormDriversAge);
             _spinnerDriverAge.SetSelection(itemSelectedPosition);
+            _spinnerDriverAge.ItemSelected -= SpinnerDriverAgeOnItemSelected;
             _spinnerDriverAge.ItemSelected += SpinnerDriverAgeOnItemSelected;
 		}
 
