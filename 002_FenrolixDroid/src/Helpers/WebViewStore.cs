@@ -14,19 +14,19 @@ namespace Fenrolix.Droid.Helpers
         public static List<WebViewStoreItem> WebViewDictionary;
         public static void RemoveWebViewStoreItem(WebViewStoreItem webViewStoreItem, IViewManager container)
         {
-            // A web view not yet disposed is hidden, blanked and paused before disposal so its
-            // page stops running.
+            // A web view not yet disposed is hidden, blanked and paused so its page stops running,
+            // then removed from the container and destroyed before disposal.
             if (!webViewStoreItem.WebView.Disposed)
             {
                 ViewHelper.VisibilityGone(webViewStoreItem.WebView);
                 webViewStoreItem.WebView.LoadUrl("about:blank");
                 webViewStoreItem.WebView.Pause();
+                container.RemoveView(webViewStoreItem.WebView);
+                webViewStoreItem.WebView.Destroy();
                 webViewStoreItem.WebView.Dispose();
             }
-            // Removal from the list and the container, and Destroy, happen for disposed views too.
+            // Removal from the list happens for disposed views too.
             WebViewDictionary.Remove(webViewStoreItem);
-            container.RemoveView(webViewStoreItem.WebView);
-            webViewStoreItem.WebView.Destroy();
         }
     }
 
