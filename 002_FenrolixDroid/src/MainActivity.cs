@@ -190,12 +190,11 @@ namespace Fenrolix.Droid
 
             Task.Run(() =>
             {
-                try
+                // A WebView must be created on the UI thread, so the user agent is read in a
+                // posted callback, which catches what it raises itself.
+                Android.App.Application.SynchronizationContext.Post((x) =>
                 {
-                    // A WebView must be created on the UI thread, so the user agent is read in a
-                    // posted callback; exceptions raised inside the callback are not caught by
-                    // this try.
-                    Android.App.Application.SynchronizationContext.Post((x) =>
+                    try
                     {
                         using (WebView wv = new WebView(Android.App.Application.Context))
                         {
@@ -207,12 +206,12 @@ namespace Fenrolix.Droid
                             AppFenrolix.BrowserVersion = info[1];
                             AppFenrolix.BrowserVersionMajor = info[1].Split('.')[0];
                         }
-                    }, null);
-                }
-                catch (Exception ex)
-                {
-                    Logger.LogError(ex, GetType().Name);
-                }
+                    }
+                    catch (Exception ex)
+                    {
+                        Logger.LogError(ex, GetType().Name);
+                    }
+                }, null);
             });
             // The background service is only considered when a positive check interval is set.
             if (Settings.PersistentNotificationsCheckInterval > 0)
