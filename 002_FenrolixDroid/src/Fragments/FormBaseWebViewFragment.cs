@@ -74,13 +74,14 @@ namespace Fenrolix.Droid.Fragments
         {
             if (_leftWebViewContainer == null)
                 return;
-            for (var i = _leftWebViewContainer.ChildCount - 1; i >= 0; i--)
+            foreach (var container in new[] { _leftWebViewContainer, _rightWebViewContainer })
+            for (var i = container.ChildCount - 1; i >= 0; i--)
             {
-                if (!(_leftWebViewContainer.GetChildAt(i) is SafeWebView webView))
+                if (!(container.GetChildAt(i) is SafeWebView webView))
                     continue;
 
                 ViewHelper.VisibilityGone(webView);
-                _leftWebViewContainer.RemoveView(webView);
+                container.RemoveView(webView);
                 if (dispose)
                     webView.Dispose();
             }
@@ -488,7 +489,7 @@ namespace Fenrolix.Droid.Fragments
             ChangeSitesDropDownButtonVisibility();
             SwitchFullScreenButtonsSrc();
 
-            var newId = Fenrolix.Services.DataStore.RecentSitesStore.SearchSiteListByFormHash(ViewModel.CurrentFormHash, ViewModel.FormModeId).OrderBy(s => { return s.Id; }).ToList().First(s => { return s.Id != _leftSiteId; });
+            var newId = Fenrolix.Services.DataStore.RecentSitesStore.SearchSiteListByFormHash(ViewModel.CurrentFormHash, ViewModel.FormModeId).OrderBy(s => { return s.Id; }).ToList().FirstOrDefault(s => { return s.Id != _leftSiteId; });
             if (newId != null)
             {
                 await OpenRightSite(newId.Id);
@@ -507,7 +508,7 @@ namespace Fenrolix.Droid.Fragments
             if (WebViewStore.WebViewDictionary.Count <= AppFenrolix.MaxWebViews)
                 return;
 
-            var webViewStore = WebViewStore.WebViewDictionary.First(s => ((int)s.WebView.Tag != _leftSiteId && (int)s.WebView.Tag != _rightSiteId));
+            var webViewStore = WebViewStore.WebViewDictionary.FirstOrDefault(s => ((int)s.WebView.Tag != _leftSiteId && (int)s.WebView.Tag != _rightSiteId));
             if (webViewStore == null)
                 return;
 
