@@ -72,6 +72,23 @@ public class LocationStoresTests
         Assert.Equal("London, GB", CityStore.FormatCity("London", "", "GB"));
     }
 
+    /// <summary>The city field's filter, searching and publishing as the drop-down has it do.</summary>
+    private sealed class CityFilter(Droid.Adapters.LocationAdapter adapter) : Droid.Adapters.LocationFilter(adapter)
+    {
+        public void Run(string text) => PublishResults(null, PerformFiltering(new Java.Lang.String(text)));
+    }
+
+    [Fact]
+    public async Task CitySuggestionsListTheCitiesTheFilterFinds()
+    {
+        await Start();
+        var adapter = new Droid.Adapters.LocationAdapter(null);
+
+        new CityFilter(adapter).Run("to");
+
+        Assert.Equal(3, adapter.Count);
+    }
+
     [Fact]
     public async Task LocationsAreLoadedOnceAndAgainForANewBuildOrVersion()
     {

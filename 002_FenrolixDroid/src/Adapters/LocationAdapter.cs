@@ -66,7 +66,7 @@ namespace Fenrolix.Droid.Adapters
         /// resultsValues must be a JSON string. If the JSON is "null", _objects becomes null and
         /// Count throws, so send an empty list instead.
         /// </summary>
-        public void SetObjects(object resultsValues)
+        public void SetObjects(Java.Lang.Object resultsValues)
         {
             var data = FenrolixJsonConvert.DeserializeObject<List<CityJava>>((string)resultsValues);
             _objects = data;
