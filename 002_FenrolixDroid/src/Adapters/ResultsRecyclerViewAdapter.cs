@@ -173,7 +173,7 @@ namespace Fenrolix.Droid.Adapters
 
             vh.Container.Click += ContainerOnClick;
 
-            // Only settings rows set tag_icon; the icon is loaded again because detaching cleared
+            // Rows with an icon set tag_icon; the icon is loaded again because detaching cleared
             // the image.
             var icon = vh.Container.GetTag(Resource.Id.tag_icon);
             if (icon != null)
@@ -251,6 +251,7 @@ namespace Fenrolix.Droid.Adapters
             // site.Search is dereferenced without a check, so every search site needs a Search
             // here.
             vh.Container.SetTag(Resource.Id.tag_site_form_hash, site.Search.FormHash);
+            vh.Container.SetTag(Resource.Id.tag_icon, site.Icon);
         }
 
         private void BindAddSites(IDisposable holder, int position)
@@ -344,6 +345,7 @@ namespace Fenrolix.Droid.Adapters
             vh.Container.SetTag(Resource.Id.tag_site_id, site.Id);
             vh.Container.SetTag(Resource.Id.tag_site_is_visited, site.IsVisited);
             vh.Container.SetTag(Resource.Id.tag_site_form_hash, site.Search.FormHash);
+            vh.Container.SetTag(Resource.Id.tag_icon, site.Icon);
         }
 
         private void BindHistory(IDisposable holder, int position)
