@@ -23,7 +23,7 @@ namespace Fenrolix.Droid.Adapters
         public StringArrayAdapter(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
         public StringArrayAdapter(Context context, int textViewResourceId) : base(context, textViewResourceId) { }
         public StringArrayAdapter(Context context, int resource, int textViewResourceId) : base(context, resource, textViewResourceId) { }
-        public StringArrayAdapter(Context context, int textViewResourceId, string[] objects) : base(context, textViewResourceId, objects)
+        public StringArrayAdapter(Context context, int textViewResourceId, string[] objects) : base(context, textViewResourceId, objects.ToList())
         {
             _context = context;
             _objects = objects;
