@@ -56,10 +56,14 @@ namespace Fenrolix.Droid.Fragments
             // When the web view is missing, this return also skips removing the back-button
             // handler.
             if (_wvLink == null) return;
-            // The web view is disposed on every pause, but it is only created again in
-            // OnCreateView, so a later resume without a new view has no page.
-            _wvLink.Dispose();
             UnsetBtnBackEvents();
+        }
+
+        public override void OnDestroyView()
+        {
+            // The web view is created in OnCreateView, so it is disposed with the view.
+            _wvLink?.Dispose();
+            base.OnDestroyView();
         }
 
         public override void OnResume()
