@@ -323,31 +323,34 @@ namespace Fenrolix.Droid.Helpers
         public override void OnReceivedError(WebView view, IWebResourceRequest request, WebResourceError error)
         {
             Logger.LogWarning($@"Error site - {ResultSite.Title}, error - {error.Description}, code  - {error.ErrorCode}", "OnReceivedError", ResultSite.Script, request.Url.ToString());
-            try
+            Task.Run(() =>
             {
-                // Reachability check: pings the failing host synchronously and logs the result; a
-                // ping failure is logged and never stops the base error handling.
-                var reply = new Ping().Send(request.Url.Host);
-                if (reply != null)
+                try
                 {
-                    if (reply.Status == IPStatus.Success)
+                    // Reachability check: pings the failing host off the UI thread and logs the
+                    // result; a ping failure is logged and never stops the base error handling.
+                    var reply = new Ping().Send(request.Url.Host);
+                    if (reply != null)
                     {
-                        Console.WriteLine("Address: {0}", reply.Address);
-                        Console.WriteLine("RoundTrip time: {0}", reply.RoundtripTime);
-                        Console.WriteLine("Time to live: {0}", reply.Options.Ttl);
-                        Console.WriteLine("Don't fragment: {0}", reply.Options.DontFragment);
-                        Logger.LogWarning($@"Ping ok site - {ResultSite.Title}, time - {reply.RoundtripTime}", "OnReceivedHttpError", ResultSite.Script, request.Url.ToString());
-                    }
-                    else
-                    {
-                        Logger.LogWarning($@"Ping error site - {ResultSite.Title}, status - {reply.Status}", "OnReceivedHttpError", ResultSite.Script, request.Url.ToString());
+                        if (reply.Status == IPStatus.Success)
+                        {
+                            Console.WriteLine("Address: {0}", reply.Address);
+                            Console.WriteLine("RoundTrip time: {0}", reply.RoundtripTime);
+                            Console.WriteLine("Time to live: {0}", reply.Options.Ttl);
+                            Console.WriteLine("Don't fragment: {0}", reply.Options.DontFragment);
+                            Logger.LogWarning($@"Ping ok site - {ResultSite.Title}, time - {reply.RoundtripTime}", "OnReceivedHttpError", ResultSite.Script, request.Url.ToString());
+                        }
+                        else
+                        {
+                            Logger.LogWarning($@"Ping error site - {ResultSite.Title}, status - {reply.Status}", "OnReceivedHttpError", ResultSite.Script, request.Url.ToString());
+                        }
                     }
                 }
-            }
-            catch (Exception e)
-            {
-                Logger.LogWarning("Ping error site - " + ResultSite.Title + ", error - " + (e?.Message ?? ""), "Check ping", ResultSite.Script, request.Url.ToString());
-            }
+                catch (Exception e)
+                {
+                    Logger.LogWarning("Ping error site - " + ResultSite.Title + ", error - " + (e?.Message ?? ""), "Check ping", ResultSite.Script, request.Url.ToString());
+                }
+            });
             base.OnReceivedError(view, request, error);
         }
 
