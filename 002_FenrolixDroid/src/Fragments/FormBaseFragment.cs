@@ -1156,6 +1156,7 @@ namespace Fenrolix.Droid.Fragments
             UnsetClickEventHandler(Resource.Id.btn_go, OnClickBntGoForm);
             UnsetClickEventHandler(Resource.Id.btn_dont_show_again, OnClickDontShowContainer);
             UnsetClickEventHandler(Resource.Id.containerMainForm, OnClickMainContainer);
+            UnsetClickEventHandler(Resource.Id.containerDialogHelp, OnClickMainContainer);
             UnsetClickEventHandler(Resource.Id.containerDialogHelpCenter, OnClickCenterContainer);
             UnsetClickEventHandler(_lRecentSitesContainer, OnClickResultsContainer);
             UnsetClickEventHandler(_lHistoryQueryContainer, OnClickHistoryQueryContainer);

@@ -26,7 +26,8 @@ namespace Fenrolix.Droid.Helpers
             try
             {
                 // The bitmap stays null on any failure, so OnPostExecute clears the image.
-                bitmap = BitmapFactory.DecodeStream(new URL(url).OpenStream());
+                using (var stream = new URL(url).OpenStream())
+                    bitmap = BitmapFactory.DecodeStream(stream);
             }
             catch (System.Exception e)
             {
