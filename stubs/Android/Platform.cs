@@ -248,6 +248,8 @@ namespace Android.Support.V4.App
             if (keep) return;
             fragment.Now = Fragment.State.None;
             fragment.OnDestroy();
+            // Detached: as on Android, the fragment no longer has an activity.
+            fragment.Activity = null;
         }
 
         private sealed class Record : FragmentTransaction
