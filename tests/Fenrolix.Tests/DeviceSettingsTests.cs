@@ -103,6 +103,22 @@ public class DeviceSettingsTests
         Assert.True(Settings.ShowRateAlert);
     }
 
+    [Fact]
+    public void BackRightAfterCancelOnTheRatingScreenGoesBackOnce()
+    {
+        TestPlatform.StartApp();
+        Settings.SitesSelectCount = 2;
+        OpenForm();
+        Until("containerDialogHelp", "tap btn_go");
+        Do("tap containerDialogHelp");
+        Until("tv_rate", "pick rv_settings_sites 0");
+        Device.Run(() => Device.Top.FindViewById(Droid.Resource.Id.btn_cancel).PerformClick());
+        var back = Do("back");
+
+        Assert.Contains("left_txtWebTitle \"AirHopper\"", back);
+        Assert.DoesNotContain("error:", back);
+    }
+
     [Theory]
     [InlineData(1, "Enjoying Fenrolix Travel Search?", Store)]
     [InlineData(2, "Tell us how we can make", "mailto:feedback@travelsearch.example")]

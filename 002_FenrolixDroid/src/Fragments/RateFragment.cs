@@ -85,12 +85,12 @@ namespace Fenrolix.Droid.Fragments
         {
             ViewModel?.SendCancel();
 
-            // Waits half a second on the UI thread before going back. Activity may be null by then
-            // if the fragment has already been detached.
+            // Waits half a second on the UI thread before going back; if the fragment has been
+            // detached by then, Activity is null and there is nothing to go back from.
             Application.SynchronizationContext.Post(async _ =>
             {
                 await System.Threading.Tasks.Task.Delay(500);
-                Activity.OnBackPressed();
+                Activity?.OnBackPressed();
             }, null);
         }
 
