@@ -4,6 +4,7 @@ using Android.Content;
 using Android.OS;
 using Fenrolix.Droid;
 using Fenrolix.Droid.Service;
+using Fenrolix.Droid.Services;
 using Fenrolix.Helpers;
 using static Fenrolix.Host.Program;
 
@@ -45,6 +46,19 @@ public class DeviceAlertTests : IDisposable
         Assert.Contains($"Cancel {name} price tracking?", askedToCancel);
         Assert.Contains("No alerts have been set yet", cancelled);
         Assert.False(Device.ServiceRunning(typeof(FenrolixService)));
+    }
+
+    [Fact]
+    public void AQuestionLeftWithBackAnswersNo()
+    {
+        TestPlatform.StartApp();
+        Task<bool> answer = null;
+        Device.Run(() => answer = new UserInteraction().DisplayNativeAlert("Are you sure?", "Track it for lowest price?", "Ok", "Cancel"));
+        var left = Do("back");
+
+        Assert.DoesNotContain("-- dialog", left);
+        Assert.True(answer.Wait(5000));
+        Assert.False(answer.Result);
     }
 
     [Fact]

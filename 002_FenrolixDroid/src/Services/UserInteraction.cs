@@ -80,8 +80,8 @@ namespace Fenrolix.Droid.Services
         }
 
         /// <summary>
-        /// The returned task completes only from a button press; since the dialog stays cancelable,
-        /// back or an outside tap leaves it pending forever.
+        /// The returned task completes from a button press, or as false when back or an outside
+        /// tap dismisses the dialog.
         /// </summary>
         public Task<bool> DisplayNativeAlert(string title, string message, string buttonOk, string buttonCancel)
         {
@@ -100,8 +100,8 @@ namespace Fenrolix.Droid.Services
                 tcs.SetResult(true);
             });
 
-            // With a null or empty cancel label only the OK button is shown, so the task can only
-            // complete as true.
+            // With a null or empty cancel label only the OK button is shown, so a button can only
+            // answer true.
             if (!string.IsNullOrEmpty(buttonCancel))
             {
                 adDialog.SetButton2(buttonCancel, (sender, args) =>
@@ -111,6 +111,9 @@ namespace Fenrolix.Droid.Services
                     tcs.SetResult(false);
                 });
             }
+
+            // Posted, so that a button's own answer comes before its dismissal.
+            adDialog.DismissEvent += (sender, args) => Application.SynchronizationContext.Post(_ => tcs.TrySetResult(false), null);
 
             adDialog.Show();
             return tcs.Task;
