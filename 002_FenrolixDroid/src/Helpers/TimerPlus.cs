@@ -12,10 +12,11 @@ namespace Fenrolix.Droid.Helpers
         private readonly Timer _timer;
         public TimerPlus(TimerCallback callback, object state, TimeSpan dueTime, TimeSpan period)
         {
-            _timer = new Timer(Callback, state, dueTime, period);
             _realCallback = callback;
             Period = period;
             Next = DateTime.Now.Add(dueTime);
+            // Started last: with a zero due time the first tick may come at once.
+            _timer = new Timer(Callback, state, dueTime, period);
         }
         public TimeSpan Period { get; private set; }
         public DateTime Next { get; private set; }
