@@ -3,6 +3,7 @@ using Android.App;
 using Android.Content;
 using Android.OS;
 using Fenrolix.Droid;
+using Fenrolix.Droid.Helpers;
 using Fenrolix.Droid.Service;
 using Fenrolix.Droid.Services;
 using Fenrolix.Helpers;
@@ -153,6 +154,22 @@ public class DeviceAlertTests : IDisposable
         Assert.True(Eventually(() => Settings.Latitude == 48.85));
         Assert.Equal(2.35, Settings.Longitude);
         Assert.Equal("FR", Settings.CurrentLocationCountry);
+    }
+
+    [Fact]
+    public void AFixThatGeocodesToNoCountryKeepsTheChosenCountry()
+    {
+        TestPlatform.StartApp();
+        Assert.True(Eventually(() => Settings.LocationCheckedTime > 0));
+        Do("location allow");
+        Do("location 0 -30");
+        Settings.LastLocationCountry = "FR";
+        Settings.CurrentLocationCountry = "DE";
+        var location = new LocationHelper().GetLocationByCoordinates();
+
+        Assert.Null(location.CountryCode);
+        Assert.Equal("DE", Settings.CurrentLocationCountry);
+        Assert.Equal("FR", Settings.LastLocationCountry);
     }
 
     [Fact]

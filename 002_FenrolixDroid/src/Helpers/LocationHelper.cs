@@ -60,8 +60,8 @@ namespace Fenrolix.Droid.Helpers
         }
 
         /// <summary>
-        /// Returns null without location permission or a last known fix; when offline the country
-        /// code stays unset.
+        /// Returns null without location permission or a last known fix; when offline or when
+        /// geocoding fails the country code stays unset and the country settings are kept.
         /// </summary>
         public Location GetLocationByCoordinates()
         {
@@ -74,7 +74,10 @@ namespace Fenrolix.Droid.Helpers
                 {
                     location.CountryCode = new GoogleApisHelper(coordinates.Latitude, coordinates.Longitude).GetCountryCode();
                 }
-                ChangeSettingsCountryCode(location);
+                if (!string.IsNullOrEmpty(location.CountryCode))
+                {
+                    ChangeSettingsCountryCode(location);
+                }
 
                 return location;
             }
