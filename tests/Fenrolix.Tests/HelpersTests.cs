@@ -76,6 +76,25 @@ public class HelpersTests
         Assert.Equal("file:///android_asset/blank.html", Utils.FormatUrl(new ResultSite { Url = "https://api.sample.example/blank.html" }));
     }
 
+    /// <summary>What the min–max filter makes of <paramref name="typed"/> put at <paramref name="at"/> into a field holding <paramref name="field"/>: null takes it.</summary>
+    private static Java.Lang.ICharSequence Filter(int min, int max, string field, int at, string typed) =>
+        new Droid.InputFilters.InputFilterMinMax(min, max).FilterFormatted(new Java.Lang.String(typed), 0, typed.Length, Android.Text.Html.FromHtml(field), at, at);
+
+    [Fact]
+    public void TheMinMaxFilterChecksTheNumberAnEditInsideTheFieldMakes()
+    {
+        Assert.Null(Filter(1, 20, "2", 0, "1"));
+        Assert.NotNull(Filter(1, 20, "1", 0, "3"));
+    }
+
+    [Fact]
+    public void TheMinMaxFilterTakesTheFirstDigitsOfANumberAboveATwoDigitMinimum()
+    {
+        Assert.Null(Filter(10, 99, "", 0, "1"));
+        Assert.Null(Filter(10, 99, "1", 1, "5"));
+        Assert.NotNull(Filter(10, 99, "", 0, "0"));
+    }
+
     [Fact]
     public void IsValidEmailTakesPlainAddressesOnly()
     {

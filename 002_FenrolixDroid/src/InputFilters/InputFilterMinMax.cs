@@ -37,16 +37,17 @@ namespace Fenrolix.Droid.InputFilters
             try
             {
                 // Rejects a number below the minimum only when it is typed at the very start of
-                // the field.
-                if (Integer.ParseInt(source.ToString()) < _min && dstart.Equals(0))
+                // the field and no digits after it can bring it into range.
+                var typed = Integer.ParseInt(source.ToString());
+                if (typed < _min && dstart.Equals(0) && !CanStillReachRange(typed))
                 {
                     return new String(string.Empty);
                 }
-                // Appends the new text to the current field text, so an edit in the middle is
-                // checked as if typed at the end; for example min 1, max 12, field "1", typed "5"
-                // checks 15 and is rejected.
-                var input = Integer.ParseInt(dest + source.ToString());
-                if (IsInRange(_min, _max, input))
+                // The field's text as the edit leaves it: the typed text in place of dstart to
+                // dend; for example min 1, max 12, field "2", "1" typed before it checks 12. A
+                // number still short of the minimum passes while more digits can reach it.
+                var input = Integer.ParseInt(dest.ToString().Remove(dstart, dend - dstart).Insert(dstart, source.ToString()));
+                if (IsInRange(_min, _max, input) || CanStillReachRange(input))
                 {
                     return null;
                 }
@@ -55,6 +56,20 @@ namespace Fenrolix.Droid.InputFilters
             // Text that does not parse as an integer, such as "-" or an empty deletion, is
             // rejected here.
             return new String(string.Empty);
+        }
+
+        private bool CanStillReachRange(int value)
+        {
+            // Each digit typed after it makes it ten times larger or more; for example min 10,
+            // max 99 takes "1" as the start of 10 to 19, while "0" starts nothing.
+            for (long low = value, high = value; value > 0 && low <= _max; low *= 10, high = high * 10 + 9)
+            {
+                if (high >= _min)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         private static bool IsInRange(int a, int b, int c)
