@@ -24,21 +24,32 @@ namespace Fenrolix.Droid.Helpers
 
         public void AddAndExecute(Action action)
         {
-            if (Actions.Count > 0)
-                return;
-            Actions.Add(action);
+            // The list is cleared on a pool thread, so every use of it takes its lock.
+            lock (Actions)
+            {
+                if (Actions.Count > 0)
+                    return;
+                Actions.Add(action);
+            }
             Application.SynchronizationContext.Post(_ =>
             {
-                if (Actions.Count <= 0) return;
-                var actionForExecute = Actions.First();
+                Action actionForExecute;
+                lock (Actions)
+                {
+                    if (Actions.Count <= 0) return;
+                    actionForExecute = Actions.First();
+                }
                 actionForExecute?.Invoke();
             }, null);
             // Clears the lock after the delay whether or not the action has finished.
             Task.Delay(750)
                 .ContinueWith(_ =>
                 {
-                    if (Actions.Count <= 0) return;
-                    Actions.Clear();
+                    lock (Actions)
+                    {
+                        if (Actions.Count <= 0) return;
+                        Actions.Clear();
+                    }
                 });
         }
     }
