@@ -221,7 +221,7 @@ namespace Fenrolix.Droid.Helpers
 
             try
             {
-                var reader = new Java.IO.BufferedReader(new Java.IO.FileReader("/proc/cpuinfo"));
+                using var reader = new Java.IO.BufferedReader(new Java.IO.FileReader("/proc/cpuinfo"));
                 string line;
                 while ((line = reader.ReadLine()) != null)
                 {
