@@ -3,7 +3,9 @@ using Android.App;
 using Android.Content;
 using Android.OS;
 using Fenrolix.Droid;
+using Fenrolix.Droid.Helpers;
 using Fenrolix.Droid.Service;
+using Fenrolix.Droid.Services;
 using Fenrolix.Helpers;
 using static Fenrolix.Host.Program;
 
@@ -45,6 +47,19 @@ public class DeviceAlertTests : IDisposable
         Assert.Contains($"Cancel {name} price tracking?", askedToCancel);
         Assert.Contains("No alerts have been set yet", cancelled);
         Assert.False(Device.ServiceRunning(typeof(FenrolixService)));
+    }
+
+    [Fact]
+    public void AQuestionLeftWithBackAnswersNo()
+    {
+        TestPlatform.StartApp();
+        Task<bool> answer = null;
+        Device.Run(() => answer = new UserInteraction().DisplayNativeAlert("Are you sure?", "Track it for lowest price?", "Ok", "Cancel"));
+        var left = Do("back");
+
+        Assert.DoesNotContain("-- dialog", left);
+        Assert.True(answer.Wait(5000));
+        Assert.False(answer.Result);
     }
 
     [Fact]
@@ -139,6 +154,22 @@ public class DeviceAlertTests : IDisposable
         Assert.True(Eventually(() => Settings.Latitude == 48.85));
         Assert.Equal(2.35, Settings.Longitude);
         Assert.Equal("FR", Settings.CurrentLocationCountry);
+    }
+
+    [Fact]
+    public void AFixThatGeocodesToNoCountryKeepsTheChosenCountry()
+    {
+        TestPlatform.StartApp();
+        Assert.True(Eventually(() => Settings.LocationCheckedTime > 0));
+        Do("location allow");
+        Do("location 0 -30");
+        Settings.LastLocationCountry = "FR";
+        Settings.CurrentLocationCountry = "DE";
+        var location = new LocationHelper().GetLocationByCoordinates();
+
+        Assert.Null(location.CountryCode);
+        Assert.Equal("DE", Settings.CurrentLocationCountry);
+        Assert.Equal("FR", Settings.LastLocationCountry);
     }
 
     [Fact]
