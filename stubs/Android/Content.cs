@@ -374,6 +374,7 @@ namespace Android.Content.Res
 
         public int GetInteger(int index, int defValue) => int.TryParse(Get(index), NumberStyles.Integer, CultureInfo.InvariantCulture, out var value) ? value : defValue;
         public string GetString(int index) => Get(index);
+        public void Recycle() { }
 
         public int GetResourceId(int index, int defValue)
         {

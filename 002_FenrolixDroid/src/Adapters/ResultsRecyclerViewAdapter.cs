@@ -315,7 +315,7 @@ namespace Fenrolix.Droid.Adapters
                 rl.SetBackgroundColor(Color.White);
                 await Task.Delay(100);
 
-                // The casts throw if a tag was never set; history rows set no visited tag.
+                // The casts throw if a tag was never set; every row's bind sets all three.
                 OnSiteIdClicked?.Invoke((int)rl.GetTag(Resource.Id.tag_site_id),
                     (bool)rl.GetTag(Resource.Id.tag_site_is_visited),
                     (int)rl.GetTag(Resource.Id.tag_site_form_hash));

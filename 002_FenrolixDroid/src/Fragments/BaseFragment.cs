@@ -608,6 +608,7 @@ namespace Fenrolix.Droid.Fragments
             {
                 CommonViewModel.PropertyChanged += ViewModelOnPropertyChanged;
                 CommonViewModel.SwitchSlidingMenu += SwitchSlidingMenu;
+                CommonViewModel.StopLoading -= StopLoadingTimer;
                 CommonViewModel.StopLoading += StopLoadingTimer;
                 // Re-raises Loading so the progress overlay matches the view model after resuming.
                 CommonViewModel.RaisePropertyChanged("Loading");
@@ -624,8 +625,8 @@ namespace Fenrolix.Droid.Fragments
             {
                 CommonViewModel.PropertyChanged -= ViewModelOnPropertyChanged;
                 // Cleared entirely rather than unsubscribed, which also drops handlers other code
-                // may have added; StopLoading is never removed, so each resume adds another
-                // handler.
+                // may have added; StopLoading stays attached, as it is raised once the opened form
+                // has paused this screen, and a resume attaches it only once.
                 CommonViewModel.SwitchSlidingMenu = null;
             }
             UnsetClickEventHandler(ContainerSlideMenu, SwitchSlidingMenu);

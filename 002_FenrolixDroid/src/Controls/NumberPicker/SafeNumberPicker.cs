@@ -34,6 +34,7 @@ namespace Fenrolix.Droid.Controls.NumberPicker
             _label = a.GetString(Resource.Styleable.SafeNumberPicker_internalLabel);
             _unit = a.GetInteger(Resource.Styleable.SafeNumberPicker_internalUnit, DefaultUnit);
             var layout = a.GetResourceId(Resource.Styleable.SafeNumberPicker_internalLayout, DefaultLayout);
+            a.Recycle();
             // Clamp the value from the XML attributes into range before the first display. For
             // example, value 5 with max 3 shows 3.
             _currentValue = _currentValue > _maxValue ? _maxValue : _currentValue;
