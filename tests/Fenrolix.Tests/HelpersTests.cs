@@ -36,6 +36,7 @@ public class HelpersTests
     {
         Assert.Equal("var a = \"//x\"; \nb();", JavascriptHelper.StripComments("var a = \"//x\"; // note\nb();/* c */"));
         Assert.Equal("a();" + Environment.NewLine + "b(\"/*k*/\");", JavascriptHelper.RemoveComment("a();// one\nb(\"/*k*/\");/* two */"));
+        Assert.Equal("go('http://a.example/');" + Environment.NewLine + "b();", JavascriptHelper.RemoveComment("go('http://a.example/');// one\nb();"));
     }
 
     [Fact]
@@ -104,7 +105,7 @@ public class HelpersTests
             IdsClassOfService = new List<int> { 2 },
             TripInfo = new List<FlightTripInfo>
             {
-                new FlightTripInfo { FromLocationInfo = new LocationInfo { Airport = "JFK", CountryCode = "US", City = "New York" }, ToLocationInfo = new LocationInfo { City = "Paris", CountryCode = "FR" } },
+                new FlightTripInfo { FromLocationInfo = new LocationInfo { Airport = "JFK", CountryCode = "US", City = "New York" }, ToLocationInfo = new LocationInfo { City = "Paris", CountryCode = "FR" }, IdTime = 3 },
             }
         });
 
@@ -120,6 +121,7 @@ public class HelpersTests
         Assert.Equal(true, data[FilterConstants.FromAirportOnly]);
         Assert.Equal(true, data[FilterConstants.ToCityOnly]);
         Assert.Equal(false, data[FilterConstants.AirportOnly]);
+        Assert.Equal(new List<string> { "3" }, data[FilterConstants.Times]);
     }
 
     [Fact]

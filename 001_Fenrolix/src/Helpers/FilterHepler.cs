@@ -67,6 +67,7 @@ namespace Fenrolix.Helpers
             InitLocationInfo(fromList, toList);
 
             SiteFilterData.Add(FilterConstants.IsNonStop, flySearchRequestData.IsNonStop);
+            SiteFilterData.Add(FilterConstants.Times, times);
 
             // A null list gives null, and an empty list gives 0. Both fail the "> 0" test, so the
             // class-of-service filter is left out.

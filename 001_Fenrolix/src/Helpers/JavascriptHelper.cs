@@ -17,7 +17,7 @@ namespace Fenrolix.Helpers
 
             // A line comment is removed together with its line break, and a newline is put back so
             // the following line does not join it. A // on the last line with no line break stays.
-            return Regex.Replace(codeString, @"/\*(.*?)\*/|//(.*?)\r?\n|""((\\[^\n]|[^""\n])*)""|@(""[^""]*"")+",
+            return Regex.Replace(codeString, @"/\*(.*?)\*/|//(.*?)\r?\n|""((\\[^\n]|[^""\n])*)""|'((\\[^\n]|[^'\n])*)'|@(""[^""]*"")+",
                 me => (me.Value.StartsWith("/*") || me.Value.StartsWith("//"))
                 ? (me.Value.StartsWith("//") ? Environment.NewLine : "") : me.Value,
                 RegexOptions.Singleline);
