@@ -48,6 +48,9 @@ public class LocationStoresTests
         Assert.Equal(paris.Id, city.Id);
         Assert.Equal(paris.Id, Airport.GetCityId(city));
         Assert.Null(Airport.GetAirportId(city));
+        // A numeric code is a city's too.
+        Assert.Null(Airport.GetAirportId(new Airport { Id = paris.Id, Code = "123" }));
+        Assert.Equal(paris.Id, Airport.GetCityId(new Airport { Id = paris.Id, Code = "123" }));
         Assert.Equal("Paris, FR", AirportStore.FormatAirportAndCity(city));
         Assert.Equal("Paris Charles de Gaulle (CDG), FR", AirportStore.FormatAirportAndCity(found[0]));
         Assert.Equal("New York John F. Kennedy International (JFK), NY, US", AirportStore.FormatAirport("JFK", "New York John F. Kennedy International", "NY", "US"));

@@ -85,13 +85,14 @@ namespace Fenrolix.Models.LocationModels
         }
 
         /// <summary>
-        /// Returns Id only when Code is non-empty, and null for a null airport or an empty Code.
+        /// Returns Id only when Code is non-empty and not numeric, and null for a null airport, an
+        /// empty Code or a city's numeric Code.
         /// </summary>
         public static int? GetAirportId(Airport airport)
         {
             if (airport != null)
             {
-                if (!string.IsNullOrEmpty(airport.Code))
+                if (!string.IsNullOrEmpty(airport.Code) && airport.IsAirport)
                 {
                     return airport.Id;
                 }
@@ -101,14 +102,14 @@ namespace Fenrolix.Models.LocationModels
         }
 
         /// <summary>
-        /// The opposite rule: returns Id only when Code is empty, so at most one of GetAirportId
-        /// and GetCityId is non-null.
+        /// The opposite rule: returns Id only when Code is empty or numeric, so at most one of
+        /// GetAirportId and GetCityId is non-null.
         /// </summary>
         public static int? GetCityId(Airport airport)
         {
             if (airport != null)
             {
-                if (string.IsNullOrEmpty(airport.Code))
+                if (string.IsNullOrEmpty(airport.Code) || !airport.IsAirport)
                 {
                     return airport.Id;
                 }
