@@ -6,6 +6,7 @@ using Fenrolix.Models.Search;
 using Fenrolix.Models.SitesModels;
 using Fenrolix.Services;
 using Fenrolix.Services.DataStore;
+using Fenrolix.Services.DataStore.SiteQuery;
 using Fenrolix.Services.DataStore.SiteStores;
 using Fenrolix.Services.DataStore.StartSettingsStore;
 
@@ -84,6 +85,26 @@ public class StoresTests
         await store.UpdateListSites((int)FormMode.Flight, true);
         Assert.DoesNotContain(SitesSettingsDbStore.GetSitesForPlugin((int)FormMode.Flight), s => s.SiteName == "jetcompare");
         Assert.Contains(SitesSettingsDbStore.GetSitesForPlugin((int)FormMode.Flight), s => s.SiteName == "skyfare");
+    }
+
+    [Fact]
+    public async Task TestQueriesAreStoredAndADatabaseErrorIsLoggedAndGivesNull()
+    {
+        await PreparedFlightStore();
+        var queries = new SitesQueryStore();
+        await queries.UpdateListSitesQueriesAsync();
+        // The first query sent again without its request.
+        SitesQueryDbStore.InsertOrUpdateSettingsSites(new List<Models.Response.SiteQuery> { new() { IdTestQuery = 1, Name = "No request", IdPlugin = 1, IdType = 1 } });
+
+        queries.GetListSitesQueriesAsync(1);
+        Assert.Equal(new[] { "No request:1", "One way:2" }, queries.SitesQueries.Select(q => q.Name + ":" + q.IdType));
+
+        await Db.Connection.DropTableAsync<Models.Response.SiteQuery>();
+        await Db.Connection.DropTableAsync<SiteSettings>();
+        await queries.UpdateListSitesQueriesAsync();
+        queries.GetListSitesQueriesAsync(1);
+        Assert.Null(queries.SitesQueries);
+        Assert.Null(SitesSettingsDbStore.GetSitesForPlugin((int)FormMode.Flight));
     }
 
     [Fact]

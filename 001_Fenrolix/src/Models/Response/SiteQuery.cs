@@ -55,19 +55,19 @@ namespace Fenrolix.Models.Response
                 // Stored before parsing, so the raw text is kept even if the type cannot be read.
                 _json = value;
                 // IdPlugin must already be set before Json, or IdType is not derived; with plugin
-                // 1 IdType becomes the flight type.
-                if (IdPlugin == 1)
+                // 1 IdType becomes the flight type. A null Json (or a JSON "null") leaves IdType
+                // as it was.
+                if (IdPlugin == 1 && value != null)
                 {
-                    // A JSON "null" value deserializes to null, and the next line then throws.
                     var data = FenrolixJsonConvert.DeserializeObject<FlightSearchRequestData>(value);
-                    IdType = data.IdFlightType;
+                    IdType = data?.IdFlightType ?? IdType;
                 }
-                else if (IdPlugin == 5)
+                else if (IdPlugin == 5 && value != null)
                 {
                     // Plugin 5 takes the package type instead; any other plugin leaves IdType as
                     // it was.
                     var data = FenrolixJsonConvert.DeserializeObject<PackageSearchRequestData>(value);
-                    IdType = data.IdPackageType;
+                    IdType = data?.IdPackageType ?? IdType;
                 }
             }
         }

@@ -23,10 +23,10 @@ namespace Fenrolix.Services.DataStore.SiteQuery
                 {
                     // The async calls are blocked on one by one, so this must not run on a thread
                     // that the awaited work needs.
-                    var existing = Db.Connection.Table<SiteQuery>().Where(s => s.IdTestQuery.Equals(siteQuery.IdTestQuery)).FirstOrDefaultAsync().Result;
+                    var existing = Db.Connection.Table<SiteQuery>().Where(s => s.IdTestQuery.Equals(siteQuery.IdTestQuery)).FirstOrDefaultAsync().GetAwaiter().GetResult();
 
                     if (existing == null)
-                        Db.Connection.InsertAsync(siteQuery).Wait();
+                        Db.Connection.InsertAsync(siteQuery).GetAwaiter().GetResult();
                     else
                     {
                         existing.Name = siteQuery.Name;
@@ -39,7 +39,7 @@ namespace Fenrolix.Services.DataStore.SiteQuery
                         existing.SitesNamesList = siteQuery.SitesNamesList;
                         existing.IdSitesString = siteQuery.IdSitesString;
 
-                        Db.Connection.UpdateAsync(existing).Wait();
+                        Db.Connection.UpdateAsync(existing).GetAwaiter().GetResult();
                     }
                 }
             }
@@ -57,7 +57,7 @@ namespace Fenrolix.Services.DataStore.SiteQuery
                     .Table<SiteQuery>()
                     .Where(s => s.IdPlugin == formMode)
                     .ToListAsync()
-                    .Result;
+                    .GetAwaiter().GetResult();
             }
             catch (SQLiteException ex)
             {

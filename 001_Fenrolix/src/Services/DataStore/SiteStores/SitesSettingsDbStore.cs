@@ -158,12 +158,11 @@ namespace Fenrolix.Services.DataStore.SiteStores
         {
             try
             {
-                // Blocks on the async query with .Result; on failure it returns null, not an empty
-                // list.
+                // Blocks on the async query; on failure it returns null, not an empty list.
                 return Db.Connection
                     .Table<SiteSettings>()
                     .Where(s => s.IdPlugin == formMode)
-                    .ToListAsync().Result;
+                    .ToListAsync().GetAwaiter().GetResult();
             }
             catch (SQLiteException ex)
             {
@@ -180,7 +179,7 @@ namespace Fenrolix.Services.DataStore.SiteStores
                 return Db.Connection
                     .Table<SiteSettings>()
                     .Where(s => s.IdPlugin == formMode && s.IdType == idType)
-                    .ToListAsync().Result;
+                    .ToListAsync().GetAwaiter().GetResult();
             }
             catch (SQLiteException ex)
             {
@@ -202,7 +201,7 @@ namespace Fenrolix.Services.DataStore.SiteStores
                 // Both the start settings row and the site list are needed; if either is missing
                 // the whole result is null.
                 Models.StartSitesSettings result = Db.Connection.Table<Models.StartSitesSettings>()
-                        .Where(s => s.FormMode == formMode).FirstOrDefaultAsync().Result;
+                        .Where(s => s.FormMode == formMode).FirstOrDefaultAsync().GetAwaiter().GetResult();
 
                 List<SiteSettings> sitesSettings = GetSitesForPlugin(formMode);
 
@@ -235,7 +234,7 @@ namespace Fenrolix.Services.DataStore.SiteStores
             {
                 List<Fenrolix.Models.StartSitesSettings> startSitesSettingsList = Db.Connection
                     .Table<Fenrolix.Models.StartSitesSettings>()
-                    .ToListAsync().Result;
+                    .ToListAsync().GetAwaiter().GetResult();
 
                 foreach (var startSitesSettings in startSitesSettingsList)
                 {
