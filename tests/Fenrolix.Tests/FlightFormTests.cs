@@ -91,6 +91,27 @@ public class FlightFormTests
     }
 
     [Fact]
+    public async Task GoDuringARunningSearchLeavesGoOffUntilThatSearchEnds()
+    {
+        var form = await TestPlatform.NewForm<FlightForm>(() => FlightStartSettingsStore.Instance);
+        PickLeg1(form, "JFK", "LAX");
+        Environment.SetEnvironmentVariable("FENROLIX_SERVER_SEARCH_DELAY", "2");
+        try
+        {
+            var running = form.Go();
+            await Task.Delay(500);
+            Assert.False(await form.Go());
+            Assert.False(form.GoButtonEnabled);
+            Assert.True(await running);
+            Assert.True(form.GoButtonEnabled);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("FENROLIX_SERVER_SEARCH_DELAY", null);
+        }
+    }
+
+    [Fact]
     public async Task GoSendsTheTripsOfEachFlightTypeAndOffersTheSitesServingIt()
     {
         var form = await TestPlatform.NewForm<FlightForm>(() => FlightStartSettingsStore.Instance);

@@ -38,9 +38,8 @@ namespace Fenrolix.ViewModels.Form
             if (!Utils.CheckIfAppIsUpToDate())
                 return;
 
-            // A null list passes this check, because null <= 0 is false for a nullable int, so
-            // only an empty list stops here.
-            if (SearchSiteIds?.Count <= 0)
+            // A null list counts as empty, so both stop here.
+            if ((SearchSiteIds?.Count ?? 0) <= 0)
             {
                 SafeServiceContainer.Resolve<IUserInteraction>().Alert("Select site");
                 return;
@@ -235,6 +234,7 @@ namespace Fenrolix.ViewModels.Form
                 return false;
             }
 
+            var otherSearchRunning = false;
             try
             {
                 try
@@ -253,10 +253,11 @@ namespace Fenrolix.ViewModels.Form
                     if (!UnsetFlagsIfOnForm())
                         return false;
 
-                    // Guards against re-entry while a site fetch is in flight; the flag is always
-                    // cleared in finally.
+                    // Guards against re-entry while a site fetch is in flight; that search clears
+                    // the flag in its own finally.
                     if (GettingSites)
                     {
+                        otherSearchRunning = true;
                         ShowHelpView = false;
                         return false;
                     }
@@ -329,21 +330,24 @@ namespace Fenrolix.ViewModels.Form
                     CanTouchView = true;
                     Logger.LogError(ex, GetType().FullName);
                     SetGoButtonEnabled(true);
+                    return false;
                 }
             }
             finally
             {
                 // Runs on every path, including the early returns, so the button, touch and fetch
-                // flag always end enabled and cleared.
-                CanTouchView = true;
-                SetGoButtonEnabled(true);
-                GettingSites = false;
-                if (Resolver.IsAndroid)
-                    Loading = false;
+                // flag end enabled and cleared; a tap during a running search leaves them to it.
+                if (!otherSearchRunning)
+                {
+                    CanTouchView = true;
+                    SetGoButtonEnabled(true);
+                    GettingSites = false;
+                    if (Resolver.IsAndroid)
+                        Loading = false;
+                }
             }
 
-            // Reached only when no early return fired; exceptions caught above also end here and
-            // return true.
+            // Reached only when no early return fired; exceptions caught above return false.
             SafeServiceContainer.Resolve<IUserInteraction>().LogDebug("Fenrolix", "GoExecuteAsync finished in :" + watch.ElapsedMilliseconds);
             watch.Stop();
             return true;
