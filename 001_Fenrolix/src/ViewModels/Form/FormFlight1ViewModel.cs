@@ -266,12 +266,13 @@ namespace Fenrolix.ViewModels.Form
             if (string.IsNullOrEmpty(FormFlyingFromTmp))
             {
                 // The reset runs after a 250 ms delay on a pool thread and does not raise
-                // PropertyChanged. If the user types again within that window, the auto filled
-                // text is still cleared afterwards.
+                // PropertyChanged. If the box is filled again within that window (a picked
+                // suggestion), the auto filled text is kept.
                 Task.Run(async () =>
                 {
                     await Task.Delay(250);
-                    FormFlyingFromAutoFilledFormatted = string.Empty;
+                    if (string.IsNullOrEmpty(FormFlyingFromTmp))
+                        FormFlyingFromAutoFilledFormatted = string.Empty;
                 });
             }
 
@@ -310,7 +311,8 @@ namespace Fenrolix.ViewModels.Form
                 Task.Run(async () =>
                 {
                     await Task.Delay(250);
-                    FormFlyingToAutoFilledFormatted = string.Empty;
+                    if (string.IsNullOrEmpty(FormFlyingToTmp))
+                        FormFlyingToAutoFilledFormatted = string.Empty;
                 });
             }
 
