@@ -76,9 +76,9 @@ namespace Fenrolix.Services.DataStore.SiteStores
             {
                 tempStartSitesSettings = startSitesSettings.StartSitesSettings;
                 validTill = startSitesSettings.StartSitesSettings.ValidTill;
-                // A version of 0 is never sent, so the server treats the request as having no
-                // cached data.
-                if (startSitesSettings.StartSitesSettings.SettingsSitesVersion != 0) Data.PluginDataVersion = startSitesSettings.StartSitesSettings.SettingsSitesVersion;
+                // A stored version of 0 is sent as 0, so the server treats the request as having
+                // no cached data.
+                Data.PluginDataVersion = startSitesSettings.StartSitesSettings.SettingsSitesVersion;
             }
             else
             {
