@@ -3,7 +3,7 @@ using static Fenrolix.Host.Program;
 namespace Fenrolix.Tests;
 
 /// <summary>
-/// The search jobs (J5–J16) on the device stand-in, touched as a user does through the device host.
+/// The search jobs on the device stand-in, touched as a user does through the device host.
 /// </summary>
 public class DeviceSearchTests
 {
@@ -45,7 +45,7 @@ public class DeviceSearchTests
     private static void NoErrors(string screen) => Assert.DoesNotContain("error:", screen);
 
     [Fact]
-    public void J5_EachHomeButtonOpensItsForm()
+    public void EachHomeButtonOpensItsForm()
     {
         TestPlatform.StartApp();
         foreach (var (button, field) in new[] { ("btn_profit", "textFlyingFrom"), ("btn_ttb", "Hotel_EditText_Location"), ("btn_cfd", "fl_fcl_et_from"), ("btn_dtf", "spinner_form_cruise_destination"), ("btn_ussd", "e_picker_from") })
@@ -56,7 +56,7 @@ public class DeviceSearchTests
     }
 
     [Fact]
-    public void J6_RoundTripWithPickedDatesShowsTheSitesAndOpensTheSearchUrl()
+    public void RoundTripWithPickedDatesShowsTheSitesAndOpensTheSearchUrl()
     {
         FlightForm();
         Do("tap lDeparture");
@@ -72,7 +72,7 @@ public class DeviceSearchTests
     }
 
     [Fact]
-    public void J6_MultiCityChecksTheSecondLegThenSearchesBoth()
+    public void MultiCityChecksTheSecondLegThenSearchesBoth()
     {
         TestPlatform.StartApp();
         Until("textFlyingFrom", "tap btn_profit");
@@ -110,7 +110,7 @@ public class DeviceSearchTests
     }
 
     [Fact]
-    public void J7_HotelSearchSendsLocationDatesAndRooms()
+    public void HotelSearchSendsLocationDatesAndRooms()
     {
         TestPlatform.StartApp();
         Until("Hotel_EditText_Location", "tap btn_ttb");
@@ -126,7 +126,7 @@ public class DeviceSearchTests
     }
 
     [Fact]
-    public void J8_CarSearchWantsTheOtherReturnPlaceThenSearches()
+    public void CarSearchWantsTheOtherReturnPlaceThenSearches()
     {
         TestPlatform.StartApp();
         Until("fl_fcl_et_from", "tap btn_cfd");
@@ -146,7 +146,7 @@ public class DeviceSearchTests
     }
 
     [Fact]
-    public void J9_CruiseSearchSendsThePickedSpinners()
+    public void CruiseSearchSendsThePickedSpinners()
     {
         TestPlatform.StartApp();
         Until("spinner_form_cruise_destination", "tap btn_dtf");
@@ -161,7 +161,7 @@ public class DeviceSearchTests
     }
 
     [Fact]
-    public void J10_PackageTabsChangeTheFieldsAndTheSitesOffered()
+    public void PackageTabsChangeTheFieldsAndTheSitesOffered()
     {
         TestPlatform.StartApp();
         Until("e_picker_from", "tap btn_ussd");
@@ -179,7 +179,7 @@ public class DeviceSearchTests
     }
 
     [Fact]
-    public void J11_TheFilterNarrowsTheSitesAndPlusAddsAnother()
+    public void TheFilterNarrowsTheSitesAndPlusAddsAnother()
     {
         FlightSites();
         var filtered = Do("type edit_search sky");
@@ -196,7 +196,7 @@ public class DeviceSearchTests
     }
 
     [Fact]
-    public void J12_SitesSwitchByDropDownAndSwipeAndShowInTwoPanes()
+    public void SitesSwitchByDropDownAndSwipeAndShowInTwoPanes()
     {
         OpenSkyFare();
         var alone = Do("tap left_btnWebTwo");
@@ -217,7 +217,7 @@ public class DeviceSearchTests
     }
 
     [Fact]
-    public void J12_TwoPanesNeedTwoSitesOfThisSearchNotOfEarlierOnes()
+    public void TwoPanesNeedTwoSitesOfThisSearchNotOfEarlierOnes()
     {
         OpenSkyFare();
         Do("tap container_bottom_menu_plus");
@@ -237,7 +237,7 @@ public class DeviceSearchTests
     }
 
     [Fact]
-    public void J13_CancelStopsTheRunningSearchAndItsLateAnswerShowsNothing()
+    public void CancelStopsTheRunningSearchAndItsLateAnswerShowsNothing()
     {
         FlightForm();
         Environment.SetEnvironmentVariable("FENROLIX_SERVER_SEARCH_DELAY", "3");
@@ -263,7 +263,7 @@ public class DeviceSearchTests
     }
 
     [Fact]
-    public void J14_HistoryIsEmptyOnAFreshInstallAndRestoresAnEarlierSearch()
+    public void HistoryIsEmptyOnAFreshInstallAndRestoresAnEarlierSearch()
     {
         TestPlatform.StartApp();
         Until("textFlyingFrom", "tap btn_profit");
@@ -296,7 +296,7 @@ public class DeviceSearchTests
     }
 
     [Fact]
-    public void J15_MyPicksListsTheOpenedSiteAndReopensIt()
+    public void MyPicksListsTheOpenedSiteAndReopensIt()
     {
         OpenSkyFare();
         Do("back");
@@ -310,7 +310,7 @@ public class DeviceSearchTests
     }
 
     [Fact]
-    public void J16_ShareSendsTheChosenAppOnlyWhenOneIsPicked()
+    public void ShareSendsTheChosenAppOnlyWhenOneIsPicked()
     {
         TestPlatform.StartApp();
         Until("textFlyingFrom", "tap btn_profit");
