@@ -26,29 +26,29 @@ namespace Fenrolix.Models
                 return;
             }
             Ages = new Room();
-            foreach (var a in travellersTypes)
+            foreach (var travelerType in travellersTypes)
             {
-                if (a.IsAdult)
+                if (travelerType.IsAdult)
                 {
-                    Ages.Adult = Enumerable.Repeat(18, a.Count).ToList();
+                    Ages.Adult = Enumerable.Repeat(18, travelerType.Count).ToList();
                 }
-                else if (a.IsSenior)
+                else if (travelerType.IsSenior)
                 {
-                    Ages.Senior = Enumerable.Repeat(65, a.Count).ToList();
+                    Ages.Senior = Enumerable.Repeat(65, travelerType.Count).ToList();
                 }
-                else if (a.IsInfant)
+                else if (travelerType.IsInfant)
                 {
-                    Ages.Infant = Enumerable.Repeat(1, a.Count).ToList();
+                    Ages.Infant = Enumerable.Repeat(1, travelerType.Count).ToList();
                 }
-                else if (a.IsChildAges)
+                else if (travelerType.IsChildAges)
                 {
-                    if (a.Count <= 1)
+                    if (travelerType.Count <= 1)
                     {
-                        Ages.Infant.Add(a.Count);
+                        Ages.Infant.Add(travelerType.Count);
                     }
                     else
                     {
-                        Ages.Child.Add(a.Count);
+                        Ages.Child.Add(travelerType.Count);
                     }
                 }
             }
