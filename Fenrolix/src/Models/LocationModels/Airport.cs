@@ -61,11 +61,11 @@ namespace Fenrolix.Models.LocationModels
                 return false;
             }
             
-            var objAsCity = other as Airport;
+            var objAsAirport = other as Airport;
 
-            if (objAsCity != null)
+            if (objAsAirport != null)
             {
-                return Code.Equals(objAsCity.Code);
+                return Code.Equals(objAsAirport.Code);
             }
 
             return false;
