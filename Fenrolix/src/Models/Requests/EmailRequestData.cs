@@ -14,9 +14,9 @@ namespace Fenrolix.Models.Requests
         public EmailRequestData()
         {
             // Resolves the device helper to read device info.
-            var paltformDetails = SafeServiceContainer.Resolve<Interfaces.IDeviceHelper>();
+            var deviceHelper = SafeServiceContainer.Resolve<Interfaces.IDeviceHelper>();
             // May be null when the device gives no info.
-            DeviceInfo = paltformDetails.GetDeviceInfo();
+            DeviceInfo = deviceHelper.GetDeviceInfo();
         }
 
         /// <summary>
