@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using SQLite;
+using Fenrolix.Enums;
 using Fenrolix.Helpers;
 using Fenrolix.Services;
 using Fenrolix.Services.DataStore;
@@ -57,12 +58,12 @@ namespace Fenrolix.Models.Response
                 // IdPlugin must already be set before Json, or IdType is not derived; with plugin
                 // 1 IdType becomes the flight type. A null Json (or a JSON "null") leaves IdType
                 // as it was.
-                if (IdPlugin == 1 && value != null)
+                if (IdPlugin == (int)FormMode.Flight && value != null)
                 {
                     var data = FenrolixJsonConvert.DeserializeObject<FlightSearchRequestData>(value);
                     IdType = data?.IdFlightType ?? IdType;
                 }
-                else if (IdPlugin == 5 && value != null)
+                else if (IdPlugin == (int)FormMode.Package && value != null)
                 {
                     // Plugin 5 takes the package type instead; any other plugin leaves IdType as
                     // it was.
