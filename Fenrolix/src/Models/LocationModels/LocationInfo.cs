@@ -29,10 +29,10 @@ namespace Fenrolix.Models.LocationModels
         public string City { get; set; } = string.Empty;
 
         /// <summary>
-        /// Returns true when at least one field other than StateName... including StateName, is
-        /// non-empty, and false only when all are empty.
+        /// Returns true when at least one field, StateName included, is non-empty, and false only
+        /// when all are empty.
         /// </summary>
-        public bool GetPropertyAllEmpty()
+        public bool IsAnyPropertyNotEmpty()
         {
             return !string.IsNullOrEmpty(Airport)
                    || !string.IsNullOrEmpty(City)
