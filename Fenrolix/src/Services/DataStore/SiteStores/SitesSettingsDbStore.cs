@@ -60,17 +60,17 @@ namespace Fenrolix.Services.DataStore.SiteStores
             }
         }
 
-        public static void SetNotValidDbRows(string dbName, SQLiteConnection connection, int idPlugin)
+        public static void SetNotValidDbRows(string tableName, SQLiteConnection connection, int idPlugin)
         {
             // The table name is formatted into the SQL text, so only fixed table names should be
             // passed; idPlugin is bound as a parameter.
-            string sql = string.Format("UPDATE {0} SET valid = 0 WHERE id_plugin = ? OR id_plugin = 0", dbName);
+            string sql = string.Format("UPDATE {0} SET valid = 0 WHERE id_plugin = ? OR id_plugin = 0", tableName);
             connection.Execute(sql, idPlugin);
         }
 
-        public static void DeleteNotValidDbRows(string dbName, SQLiteConnection connection, int idPlugin)
+        public static void DeleteNotValidDbRows(string tableName, SQLiteConnection connection, int idPlugin)
         {
-            string sql = string.Format("DELETE FROM {0} WHERE (id_plugin = ? OR id_plugin = 0) AND valid = 0", dbName);
+            string sql = string.Format("DELETE FROM {0} WHERE (id_plugin = ? OR id_plugin = 0) AND valid = 0", tableName);
             connection.Execute(sql, idPlugin);
         }
 
