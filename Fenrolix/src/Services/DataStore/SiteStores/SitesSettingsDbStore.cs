@@ -1,3 +1,4 @@
+using Fenrolix.Enums;
 using Fenrolix.Models.SitesModels;
 using System;
 
@@ -242,19 +243,19 @@ namespace Fenrolix.Services.DataStore.SiteStores
                     // any other mode is skipped.
                     switch (startSitesSettings.FormMode)
                     {
-                        case 1:
+                        case (int)FormMode.Flight:
                             result += "Flight";
                             break;
-                        case 4:
+                        case (int)FormMode.Hotel:
                             result += "Hotel";
                             break;
-                        case 2:
+                        case (int)FormMode.Car:
                             result += "Car";
                             break;
-                        case 3:
+                        case (int)FormMode.Cruise:
                             result += "Cruise";
                             break;
-                        case 5:
+                        case (int)FormMode.Package:
                             result += "Packages";
                             break;
                         default:
