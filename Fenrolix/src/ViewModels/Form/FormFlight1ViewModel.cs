@@ -270,7 +270,7 @@ namespace Fenrolix.ViewModels.Form
                 // suggestion), the auto filled text is kept.
                 Task.Run(async () =>
                 {
-                    await Task.Delay(250);
+                    await Task.Delay(TmpDelay);
                     if (string.IsNullOrEmpty(FormFlyingFromTmp))
                         FormFlyingFromAutoFilledFormatted = string.Empty;
                 });
@@ -310,7 +310,7 @@ namespace Fenrolix.ViewModels.Form
             {
                 Task.Run(async () =>
                 {
-                    await Task.Delay(250);
+                    await Task.Delay(TmpDelay);
                     if (string.IsNullOrEmpty(FormFlyingToTmp))
                         FormFlyingToAutoFilledFormatted = string.Empty;
                 });

@@ -242,7 +242,7 @@ namespace Fenrolix.ViewModels.Form
             {
                 Task.Run(async () =>
                 {
-                    await Task.Delay(250);
+                    await Task.Delay(TmpDelay);
                     FormFlyingFrom2AutoFilledFormatted = string.Empty;
                 });
             }
@@ -271,7 +271,7 @@ namespace Fenrolix.ViewModels.Form
             {
                 Task.Run(async () =>
                 {
-                    await Task.Delay(250);
+                    await Task.Delay(TmpDelay);
                     // This runs 250 ms later on a pool thread without raising PropertyChanged, so
                     // it may clear a suggestion that arrived in the meantime.
                     FormFlyingTo2AutoFilledFormatted = string.Empty;

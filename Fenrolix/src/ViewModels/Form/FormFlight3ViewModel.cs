@@ -238,7 +238,7 @@ namespace Fenrolix.ViewModels.Form
             {
                 Task.Run(async () =>
                 {
-                    await Task.Delay(250);
+                    await Task.Delay(TmpDelay);
                     FormFlyingFrom3AutoFilledFormatted = string.Empty;
                 });
             }
@@ -267,7 +267,7 @@ namespace Fenrolix.ViewModels.Form
             {
                 Task.Run(async () =>
                 {
-                    await Task.Delay(250);
+                    await Task.Delay(TmpDelay);
                     // This runs 250 ms later on a pool thread without raising PropertyChanged, so
                     // it may clear a suggestion that arrived in the meantime.
                     FormFlyingTo3AutoFilledFormatted = string.Empty;

@@ -174,7 +174,7 @@ namespace Fenrolix.ViewModels.Form
             if (string.IsNullOrEmpty (FormFlyingFrom4Tmp))
             {
                 //Clear text for autocompletion if field has been cleared
-                Task.Run (async () => {await Task.Delay (250); FormFlyingFrom4AutoFilledFormatted = string.Empty;});
+                Task.Run (async () => {await Task.Delay (TmpDelay); FormFlyingFrom4AutoFilledFormatted = string.Empty;});
             }
             // Text equal to the auto-filled label came from picking a suggestion, so the committed
             // value and airport id set by that pick are kept; an empty string never matches here,
@@ -198,7 +198,7 @@ namespace Fenrolix.ViewModels.Form
             if (string.IsNullOrEmpty (FormFlyingTo4Tmp))
             {
                 //Clear text for autocompletion if field has been cleared
-                Task.Run (async () => { await Task.Delay (250); FormFlyingTo4AutoFilledFormatted = string.Empty; });
+                Task.Run (async () => { await Task.Delay (TmpDelay); FormFlyingTo4AutoFilledFormatted = string.Empty; });
             }
             if (FormFlyingTo4Tmp == FormFlyingTo4AutoFilledFormatted && !string.IsNullOrEmpty (FormFlyingTo4Tmp))
             {

@@ -127,7 +127,7 @@ namespace Fenrolix.ViewModels.Form
         private static int? AfterSetTmp(string tmp, string autoFilled, int? airportId, Action clearAutoFilled, Action commit)
         {
             if (string.IsNullOrEmpty(tmp))
-                Task.Run(async () => { await Task.Delay(250); clearAutoFilled(); });
+                Task.Run(async () => { await Task.Delay(TmpDelay); clearAutoFilled(); });
 
             if (tmp == autoFilled && !string.IsNullOrEmpty(tmp))
                 return airportId;

@@ -299,7 +299,7 @@ namespace Fenrolix.ViewModels.Form
                         {
                             // Error code 1001 triggers a settings refresh that ignores the stored
                             // validity time, then exactly one retry with rebuilt request data.
-                            if (ResponseError.Code.Equals(1001))
+                            if (ResponseError.Code.Equals(ErrorCode.NeedUpdateSettings))
                             {
                                 await UpdateSettings(true);
                                 PrepareFormSearchRequestData();
