@@ -111,13 +111,13 @@ namespace Fenrolix.ViewModels.Form
                 // Finds a cached site list for this form and site; the hash is string.GetHashCode,
                 // which is not stable across processes on all runtimes, so a stored hash may stop
                 // matching after restart.
-                var csssl = RecentSitesStore
+                var cachedSearchSite = RecentSitesStore
                     .SearchSiteListByFormHash(CurrentLessSerializedForm.GetHashCode(), FormModeId)
                     ?.FirstOrDefault(ss => ss.IdSettingsSite == FormIdSettingsSite);
 
                 // The connection is checked only when there is no cached list for this site or no
                 // search yet in this mode; with both present the web views open offline.
-                if (csssl == null || !BaseStartSettingsStore.WasSearch.ContainsKey(FormModeId))
+                if (cachedSearchSite == null || !BaseStartSettingsStore.WasSearch.ContainsKey(FormModeId))
                 {
                     if (ConnectivityPlugin.Current.IsConnected == false)
                     {
@@ -127,9 +127,9 @@ namespace Fenrolix.ViewModels.Form
                     }
                 }
 
-                var isForm = await BeforeGoNext();
+                var canGoNext = await BeforeGoNext();
 
-                if (!isForm)
+                if (!canGoNext)
                     return;
 
                 NavigationObjectsAdd(Navigation.FormWebViews);
@@ -382,12 +382,12 @@ namespace Fenrolix.ViewModels.Form
         /// Blocks a thread-pool thread for the delay; the property change is raised off the UI
         /// thread.
         /// </summary>
-        private void SetCanTouchViewDelayed(bool b)
+        private void SetCanTouchViewDelayed(bool canTouchView)
         {
             _ = Task.Run(() =>
             {
                 Task.Delay(2000).Wait();
-                CanTouchView = b;
+                CanTouchView = canTouchView;
             });
         }
 
