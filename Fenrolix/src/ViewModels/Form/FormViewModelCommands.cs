@@ -15,7 +15,6 @@ using Fenrolix.Services;
 using Fenrolix.Services.DataStore;
 using Fenrolix.Services.DataStore.StartSettingsStore;
 using Plugin.Connectivity;
-using ConnectivityPlugin = Plugin.Connectivity.CrossConnectivity;
 
 namespace Fenrolix.ViewModels.Form
 {
@@ -119,7 +118,7 @@ namespace Fenrolix.ViewModels.Form
                 // search yet in this mode; with both present the web views open offline.
                 if (cachedSearchSite == null || !BaseStartSettingsStore.WasSearch.ContainsKey(FormModeId))
                 {
-                    if (ConnectivityPlugin.Current.IsConnected == false)
+                    if (CrossConnectivity.Current.IsConnected == false)
                     {
                         SafeServiceContainer.Resolve<IUserInteraction>().AlertNotCancelable("No Internet connection");
                         CanTouchView = true;

@@ -14,7 +14,6 @@ using Fenrolix.Resources;
 using Fenrolix.Services;
 using Fenrolix.Services.DataStore.StartSettingsStore;
 using Plugin.Connectivity;
-using ConnectivityPlugin = Plugin.Connectivity.CrossConnectivity;
 
 namespace Fenrolix.ViewModels.Form
 {
