@@ -294,7 +294,7 @@ namespace Fenrolix.ViewModels.Form
             }
             if (FormFlyingFrom4.Length < 3)
             {
-                return $"Fourth Flight From must be at least {3} characters in length";
+                return "Fourth Flight From must be at least 3 characters in length";
             }
 
             //Set form value from autofilling if only tmp is set
@@ -304,11 +304,11 @@ namespace Fenrolix.ViewModels.Form
             }
             if (string.IsNullOrEmpty(FormFlyingTo4))
             {
-                return $"Fourth Flight To must be set";
+                return "Fourth Flight To must be set";
             }
             if (FormFlyingTo4.Length < 3)
             {
-                return $"Fourth Flight To must be at least {3} characters in length";
+                return "Fourth Flight To must be at least 3 characters in length";
             }
             // Committed values may match even when the typed labels differ, or the reverse, so
             // both pairs are compared.
