@@ -174,7 +174,7 @@ namespace Fenrolix.ViewModels.Form
             if (string.IsNullOrEmpty (FormFlyingFrom4Tmp))
             {
                 //Clear text for autocompletion if field has been cleared
-                Task.Run (async () => {await Task.Delay (250); FormFlyingFrom4AutoFilledFormatted = string.Empty;});
+                Task.Run (async () => {await Task.Delay (TmpDelay); FormFlyingFrom4AutoFilledFormatted = string.Empty;});
             }
             // Text equal to the auto-filled label came from picking a suggestion, so the committed
             // value and airport id set by that pick are kept; an empty string never matches here,
@@ -198,7 +198,7 @@ namespace Fenrolix.ViewModels.Form
             if (string.IsNullOrEmpty (FormFlyingTo4Tmp))
             {
                 //Clear text for autocompletion if field has been cleared
-                Task.Run (async () => { await Task.Delay (250); FormFlyingTo4AutoFilledFormatted = string.Empty; });
+                Task.Run (async () => { await Task.Delay (TmpDelay); FormFlyingTo4AutoFilledFormatted = string.Empty; });
             }
             if (FormFlyingTo4Tmp == FormFlyingTo4AutoFilledFormatted && !string.IsNullOrEmpty (FormFlyingTo4Tmp))
             {
@@ -294,7 +294,7 @@ namespace Fenrolix.ViewModels.Form
             }
             if (FormFlyingFrom4.Length < 3)
             {
-                return $"Fourth Flight From must be at least {3} characters in length";
+                return "Fourth Flight From must be at least 3 characters in length";
             }
 
             //Set form value from autofilling if only tmp is set
@@ -304,11 +304,11 @@ namespace Fenrolix.ViewModels.Form
             }
             if (string.IsNullOrEmpty(FormFlyingTo4))
             {
-                return $"Fourth Flight To must be set";
+                return "Fourth Flight To must be set";
             }
             if (FormFlyingTo4.Length < 3)
             {
-                return $"Fourth Flight To must be at least {3} characters in length";
+                return "Fourth Flight To must be at least 3 characters in length";
             }
             // Committed values may match even when the typed labels differ, or the reverse, so
             // both pairs are compared.
