@@ -29,7 +29,7 @@ namespace Fenrolix.Droid.Fragments
             // just closes the calendar.
             if (view is FenrolixDatePicker)
             {
-				var dateMode = (DateMode)(view as FenrolixDatePicker).DateMode;
+				var dateMode = (view as FenrolixDatePicker).DateMode;
                 switch (dateMode)
                 {
                     // Hotel modes set nothing here, yet the calendar is still dismissed below.
@@ -100,7 +100,7 @@ namespace Fenrolix.Droid.Fragments
 		{
 			// On Lollipop or a device flagged by IsBrokenSamsungDevice, a dialog is shown in place
 			// of the inline calendar; other devices get the inline picker in CarPickUp mode.
-			if ((int)Build.VERSION.SdkInt == (int)BuildVersionCodes.Lollipop || Fenrolix.Droid.Helpers.AndroidPlatformDetails.IsBrokenSamsungDevice())
+			if (Build.VERSION.SdkInt == BuildVersionCodes.Lollipop || Fenrolix.Droid.Helpers.AndroidPlatformDetails.IsBrokenSamsungDevice())
 			{
 				CreateAndShowFirstDatePickerLollipop();
 			}
@@ -114,7 +114,7 @@ namespace Fenrolix.Droid.Fragments
 		{
 			// Same device rule as the first date; the inline picker opens in CarDropOff mode so
 			// OnDateChanged routes to SetSecondDate.
-			if ((int)Build.VERSION.SdkInt == (int)BuildVersionCodes.Lollipop || Fenrolix.Droid.Helpers.AndroidPlatformDetails.IsBrokenSamsungDevice())
+			if (Build.VERSION.SdkInt == BuildVersionCodes.Lollipop || Fenrolix.Droid.Helpers.AndroidPlatformDetails.IsBrokenSamsungDevice())
 			{
 				CreateAndShowSecondDatePickerLollipop();
 			}
@@ -213,7 +213,7 @@ namespace Fenrolix.Droid.Fragments
 		{
 			// Unlike the click handlers, this checks only for Lollipop and not for the Samsung
 			// device flag.
-			if ((int)Build.VERSION.SdkInt == (int)BuildVersionCodes.Lollipop)
+			if (Build.VERSION.SdkInt == BuildVersionCodes.Lollipop)
 			{
 				InitDatePickerDialog(dateTime, minDate, maxDate, callback);
 			}

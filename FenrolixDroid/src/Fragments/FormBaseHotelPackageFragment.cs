@@ -81,7 +81,7 @@ namespace Fenrolix.Droid.Fragments
 
             // It is inflated without a parent, so its layout comes from the params passed to
             // AddView at the end.
-            View inflatedView = ((Activity)Activity).LayoutInflater.Inflate(Resource.Layout.container_adults_children, null);
+            View inflatedView = Activity.LayoutInflater.Inflate(Resource.Layout.container_adults_children, null);
             TextView textView = inflatedView.FindViewById<TextView>(Resource.Id.tv_text);
 
             LRoomTravelersHeader = inflatedView.FindViewById<LinearLayout>(Resource.Id.l_room_travelers_header);
@@ -106,7 +106,7 @@ namespace Fenrolix.Droid.Fragments
                     continue;
                 }
 
-                SafeNumberPicker safeNumberPicker = (SafeNumberPicker)((Activity)Activity).LayoutInflater.Inflate(Resource.Layout.number_picker_layout, null);
+                SafeNumberPicker safeNumberPicker = (SafeNumberPicker)Activity.LayoutInflater.Inflate(Resource.Layout.number_picker_layout, null);
 
                 // Each picker starts at its type's stored count. Its buttons are then set from the
                 // group totals rather than from any maximum on the picker itself.

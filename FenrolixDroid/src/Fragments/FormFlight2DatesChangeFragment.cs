@@ -74,7 +74,7 @@ namespace Fenrolix.Droid.Fragments
         {
             base.InitControlPropertiesFromViewModel();
 
-            _flight2DepartureDate = ((FormFlight2ViewModel)ViewModel).FormFlight2DepartureDate;
+            _flight2DepartureDate = ViewModel.FormFlight2DepartureDate;
 
             SetTvFlight2DepartureText();
         }
@@ -85,7 +85,7 @@ namespace Fenrolix.Droid.Fragments
 
             if (args.PropertyName.Equals(nameof(FormFlight2ViewModel.FormFlight2DepartureDate)))
             {
-                _flight2DepartureDate = ((FormFlight2ViewModel)ViewModel).FormFlight2DepartureDate;
+                _flight2DepartureDate = ViewModel.FormFlight2DepartureDate;
 
                 SetTvFlight2DepartureText();
             }
@@ -116,7 +116,7 @@ namespace Fenrolix.Droid.Fragments
             // saved.
             _flight2DepartureDate = DateTime.SpecifyKind(dt, DateTimeKind.Utc);
 
-            ((FormFlight2ViewModel)ViewModel).FormFlight2DepartureDate = _flight2DepartureDate;
+            ViewModel.FormFlight2DepartureDate = _flight2DepartureDate;
 
             SetTvFlight2DepartureText();
         }

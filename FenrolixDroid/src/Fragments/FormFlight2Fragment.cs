@@ -96,7 +96,7 @@ namespace Fenrolix.Droid.Fragments
                 // Keyboard opens before the clear command runs, so focus is already in the emptied
                 // field when the text goes away.
                 ShowSoftKeyboard(EditFlyingFrom2);
-                ((FormFlight2ViewModel)ViewModel).ClearFlyingFrom2Command.Execute(null);
+                ViewModel.ClearFlyingFrom2Command.Execute(null);
             });
         }
 
@@ -108,7 +108,7 @@ namespace Fenrolix.Droid.Fragments
                     return;
 
                 ShowSoftKeyboard(EditFlyingTo2);
-                ((FormFlight2ViewModel)ViewModel).ClearFlyingTo2Command.Execute(null);
+                ViewModel.ClearFlyingTo2Command.Execute(null);
             });
         }
 
@@ -118,19 +118,19 @@ namespace Fenrolix.Droid.Fragments
         /// </summary>
         protected void SwitchVisibilityImageViewFrom2Clear()
         {
-            if (((FormFlight2ViewModel)ViewModel).FormFlyingFrom2Tmp == null)
+            if (ViewModel.FormFlyingFrom2Tmp == null)
                 return;
 
-            ViewStates viewState = ((FormFlight2ViewModel)ViewModel).FormFlyingFrom2Tmp.Length >= 1 ? ViewStates.Visible : ViewStates.Gone;
+            ViewStates viewState = ViewModel.FormFlyingFrom2Tmp.Length >= 1 ? ViewStates.Visible : ViewStates.Gone;
             SetViewProperty(Resource.Id.form_flying_from_2_clear_image_view, "Visibility", viewState);
         }
 
         protected void SwitchVisibilityImageViewTo2Clear()
         {
-            if (((FormFlight2ViewModel)ViewModel).FormFlyingTo2Tmp == null)
+            if (ViewModel.FormFlyingTo2Tmp == null)
                 return;
 
-            ViewStates viewState = ((FormFlight2ViewModel)ViewModel).FormFlyingTo2Tmp.Length >= 1 ? ViewStates.Visible : ViewStates.Gone;
+            ViewStates viewState = ViewModel.FormFlyingTo2Tmp.Length >= 1 ? ViewStates.Visible : ViewStates.Gone;
             SetViewProperty(Resource.Id.form_flying_to_2_clear_image_view, "Visibility", viewState);
         }
 
@@ -146,7 +146,7 @@ namespace Fenrolix.Droid.Fragments
                 _fromAdapter = new AirportAdapter(Activity, EditFlyingFrom2)
                 {
                     EnableAutofillOnCodeMatch = true,
-                    SingleAirportId = ((FormFlight2ViewModel)ViewModel).FormIdFlyingFrom2Airport
+                    SingleAirportId = ViewModel.FormIdFlyingFrom2Airport
                 };
                 // Fired when filtering yields exactly one airport; it commits the same code, id
                 // and formatted text as a manual pick.
@@ -155,8 +155,8 @@ namespace Fenrolix.Droid.Fragments
                     // The view model stores the bare code and id, while the field shows the
                     // formatted label.
                     string formattedAirport = AirportStore.FormatAirport(airport.Code, airport.Name, airport.StateCode, airport.CountryCode);
-                    ((FormFlight2ViewModel)ViewModel).FormFlyingFrom2 = airport.Code;
-                    ((FormFlight2ViewModel)ViewModel).FormIdFlyingFrom2Airport = airport.Id;
+                    ViewModel.FormFlyingFrom2 = airport.Code;
+                    ViewModel.FormIdFlyingFrom2Airport = airport.Id;
                     SetTextFrom2(formattedAirport);
                 };
 
@@ -180,8 +180,8 @@ namespace Fenrolix.Droid.Fragments
                         return;
 
                     string formattedAirport = AirportStore.FormatAirport(airport.Code, airport.Name, airport.StateCode, airport.CountryCode);
-                    ((FormFlight2ViewModel)ViewModel).FormFlyingFrom2 = airport.Code;
-                    ((FormFlight2ViewModel)ViewModel).FormIdFlyingFrom2Airport = airport.Id;
+                    ViewModel.FormFlyingFrom2 = airport.Code;
+                    ViewModel.FormIdFlyingFrom2Airport = airport.Id;
                     SetTextFrom2(formattedAirport);
                 };
             }
@@ -198,7 +198,7 @@ namespace Fenrolix.Droid.Fragments
         private void SetTextFrom2(string text)
         {
             _fromAdapter.ClickedText = text;
-            ((FormFlight2ViewModel)ViewModel).FormFlyingFrom2AutoFilledFormatted = text;
+            ViewModel.FormFlyingFrom2AutoFilledFormatted = text;
             // Posted to the UI context because the single-result callback may arrive from the
             // filter rather than the UI thread.
             Android.App.Application.SynchronizationContext.Post(_ =>
@@ -209,7 +209,7 @@ namespace Fenrolix.Droid.Fragments
                 EditFlyingFrom2.Text = text;
                 // Focus moves to the arrival field only while it is still empty; once both ends
                 // are set, the keyboard is hidden.
-                if (string.IsNullOrEmpty(((FormFlight2ViewModel)ViewModel).FormFlyingTo2))
+                if (string.IsNullOrEmpty(ViewModel.FormFlyingTo2))
                 {
                      EditFlyingTo2.RequestFocus();
                 }
@@ -235,13 +235,13 @@ namespace Fenrolix.Droid.Fragments
             _toAdapter = new AirportAdapter(Activity, EditFlyingTo2)
             {
                 EnableAutofillOnCodeMatch = true,
-                SingleAirportId = ((FormFlight2ViewModel)ViewModel).FormIdFlyingTo2Airport
+                SingleAirportId = ViewModel.FormIdFlyingTo2Airport
             };
             _toAdapter.FilterResultSingleItem += (airport) =>
             {
                 string formattedAirport = AirportStore.FormatAirport(airport.Code, airport.Name, airport.StateCode, airport.CountryCode);
-                ((FormFlight2ViewModel)ViewModel).FormFlyingTo2 = ((FormFlight2ViewModel)ViewModel).FormFlyingTo2AutoFilledCode = airport.Code;
-                ((FormFlight2ViewModel)ViewModel).FormIdFlyingTo2Airport = airport.Id;
+                ViewModel.FormFlyingTo2 = ViewModel.FormFlyingTo2AutoFilledCode = airport.Code;
+                ViewModel.FormIdFlyingTo2Airport = airport.Id;
                 SetTextTo2(formattedAirport);
             };
 
@@ -263,8 +263,8 @@ namespace Fenrolix.Droid.Fragments
                     return;
 
                 string formattedAirport = AirportStore.FormatAirport(airport.Code, airport.Name, airport.StateCode, airport.CountryCode);
-                ((FormFlight2ViewModel)ViewModel).FormFlyingTo2 = ((FormFlight2ViewModel)ViewModel).FormFlyingTo2AutoFilledCode = airport.Code;
-                ((FormFlight2ViewModel)ViewModel).FormIdFlyingTo2Airport = airport.Id;
+                ViewModel.FormFlyingTo2 = ViewModel.FormFlyingTo2AutoFilledCode = airport.Code;
+                ViewModel.FormIdFlyingTo2Airport = airport.Id;
                 SetTextTo2(formattedAirport);
             };
         }
@@ -272,14 +272,14 @@ namespace Fenrolix.Droid.Fragments
         private void SetTextTo2(string text)
         {
             _toAdapter.ClickedText = text;
-            ((FormFlight2ViewModel)ViewModel).FormFlyingTo2AutoFilledFormatted = text;
+            ViewModel.FormFlyingTo2AutoFilledFormatted = text;
             Android.App.Application.SynchronizationContext.Post(_ =>
             {
                 EditFlyingTo2.FilteringDisabled = true;
                 EditFlyingTo2.Text = text;
                 // Mirrors the departure handler: focus goes back to departure only if that field
                 // is still empty.
-                if(string.IsNullOrEmpty(((FormFlight2ViewModel)ViewModel).FormFlyingFrom2))
+                if(string.IsNullOrEmpty(ViewModel.FormFlyingFrom2))
                 {
                     EditFlyingFrom2.RequestFocus();
                 }

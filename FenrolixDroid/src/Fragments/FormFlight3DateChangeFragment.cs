@@ -42,7 +42,7 @@ namespace Fenrolix.Droid.Fragments
         {
             base.InitControlPropertiesFromViewModel();
 
-            _flight3DepartureDate = ((FormFlight3ViewModel)ViewModel).FormFlight3DepartureDate;
+            _flight3DepartureDate = ViewModel.FormFlight3DepartureDate;
 
             SetTvFlight3DepartureText();
         }
@@ -53,7 +53,7 @@ namespace Fenrolix.Droid.Fragments
 
             if (args.PropertyName.Equals(nameof(FormFlight3ViewModel.FormFlight3DepartureDate)))
             {
-                _flight3DepartureDate = ((FormFlight3ViewModel)ViewModel).FormFlight3DepartureDate;
+                _flight3DepartureDate = ViewModel.FormFlight3DepartureDate;
 
                 SetTvFlight3DepartureText();
             }
@@ -85,7 +85,7 @@ namespace Fenrolix.Droid.Fragments
             // Marked Utc without conversion, so the chosen calendar day is kept as is.
             _flight3DepartureDate = DateTime.SpecifyKind(dt, DateTimeKind.Utc);
 
-            ((FormFlight3ViewModel)ViewModel).FormFlight3DepartureDate = _flight3DepartureDate;
+            ViewModel.FormFlight3DepartureDate = _flight3DepartureDate;
 
             SetTvFlight3DepartureText();
         }

@@ -96,7 +96,7 @@ namespace Fenrolix.Droid.Fragments
                     return;
 
                 ShowSoftKeyboard(EditFlyingFrom3);
-                ((FormFlight3ViewModel)ViewModel).ClearFlyingFrom3Command.Execute(null);
+                ViewModel.ClearFlyingFrom3Command.Execute(null);
             });
         }
 
@@ -108,7 +108,7 @@ namespace Fenrolix.Droid.Fragments
                     return;
 
                 ShowSoftKeyboard(EditFlyingTo3);
-                ((FormFlight3ViewModel)ViewModel).ClearFlyingTo3Command.Execute(null);
+                ViewModel.ClearFlyingTo3Command.Execute(null);
             });
         }
 
@@ -118,19 +118,19 @@ namespace Fenrolix.Droid.Fragments
         /// </summary>
         protected void SwitchVisibilityImageViewFrom3Clear()
         {
-            if (((FormFlight3ViewModel)ViewModel).FormFlyingFrom3Tmp == null)
+            if (ViewModel.FormFlyingFrom3Tmp == null)
                 return;
 
-            ViewStates viewState = ((FormFlight3ViewModel)ViewModel).FormFlyingFrom3Tmp.Length >= 1 ? ViewStates.Visible : ViewStates.Gone;
+            ViewStates viewState = ViewModel.FormFlyingFrom3Tmp.Length >= 1 ? ViewStates.Visible : ViewStates.Gone;
             SetViewProperty(Resource.Id.form_flying_from_3_clear_image_view, "Visibility", viewState);
         }
 
         protected void SwitchVisibilityImageViewTo3Clear()
         {
-            if (((FormFlight3ViewModel)ViewModel).FormFlyingTo3Tmp == null)
+            if (ViewModel.FormFlyingTo3Tmp == null)
                 return;
 
-            ViewStates viewState = ((FormFlight3ViewModel)ViewModel).FormFlyingTo3Tmp.Length >= 1 ? ViewStates.Visible : ViewStates.Gone;
+            ViewStates viewState = ViewModel.FormFlyingTo3Tmp.Length >= 1 ? ViewStates.Visible : ViewStates.Gone;
             SetViewProperty(Resource.Id.form_flying_to_3_clear_image_view, "Visibility", viewState);
         }
 
@@ -146,15 +146,15 @@ namespace Fenrolix.Droid.Fragments
                 _fromAdapter = new AirportAdapter(Activity, EditFlyingFrom3)
                 {
                     EnableAutofillOnCodeMatch = true,
-                    SingleAirportId = ((FormFlight3ViewModel)ViewModel).FormIdFlyingFrom3Airport
+                    SingleAirportId = ViewModel.FormIdFlyingFrom3Airport
                 };
                 // A single filter match is committed as if it had been picked, setting both the
                 // code and the airport id.
                 _fromAdapter.FilterResultSingleItem += (airport) =>
                 {
                     string formattedAirport = AirportStore.FormatAirport(airport.Code, airport.Name, airport.StateCode, airport.CountryCode);
-                    ((FormFlight3ViewModel)ViewModel).FormFlyingFrom3 = airport.Code;
-                    ((FormFlight3ViewModel)ViewModel).FormIdFlyingFrom3Airport = airport.Id;
+                    ViewModel.FormFlyingFrom3 = airport.Code;
+                    ViewModel.FormIdFlyingFrom3Airport = airport.Id;
                     SetTextFrom3(formattedAirport);
                 };
 
@@ -177,8 +177,8 @@ namespace Fenrolix.Droid.Fragments
                         return;
 
                     string formattedAirport = AirportStore.FormatAirport(airport.Code, airport.Name, airport.StateCode, airport.CountryCode);
-                    ((FormFlight3ViewModel)ViewModel).FormFlyingFrom3 = airport.Code;
-                    ((FormFlight3ViewModel)ViewModel).FormIdFlyingFrom3Airport = airport.Id;
+                    ViewModel.FormFlyingFrom3 = airport.Code;
+                    ViewModel.FormIdFlyingFrom3Airport = airport.Id;
                     SetTextFrom3(formattedAirport);
                 };
             }
@@ -191,7 +191,7 @@ namespace Fenrolix.Droid.Fragments
         private void SetTextFrom3(string text)
         {
             _fromAdapter.ClickedText = text;
-            ((FormFlight3ViewModel)ViewModel).FormFlyingFrom3AutoFilledFormatted = text;
+            ViewModel.FormFlyingFrom3AutoFilledFormatted = text;
             // The text is applied on the UI thread with filtering paused, so the formatted label
             // does not start a new search.
             Android.App.Application.SynchronizationContext.Post(_ =>
@@ -200,7 +200,7 @@ namespace Fenrolix.Droid.Fragments
                 EditFlyingFrom3.Text = text;
                 // Focus moves on to arrival while it is empty; otherwise the keyboard closes
                 // because the leg is complete.
-                if (string.IsNullOrEmpty(((FormFlight3ViewModel)ViewModel).FormFlyingTo3))
+                if (string.IsNullOrEmpty(ViewModel.FormFlyingTo3))
                 {
                     EditFlyingTo3.RequestFocus();
                 }
@@ -220,13 +220,13 @@ namespace Fenrolix.Droid.Fragments
             _toAdapter = new AirportAdapter(Activity, EditFlyingTo3)
             {
                 EnableAutofillOnCodeMatch = true,
-                SingleAirportId = ((FormFlight3ViewModel)ViewModel).FormIdFlyingTo3Airport
+                SingleAirportId = ViewModel.FormIdFlyingTo3Airport
             };
             _toAdapter.FilterResultSingleItem += (airport) =>
             {
                 string formattedAirport = AirportStore.FormatAirport(airport.Code, airport.Name, airport.StateCode, airport.CountryCode);
-                ((FormFlight3ViewModel)ViewModel).FormFlyingTo3 = ((FormFlight3ViewModel)ViewModel).FormFlyingTo3AutoFilledCode = airport.Code;
-                ((FormFlight3ViewModel)ViewModel).FormIdFlyingTo3Airport = airport.Id;
+                ViewModel.FormFlyingTo3 = ViewModel.FormFlyingTo3AutoFilledCode = airport.Code;
+                ViewModel.FormIdFlyingTo3Airport = airport.Id;
                 SetTextTo3(formattedAirport);
             };
 
@@ -248,8 +248,8 @@ namespace Fenrolix.Droid.Fragments
                     return;
 
                 string formattedAirport = AirportStore.FormatAirport(airport.Code, airport.Name, airport.StateCode, airport.CountryCode);
-                ((FormFlight3ViewModel)ViewModel).FormFlyingTo3 = ((FormFlight3ViewModel)ViewModel).FormFlyingTo3AutoFilledCode = airport.Code;
-                ((FormFlight3ViewModel)ViewModel).FormIdFlyingTo3Airport = airport.Id;
+                ViewModel.FormFlyingTo3 = ViewModel.FormFlyingTo3AutoFilledCode = airport.Code;
+                ViewModel.FormIdFlyingTo3Airport = airport.Id;
                 SetTextTo3(formattedAirport);
             };
         }
@@ -257,14 +257,14 @@ namespace Fenrolix.Droid.Fragments
         private void SetTextTo3(string text)
         {
             _toAdapter.ClickedText = text;
-            ((FormFlight3ViewModel)ViewModel).FormFlyingTo3AutoFilledFormatted = text;
+            ViewModel.FormFlyingTo3AutoFilledFormatted = text;
             // Posted like the other setters. Filtering is re-enabled in the same call, so later
             // typing searches again.
             Android.App.Application.SynchronizationContext.Post(_ =>
             {
                 EditFlyingTo3.FilteringDisabled = true;
                 EditFlyingTo3.Text = text;
-                if (string.IsNullOrEmpty(((FormFlight3ViewModel)ViewModel).FormFlyingFrom3))
+                if (string.IsNullOrEmpty(ViewModel.FormFlyingFrom3))
                 {
                     EditFlyingFrom3.RequestFocus();
                 }

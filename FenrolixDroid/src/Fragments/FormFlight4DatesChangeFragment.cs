@@ -55,7 +55,7 @@ namespace Fenrolix.Droid.Fragments
         {
             base.InitControlPropertiesFromViewModel();
             
-            _flight4DepartureDate = ((FormFlight4ViewModel) ViewModel).FormFlight4DepartureDate;
+            _flight4DepartureDate = ViewModel.FormFlight4DepartureDate;
 
             SetTvFlight4DepartureText();
 
@@ -68,7 +68,7 @@ namespace Fenrolix.Droid.Fragments
             // Keeps the cache in step when the view model changes the date from elsewhere.
             if (args.PropertyName.Equals(nameof(FormFlight4ViewModel.FormFlight4DepartureDate)))
             {
-                _flight4DepartureDate = ((FormFlight4ViewModel)ViewModel).FormFlight4DepartureDate;
+                _flight4DepartureDate = ViewModel.FormFlight4DepartureDate;
                 SetTvFlight4DepartureText();
             }
             
@@ -96,7 +96,7 @@ namespace Fenrolix.Droid.Fragments
             // Marked UTC without moving the clock value, so the calendar day picked stays the
             // same.
             _flight4DepartureDate = DateTime.SpecifyKind(dt, DateTimeKind.Utc);
-            ((FormFlight4ViewModel)ViewModel).FormFlight4DepartureDate = _flight4DepartureDate;
+            ViewModel.FormFlight4DepartureDate = _flight4DepartureDate;
             SetTvFlight4DepartureText();
         }
 

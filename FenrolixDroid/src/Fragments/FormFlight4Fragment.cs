@@ -115,7 +115,7 @@ namespace Fenrolix.Droid.Fragments
                 // The keyboard is opened on the field before the view model clears it, so the user
                 // can type a new airport at once.
                 ShowSoftKeyboard(EditFlyingFrom4);
-                ((FormFlight4ViewModel)ViewModel).ClearFlyingFrom4Command.Execute(null);
+                ViewModel.ClearFlyingFrom4Command.Execute(null);
             });
         }
 
@@ -126,7 +126,7 @@ namespace Fenrolix.Droid.Fragments
                 if (!FormOnScreen) return;
                 
                 ShowSoftKeyboard(EditFlyingTo4);
-                ((FormFlight4ViewModel)ViewModel).ClearFlyingTo4Command.Execute(null);
+                ViewModel.ClearFlyingTo4Command.Execute(null);
             });
         }
 
@@ -134,8 +134,8 @@ namespace Fenrolix.Droid.Fragments
         {
             // A null value leaves the button as it is; an empty string hides it and any text of
             // one or more characters shows it.
-            if (((FormFlight4ViewModel) ViewModel).FormFlyingFrom4Tmp == null) return;
-            var status = (((FormFlight4ViewModel) ViewModel).FormFlyingFrom4Tmp.Length >= 1)
+            if (ViewModel.FormFlyingFrom4Tmp == null) return;
+            var status = (ViewModel.FormFlyingFrom4Tmp.Length >= 1)
                         ? ViewStates.Visible
                         : ViewStates.Gone;
             SetViewProperty(Resource.Id.ivClearFlyingFrom4, "Visibility", status);
@@ -143,8 +143,8 @@ namespace Fenrolix.Droid.Fragments
 
         protected void SwitchVisibilityImageViewTo4Clear()
         {
-            if (((FormFlight4ViewModel) ViewModel).FormFlyingTo4Tmp == null) return;
-            var status = (((FormFlight4ViewModel) ViewModel).FormFlyingTo4Tmp.Length >= 1)
+            if (ViewModel.FormFlyingTo4Tmp == null) return;
+            var status = (ViewModel.FormFlyingTo4Tmp.Length >= 1)
                         ? ViewStates.Visible
                         : ViewStates.Gone;
             SetViewProperty(Resource.Id.ivClearFlyingTo4, "Visibility", status);
@@ -167,7 +167,7 @@ namespace Fenrolix.Droid.Fragments
                 _fromAdapter = new AirportAdapter(Activity, EditFlyingFrom4)
                 {
                     EnableAutofillOnCodeMatch = true,
-                    SingleAirportId = ((FormFlight4ViewModel)ViewModel).FormIdFlyingFrom4Airport
+                    SingleAirportId = ViewModel.FormIdFlyingFrom4Airport
                 };
                 // Raised when filtering ends in a single airport; it stores the same code, id and
                 // formatted text as a list tap does.
@@ -178,8 +178,8 @@ namespace Fenrolix.Droid.Fragments
                                                    airport.StateCode,
                                                    airport.CountryCode);
 
-                    ((FormFlight4ViewModel)ViewModel).FormFlyingFrom4 = airport.Code;
-                    ((FormFlight4ViewModel)ViewModel).FormIdFlyingFrom4Airport = airport.Id;
+                    ViewModel.FormFlyingFrom4 = airport.Code;
+                    ViewModel.FormIdFlyingFrom4Airport = airport.Id;
 
                     SetTextFrom4(text);
                 };
@@ -208,8 +208,8 @@ namespace Fenrolix.Droid.Fragments
                                                    selectedAirport.StateCode,
                                                    selectedAirport.CountryCode);
 
-                    ((FormFlight4ViewModel) ViewModel).FormFlyingFrom4 = selectedAirport.Code;
-                    ((FormFlight4ViewModel) ViewModel).FormIdFlyingFrom4Airport = selectedAirport.Id;
+                    ViewModel.FormFlyingFrom4 = selectedAirport.Code;
+                    ViewModel.FormIdFlyingFrom4Airport = selectedAirport.Id;
 
                     SetTextFrom4(text);
                 };
@@ -225,7 +225,7 @@ namespace Fenrolix.Droid.Fragments
         private void SetTextFrom4(string text)
         {
             _fromAdapter.ClickedText = text;
-            ((FormFlight4ViewModel)ViewModel).FormFlyingFrom4AutoFilledFormatted = text;
+            ViewModel.FormFlyingFrom4AutoFilledFormatted = text;
             // Posted to the main thread so the text change runs after the current adapter or click
             // callback ends.
             Android.App.Application.SynchronizationContext.Post(_ =>
@@ -237,7 +237,7 @@ namespace Fenrolix.Droid.Fragments
 
                 // When the destination is still empty, focus moves there; otherwise both ends are
                 // filled and the keyboard is closed.
-                if (string.IsNullOrEmpty(((FormFlight4ViewModel)ViewModel).FormFlyingTo4))
+                if (string.IsNullOrEmpty(ViewModel.FormFlyingTo4))
                     EditFlyingTo4.RequestFocus();
                 else
                     HideSoftKeyboard();
@@ -253,7 +253,7 @@ namespace Fenrolix.Droid.Fragments
             _toAdapter = new AirportAdapter(Activity, EditFlyingTo4)
             {
                 EnableAutofillOnCodeMatch = true,
-                SingleAirportId = ((FormFlight4ViewModel)ViewModel).FormIdFlyingTo4Airport
+                SingleAirportId = ViewModel.FormIdFlyingTo4Airport
             };
             
             _toAdapter.FilterResultSingleItem += airport =>
@@ -263,8 +263,8 @@ namespace Fenrolix.Droid.Fragments
                                                airport.StateCode,
                                                airport.CountryCode);
 
-                ((FormFlight4ViewModel)ViewModel).FormFlyingTo4 = ((FormFlight4ViewModel)ViewModel).FormFlyingTo4AutoFilledCode = airport.Code;
-                ((FormFlight4ViewModel)ViewModel).FormIdFlyingTo4Airport = airport.Id;
+                ViewModel.FormFlyingTo4 = ViewModel.FormFlyingTo4AutoFilledCode = airport.Code;
+                ViewModel.FormIdFlyingTo4Airport = airport.Id;
 
                 SetTextTo4(text);
             };
@@ -288,8 +288,8 @@ namespace Fenrolix.Droid.Fragments
                                                selectedAirport.StateCode,
                                                selectedAirport.CountryCode);
 
-                ((FormFlight4ViewModel)ViewModel).FormFlyingTo4 = ((FormFlight4ViewModel)ViewModel).FormFlyingTo4AutoFilledCode = selectedAirport.Code;
-                ((FormFlight4ViewModel)ViewModel).FormIdFlyingTo4Airport = selectedAirport.Id;
+                ViewModel.FormFlyingTo4 = ViewModel.FormFlyingTo4AutoFilledCode = selectedAirport.Code;
+                ViewModel.FormIdFlyingTo4Airport = selectedAirport.Id;
 
                 SetTextTo4(text);
             };
@@ -302,13 +302,13 @@ namespace Fenrolix.Droid.Fragments
         private void SetTextTo4(string text)
         {
             _toAdapter.ClickedText = text;
-            ((FormFlight4ViewModel)ViewModel).FormFlyingTo4AutoFilledFormatted = text;
+            ViewModel.FormFlyingTo4AutoFilledFormatted = text;
             Android.App.Application.SynchronizationContext.Post(_ =>
             {
                 EditFlyingTo4.FilteringDisabled = true;
                 EditFlyingTo4.Text = text;
 
-                if (string.IsNullOrEmpty(((FormFlight4ViewModel)ViewModel).FormFlyingFrom4))
+                if (string.IsNullOrEmpty(ViewModel.FormFlyingFrom4))
                     EditFlyingFrom4.RequestFocus();
                 else
                     HideSoftKeyboard();

@@ -51,7 +51,7 @@ namespace Fenrolix.Droid.Fragments
         {
             base.InitControlPropertiesFromViewModel();
 
-            _flight5DepartureDate = ((FormFlight5ViewModel) ViewModel).FormFlight5DepartureDate;
+            _flight5DepartureDate = ViewModel.FormFlight5DepartureDate;
 
             SetTvFlight5DepartureText();
 
@@ -64,7 +64,7 @@ namespace Fenrolix.Droid.Fragments
             // Keeps the cached date and its text in step with changes made by the view model.
             if (args.PropertyName.Equals(nameof(FormFlight5ViewModel.FormFlight5DepartureDate)))
             {
-                _flight5DepartureDate = ((FormFlight5ViewModel) ViewModel).FormFlight5DepartureDate;
+                _flight5DepartureDate = ViewModel.FormFlight5DepartureDate;
                 SetTvFlight5DepartureText();
             }
 
@@ -91,7 +91,7 @@ namespace Fenrolix.Droid.Fragments
 
             // Only the kind changes to UTC; the calendar day stays the same.
             _flight5DepartureDate = DateTime.SpecifyKind(dt, DateTimeKind.Utc);
-            ((FormFlight5ViewModel) ViewModel).FormFlight5DepartureDate = _flight5DepartureDate;
+            ViewModel.FormFlight5DepartureDate = _flight5DepartureDate;
             SetTvFlight5DepartureText();
         }
 

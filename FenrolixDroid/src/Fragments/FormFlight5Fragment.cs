@@ -83,7 +83,7 @@ namespace Fenrolix.Droid.Fragments
                 if (!FormOnScreen) return;
 
                 ShowSoftKeyboard(EditFlyingFrom5);
-                ((FormFlight5ViewModel)ViewModel).ClearFlyingFrom5Command.Execute(null);
+                ViewModel.ClearFlyingFrom5Command.Execute(null);
             });
         }
 
@@ -94,7 +94,7 @@ namespace Fenrolix.Droid.Fragments
                 if (!FormOnScreen) return;
 
                 ShowSoftKeyboard(EditFlyingTo5);
-                ((FormFlight5ViewModel)ViewModel).ClearFlyingTo5Command.Execute(null);
+                ViewModel.ClearFlyingTo5Command.Execute(null);
             }); ;
         }
 
@@ -118,8 +118,8 @@ namespace Fenrolix.Droid.Fragments
         protected void SwitchVisibilityImageViewFrom5Clear()
         {
             // Null leaves the button unchanged; empty hides it; one or more characters shows it.
-            if (((FormFlight5ViewModel) ViewModel).FormFlyingFrom5Tmp == null) return;
-            var status = (((FormFlight5ViewModel) ViewModel).FormFlyingFrom5Tmp.Length >= 1)
+            if (ViewModel.FormFlyingFrom5Tmp == null) return;
+            var status = (ViewModel.FormFlyingFrom5Tmp.Length >= 1)
                            ? ViewStates.Visible
                            : ViewStates.Gone;
             SetViewProperty(Resource.Id.ivClearFlyingFrom5, "Visibility", status);
@@ -127,8 +127,8 @@ namespace Fenrolix.Droid.Fragments
 
         protected void SwitchVisibilityImageViewTo5Clear()
         {
-            if (((FormFlight5ViewModel) ViewModel).FormFlyingTo5Tmp == null) return;
-            var status = (((FormFlight5ViewModel) ViewModel).FormFlyingTo5Tmp.Length >= 1)
+            if (ViewModel.FormFlyingTo5Tmp == null) return;
+            var status = (ViewModel.FormFlyingTo5Tmp.Length >= 1)
                            ? ViewStates.Visible
                            : ViewStates.Gone;
             SetViewProperty(Resource.Id.ivClearFlyingTo5, "Visibility", status);
@@ -149,7 +149,7 @@ namespace Fenrolix.Droid.Fragments
                 _fromAdapter = new AirportAdapter(Activity, EditFlyingFrom5)
                 {
                     EnableAutofillOnCodeMatch = true,
-                    SingleAirportId = ((FormFlight5ViewModel)ViewModel).FormIdFlyingFrom5Airport
+                    SingleAirportId = ViewModel.FormIdFlyingFrom5Airport
                 };
                 // A single filter result fills in the field the same way a list tap does.
                 _fromAdapter.FilterResultSingleItem += airport =>
@@ -159,8 +159,8 @@ namespace Fenrolix.Droid.Fragments
                                                    airport.StateCode,
                                                    airport.CountryCode);
 
-                    ((FormFlight5ViewModel)ViewModel).FormFlyingFrom5 = airport.Code;
-                    ((FormFlight5ViewModel)ViewModel).FormIdFlyingFrom5Airport = airport.Id;
+                    ViewModel.FormFlyingFrom5 = airport.Code;
+                    ViewModel.FormIdFlyingFrom5Airport = airport.Id;
 
                     SetTextFrom5(text);
                 };
@@ -187,8 +187,8 @@ namespace Fenrolix.Droid.Fragments
                                                selectedAirport.StateCode,
                                                selectedAirport.CountryCode);
 
-                    ((FormFlight5ViewModel)ViewModel).FormFlyingFrom5 = selectedAirport.Code;
-                    ((FormFlight5ViewModel)ViewModel).FormIdFlyingFrom5Airport = selectedAirport.Id;
+                    ViewModel.FormFlyingFrom5 = selectedAirport.Code;
+                    ViewModel.FormIdFlyingFrom5Airport = selectedAirport.Id;
 
                     SetTextFrom5(text);
                 };
@@ -202,7 +202,7 @@ namespace Fenrolix.Droid.Fragments
         private void SetTextFrom5(string text)
         {
             _fromAdapter.ClickedText = text;
-            ((FormFlight5ViewModel)ViewModel).FormFlyingFrom5AutoFilledFormatted = text;
+            ViewModel.FormFlyingFrom5AutoFilledFormatted = text;
             // Runs on the main thread after the current callback ends; filtering is off only while
             // the text is set, so no new search starts.
             Android.App.Application.SynchronizationContext.Post(_ =>
@@ -211,7 +211,7 @@ namespace Fenrolix.Droid.Fragments
                 EditFlyingFrom5.Text = text;
 
                 // An empty destination gets focus next; otherwise the keyboard is closed.
-                if (string.IsNullOrEmpty(((FormFlight5ViewModel)ViewModel).FormFlyingTo5))
+                if (string.IsNullOrEmpty(ViewModel.FormFlyingTo5))
                     EditFlyingTo5.RequestFocus();
                 else
                     HideSoftKeyboard();
@@ -227,7 +227,7 @@ namespace Fenrolix.Droid.Fragments
             _toAdapter = new AirportAdapter(Activity, EditFlyingTo5)
             {
                 EnableAutofillOnCodeMatch = true,
-                SingleAirportId = ((FormFlight5ViewModel)ViewModel).FormIdFlyingTo5Airport
+                SingleAirportId = ViewModel.FormIdFlyingTo5Airport
             };
             _toAdapter.FilterResultSingleItem += airport =>
             {
@@ -236,8 +236,8 @@ namespace Fenrolix.Droid.Fragments
                                                airport.StateCode,
                                                airport.CountryCode);
 
-                ((FormFlight5ViewModel)ViewModel).FormFlyingTo5 = ((FormFlight5ViewModel)ViewModel).FormFlyingTo5AutoFilledCode = airport.Code;
-                ((FormFlight5ViewModel)ViewModel).FormIdFlyingTo5Airport = airport.Id;
+                ViewModel.FormFlyingTo5 = ViewModel.FormFlyingTo5AutoFilledCode = airport.Code;
+                ViewModel.FormIdFlyingTo5Airport = airport.Id;
 
                 SetTextTo5(text);
             };
@@ -261,8 +261,8 @@ namespace Fenrolix.Droid.Fragments
                                                selectedAirport.StateCode,
                                                selectedAirport.CountryCode);
 
-                ((FormFlight5ViewModel)ViewModel).FormFlyingTo5 = ((FormFlight5ViewModel)ViewModel).FormFlyingTo5AutoFilledCode = selectedAirport.Code;
-                ((FormFlight5ViewModel)ViewModel).FormIdFlyingTo5Airport = selectedAirport.Id;
+                ViewModel.FormFlyingTo5 = ViewModel.FormFlyingTo5AutoFilledCode = selectedAirport.Code;
+                ViewModel.FormIdFlyingTo5Airport = selectedAirport.Id;
 
                 SetTextTo5(text);
             };
@@ -274,13 +274,13 @@ namespace Fenrolix.Droid.Fragments
         private void SetTextTo5(string text)
         {
             _toAdapter.ClickedText = text;
-            ((FormFlight5ViewModel)ViewModel).FormFlyingTo5AutoFilledFormatted = text;
+            ViewModel.FormFlyingTo5AutoFilledFormatted = text;
             Android.App.Application.SynchronizationContext.Post(_ =>
             {
                 EditFlyingTo5.FilteringDisabled = true;
                 EditFlyingTo5.Text = text;
 
-                if (string.IsNullOrEmpty(((FormFlight5ViewModel)ViewModel).FormFlyingFrom5))
+                if (string.IsNullOrEmpty(ViewModel.FormFlyingFrom5))
                     EditFlyingFrom5.RequestFocus();
                 else
                     HideSoftKeyboard();

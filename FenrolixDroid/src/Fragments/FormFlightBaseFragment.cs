@@ -29,7 +29,7 @@ namespace Fenrolix.Droid.Fragments
 
             // The flight form layout is inflated with no parent and added to the shared form
             // container with match-parent size, after the base layouts.
-            var inflatedView = ((Android.App.Activity) Activity).LayoutInflater.Inflate(Resource.Layout.InflinerFormFlight, null);
+            var inflatedView = Activity.LayoutInflater.Inflate(Resource.Layout.InflinerFormFlight, null);
             var layoutParameters = new Android.Views.ViewGroup.LayoutParams(Android.Views.ViewGroup.LayoutParams.MatchParent, Android.Views.ViewGroup.LayoutParams.MatchParent);
             LFormContainer.AddView(inflatedView, layoutParameters);
         }
