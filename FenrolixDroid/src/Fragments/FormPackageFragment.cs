@@ -42,11 +42,11 @@ namespace Fenrolix.Droid.Fragments
 		TextView _btnFlightHotelCar;
 		string[] _carTypes;
 		string[] _driverAges;
-		AirportAndCityAdapter _dropOffAdapter;
+		AirportAndCityAdapter _destinationAdapter;
 		DelayAutoCompleteTextView _editDestination;
 		DelayAutoCompleteTextView _editOrigin;
 		string[] _flightClasses;
-		ImageView _imgDepartureClear;
+		ImageView _imgDestinationClear;
 		ImageView _imgOriginClear;
 		LinearLayout _lAdultsAndChildrenLayout;
 		LinearLayout _lCarTypeContainer;
@@ -56,7 +56,7 @@ namespace Fenrolix.Droid.Fragments
 		LinearLayout _lRoomsContainer;
 		LinearLayout _lTravelersLayout;
 		OrderLayoutPackage _olPackage;
-		AirportAdapter _pickUpAdapter;
+		AirportAdapter _originAdapter;
 		Spinner _spinnerCarType;
 		Spinner _spinnerDriverAge;
 		Spinner _spinnerFlightClass;
@@ -107,7 +107,7 @@ namespace Fenrolix.Droid.Fragments
 			PerformInitialActions();
 			SetNumberPickerRoom();
 			SetOriginAdapterEvents();
-			SetDepartureAdapterEvents();
+			SetDestinationAdapterEvents();
 			InitTravelers();
 		}
 
@@ -128,7 +128,7 @@ namespace Fenrolix.Droid.Fragments
 			_editOrigin = InflatedView.FindViewById<DelayAutoCompleteTextView>(Resource.Id.e_picker_from);
 			_imgOriginClear = InflatedView.FindViewById<ImageView>(Resource.Id.img_package_from_clear);
 			_editDestination = InflatedView.FindViewById<DelayAutoCompleteTextView>(Resource.Id.e_picker_to);
-			_imgDepartureClear = InflatedView.FindViewById<ImageView>(Resource.Id.img_package_to_clear);
+			_imgDestinationClear = InflatedView.FindViewById<ImageView>(Resource.Id.img_package_to_clear);
             _spinnerCarType = InflatedView.FindViewById<Spinner>(Resource.Id.spinner_car_type);
             _spinnerDriverAge = InflatedView.FindViewById<Spinner>(Resource.Id.spinner_driver_age);
             _spinnerFlightClass = InflatedView.FindViewById<Spinner>(Resource.Id.spinner_flightclass);
@@ -230,13 +230,13 @@ namespace Fenrolix.Droid.Fragments
 
             SetEditOriginEvents();
 			SetOriginAdapterEvents();
-			SetEditDepartureEvents();
-			SetDepartureAdapterEvents();
+			SetEditDestinationEvents();
+			SetDestinationAdapterEvents();
 			SetCarTypeEvents();
 			SetDriverAgeEvents();
 			SetClickEventHandler(Resource.Id.l_flight_hospitality_travelers_container_header, OnClickTravelersHeader);
 			SetClickEventHandler(_imgOriginClear, OnClickClearOrigin);
-			SetClickEventHandler(_imgDepartureClear, OnClickClearDestination);
+			SetClickEventHandler(_imgDestinationClear, OnClickClearDestination);
 			_btnFlightHotelCar.Touch += BtnTravelTypeOnTouch;
 			_btnFlightHotel.Touch += BtnTravelTypeOnTouch;
 			_btnFlightCar.Touch += BtnTravelTypeOnTouch;
@@ -257,13 +257,13 @@ namespace Fenrolix.Droid.Fragments
 
             UnsetEditOriginEvents();
 			UnsetOriginAdapterEvents();
-			UnsetEditDepartureEvents();
-			UnsetDepartureAdapterEvents();
+			UnsetEditDestinationEvents();
+			UnsetDestinationAdapterEvents();
 			UnsetCarTypeEvents();
 			UnsetDriverAgeEvents();
 			UnsetClickEventHandler(Resource.Id.l_flight_hospitality_travelers_container_header, OnClickTravelersHeader);
 			UnsetClickEventHandler(_imgOriginClear, OnClickClearOrigin);
-			UnsetClickEventHandler(_imgDepartureClear, OnClickClearDestination);
+			UnsetClickEventHandler(_imgDestinationClear, OnClickClearDestination);
 			_btnFlightHotelCar.Touch -= BtnTravelTypeOnTouch;
 			_btnFlightHotel.Touch -= BtnTravelTypeOnTouch;
 			_btnFlightCar.Touch -= BtnTravelTypeOnTouch;
@@ -282,12 +282,12 @@ namespace Fenrolix.Droid.Fragments
 			// every other action. Coordinates are zero because the handler reads only the action
 			// and the sender.
 			var newMotionEvent = Obtain(downTime, eventTime, MotionEventActions.Up, 0, 0, 0);
-			int formFlightTypeId = ViewModel.FormPackageType;
+			int formPackageType = ViewModel.FormPackageType;
 
 			// Replays the stored package type through the same touch handler a user tap goes
 			// through, so tab backgrounds, section visibility and draw order are set in one place.
 			// An unknown type is only logged and leaves the layout as it was.
-			switch (formFlightTypeId)
+			switch (formPackageType)
 			{
 				case PackageType.FlightAccom:
 					_btnFlightHotel.DispatchTouchEvent(newMotionEvent);
@@ -299,7 +299,7 @@ namespace Fenrolix.Droid.Fragments
 					_btnFlightCar.DispatchTouchEvent(newMotionEvent);
 					break;
 				default:
-					Log.Debug(Tag, formFlightTypeId.ToString());
+					Log.Debug(Tag, formPackageType.ToString());
 					break;
 			}
 		}
@@ -454,14 +454,14 @@ namespace Fenrolix.Droid.Fragments
 			_editOrigin.SetLoadingIndicator(InflatedView.FindViewById<ProgressBar>(Resource.Id.progressBar_from));
             // The adapter is given the airport id when one is set, and otherwise the city id, so a
             // city-only origin still resolves to a single match.
-            _pickUpAdapter = new AirportAdapter(Activity, _editOrigin)
+            _originAdapter = new AirportAdapter(Activity, _editOrigin)
             {
                 EnableAutofillOnCodeMatch = true,
                 SingleAirportId = ViewModel.FormIdOriginAirport != null
                     ? ViewModel.FormIdOriginAirport
                     : ViewModel.FormIdOriginCity
             }; 
-			_editOrigin.Adapter = _pickUpAdapter;
+			_editOrigin.Adapter = _originAdapter;
 
 			// The initial fill passes false so opening the form does not move focus or change the
 			// keyboard.
@@ -537,7 +537,7 @@ namespace Fenrolix.Droid.Fragments
 		{
 			// ClickedText is set before the text change so the adapter can recognise the text it
 			// put in itself.
-			_pickUpAdapter.ClickedText = text;
+			_originAdapter.ClickedText = text;
 
 			// Posted to the UI synchronization context so the text change runs after the current
 			// event, such as an item click, has finished. Filtering is turned off around the
@@ -597,14 +597,14 @@ namespace Fenrolix.Droid.Fragments
 
 			_editDestination.Hint = ViewModel.TextDestination;
 			_editDestination.SetLoadingIndicator(InflatedView.FindViewById<ProgressBar>(Resource.Id.progressBar_to));
-            _dropOffAdapter = new AirportAndCityAdapter(Activity, _editDestination)
+            _destinationAdapter = new AirportAndCityAdapter(Activity, _editDestination)
             {
                 EnableAutofillOnCodeMatch = true,
                 SingleAirportId = ViewModel.FormIdDestinationAirport != null
                     ? ViewModel.FormIdDestinationAirport
                     : ViewModel.FormIdDestinationCity
             };
-			_editDestination.Adapter = _dropOffAdapter;
+			_editDestination.Adapter = _destinationAdapter;
 			SetTextDestination(ViewModel.FormDestination, false);
 		}
 
@@ -668,7 +668,7 @@ namespace Fenrolix.Droid.Fragments
 
 		void SetTextDestination(string text, bool changeFocus = true)
 		{
-			_dropOffAdapter.ClickedText = text;
+			_destinationAdapter.ClickedText = text;
 
 			// Same posting and filtering guard as the origin field, with focus moving to origin
 			// when that is the one still empty. Unlike SetTextOrigin, the clear icon is not
@@ -710,7 +710,7 @@ namespace Fenrolix.Droid.Fragments
 			if (ViewModel.FormDestination == null) { return; }
 
 			var visibility = ViewModel.FormDestination.Length >= 1 ? ViewStates.Visible : ViewStates.Gone;
-			_imgDepartureClear.Visibility = visibility;
+			_imgDestinationClear.Visibility = visibility;
         }
 
 		void UnsetCarTypeEvents()
@@ -733,22 +733,22 @@ namespace Fenrolix.Droid.Fragments
 
 		void UnsetOriginAdapterEvents()
 		{
-			if (_pickUpAdapter == null)
+			if (_originAdapter == null)
 			{
 				return;
 			}
 			// The callback is cleared by assigning null, which drops every subscriber, while
 			// SetOriginAdapterEvents adds with +=.
-			_pickUpAdapter.FilterResultSingleItem = null;
+			_originAdapter.FilterResultSingleItem = null;
 		}
 
-		void UnsetDepartureAdapterEvents()
+		void UnsetDestinationAdapterEvents()
 		{
-			if (_dropOffAdapter == null)
+			if (_destinationAdapter == null)
 			{
 				return;
 			}
-			_dropOffAdapter.FilterResultSingleItem = null;
+			_destinationAdapter.FilterResultSingleItem = null;
 		}
 		
 		void UnsetEditOriginEvents()
@@ -762,7 +762,7 @@ namespace Fenrolix.Droid.Fragments
 			_editOrigin.FocusChange -= EditOriginOnFocusChange;
 		}
 
-		void UnsetEditDepartureEvents()
+		void UnsetEditDestinationEvents()
 		{
 			if (_editDestination == null)
 			{
@@ -801,7 +801,7 @@ namespace Fenrolix.Droid.Fragments
 			_editOrigin.FocusChange += EditOriginOnFocusChange;
 		}
 
-		void SetEditDepartureEvents()
+		void SetEditDestinationEvents()
 		{
 			if (_editDestination == null)
 			{
@@ -814,20 +814,20 @@ namespace Fenrolix.Droid.Fragments
 
 		void SetOriginAdapterEvents()
 		{
-			if (_pickUpAdapter == null)
+			if (_originAdapter == null)
 			{
 				return;
 			}
-			_pickUpAdapter.FilterResultSingleItem += OriginFilterResultSingleItem;
+			_originAdapter.FilterResultSingleItem += OriginFilterResultSingleItem;
 		}
 
-		void SetDepartureAdapterEvents()
+		void SetDestinationAdapterEvents()
 		{
-			if (_dropOffAdapter == null)
+			if (_destinationAdapter == null)
 			{
 				return;
 			}
-			_dropOffAdapter.FilterResultSingleItem += FilterResultSingleItemDestination;
+			_destinationAdapter.FilterResultSingleItem += FilterResultSingleItemDestination;
 		}
 
 		void ViewModelOnFormParamsUpdated(object source, FormParamsUpdatedEventArgs e)
@@ -954,7 +954,7 @@ namespace Fenrolix.Droid.Fragments
             }           
         }
 
-		void OnClickTravelersHeader(object sender1, EventArgs eventArgs)
+		void OnClickTravelersHeader(object sender, EventArgs eventArgs)
 		{
 			// Toggles between Gone and Visible. A null container reads as not Gone, so the value
 			// passed is Gone.
