@@ -134,7 +134,7 @@ namespace Fenrolix.Droid.Fragments
 			SetFirstDate(chosenDate);
 		}
 
-		protected void OnLollipopSecondOffDateSet(object sender, DatePickerDialog.DateSetEventArgs e)
+		protected void OnLollipopSecondDateSet(object sender, DatePickerDialog.DateSetEventArgs e)
 		{
 			DpIsBusy = false;
 			var chosenDate = new DateTime(e.Year, e.Month + 1, e.DayOfMonth);
@@ -190,7 +190,7 @@ namespace Fenrolix.Droid.Fragments
 
 		protected void CreateAndShowSecondDatePickerLollipop()
 		{
-			InitDatePickerDialog(SecondDate, MinSecondDate, MaxSecondDate, OnLollipopSecondOffDateSet);
+			InitDatePickerDialog(SecondDate, MinSecondDate, MaxSecondDate, OnLollipopSecondDateSet);
 		}
 
 		protected void CreateAndShowSecondDatePicker(DateMode dateMode)

@@ -145,7 +145,7 @@ namespace Fenrolix.Droid.Fragments
                                     // 9000–89999 (the upper bound of Next is exclusive), and its
                                     // title is numbered from the current count, so with two
                                     // entries the new one is "Child 3 Age".
-                                    AddChildAgesTraveler(new TravelerType() { Id = _rnd.Next(9000, 90000), Count = 0, IdTravelerType = -1, Title = $"Child {existingChildren + 1} Age" }, false);
+                                    AddChildAgesTraveler(new TravelerType() { Id = _rnd.Next(9000, 90000), Count = 0, IdTravelerType = TravelerType.ChildAges, Title = $"Child {existingChildren + 1} Age" }, false);
                                 }
                             }
                             break;
@@ -282,7 +282,7 @@ namespace Fenrolix.Droid.Fragments
             }
         }
 
-		protected void NumberPickerRoomValueChanged(int arg1, ActionEnum actionEnum)
+		protected void NumberPickerRoomValueChanged(int value, ActionEnum actionEnum)
 		{
             if (ViewModel == null)
             {

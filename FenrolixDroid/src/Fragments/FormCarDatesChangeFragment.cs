@@ -51,11 +51,9 @@ namespace Fenrolix.Droid.Fragments
         {
             base.ViewModelOnPropertyChanged(sender, args);
             
-            var arg = args.PropertyName;
-
             // Only the return date is mirrored from the view model; other property changes are
             // logged and leave the shown dates alone.
-            if (arg == "FormReturnDate")
+            if (args.PropertyName == "FormReturnDate")
             {
                 SecondDate = ViewModel.FormReturnDate;
                 SetTvSecondDateText();

@@ -291,8 +291,8 @@ namespace Fenrolix.Droid.Fragments
             arrayAdapter.SetDropDownViewResource(Resource.Layout.view_spinner_dropdown_item);
 
             _spinnerCruiseDestination.Adapter = arrayAdapter;
-            int cityID = arrayAdapter.GetPosition(ViewModel.FormCruiseDestination);
-            _spinnerCruiseDestination.SetSelection(cityID);
+            int position = arrayAdapter.GetPosition(ViewModel.FormCruiseDestination);
+            _spinnerCruiseDestination.SetSelection(position);
         }
 
         private void SetSpinnetCruiseLengths()

@@ -131,10 +131,10 @@ namespace Fenrolix.Droid.Fragments
             if (!(sender is AutoCompleteTextView textView))
                 return;
             // Clicks on items that are not AirportJava are ignored.
-            if (!(textView.Adapter.GetItem(args.Position) is AirportJava tmp))
+            if (!(textView.Adapter.GetItem(args.Position) is AirportJava airportJava))
                 return;
 
-            var airport = GetAirportByJavaOblect(tmp);
+            var airport = GetAirportByJavaOblect(airportJava);
             SetViewModelFromParams(airport);
         }
 
@@ -159,8 +159,8 @@ namespace Fenrolix.Droid.Fragments
         {
             // The formatted label is worked out before the null check, so it is produced for null
             // too.
-            var set = AirportStore.FormatAirport(airport);
-            ViewModel.FormFlyingFromAutoFilledFormatted = set;
+            var formattedAirport = AirportStore.FormatAirport(airport);
+            ViewModel.FormFlyingFromAutoFilledFormatted = formattedAirport;
             if (airport != null)
             {
                 ViewModel.FormFlyingFrom = airport.Code;
@@ -175,7 +175,7 @@ namespace Fenrolix.Droid.Fragments
             }
 
             ViewModel.FormIdFlyingFromAirport = Airport.GetAirportId(airport);
-            SetTextFrom(set);
+            SetTextFrom(formattedAirport);
         }
 
         private void SetTextFrom(string text, bool changeFocus = true)
@@ -254,10 +254,10 @@ namespace Fenrolix.Droid.Fragments
         {
             if (!(sender is AutoCompleteTextView textView))
                 return;
-            if (!(textView.Adapter.GetItem(args.Position) is AirportJava tmp))
+            if (!(textView.Adapter.GetItem(args.Position) is AirportJava airportJava))
                 return;
 
-            var airport = GetAirportByJavaOblect(tmp);
+            var airport = GetAirportByJavaOblect(airportJava);
             SetViewModelToParams(airport);
         }
 
@@ -280,8 +280,8 @@ namespace Fenrolix.Droid.Fragments
 
         private void SetViewModelToParams(Airport airport)
         {
-            var set = AirportStore.FormatAirport(airport);
-            ViewModel.FormFlyingToAutoFilledFormatted = set;
+            var formattedAirport = AirportStore.FormatAirport(airport);
+            ViewModel.FormFlyingToAutoFilledFormatted = formattedAirport;
             if (airport != null)
             {
                 // The code is written to both the plain and the auto-filled destination fields in
@@ -294,7 +294,7 @@ namespace Fenrolix.Droid.Fragments
                 ViewModel.FormFlyingTo = string.Empty;
             }
             ViewModel.FormIdFlyingToAirport = Airport.GetAirportId(airport);
-            SetTextTo(set);
+            SetTextTo(formattedAirport);
         }
 
         private void SetTextTo(string text, bool changeFocus = true)

@@ -95,7 +95,7 @@ namespace Fenrolix.Droid.Fragments
 
                 ShowSoftKeyboard(EditFlyingTo5);
                 ViewModel.ClearFlyingTo5Command.Execute(null);
-            }); ;
+            });
         }
 
         protected override void ViewModelOnPropertyChanged(object sender, PropertyChangedEventArgs args)

@@ -388,8 +388,8 @@ namespace Fenrolix.Droid.Fragments
 
             SetIncrementDecrementButtons();
 
-            foreach (var tt in ViewModel.FormFlightTravelersTypes.Where(t => t.IsChildAges))
-                AddChildAgesTraveler(tt, true, false);
+            foreach (var travelerType in ViewModel.FormFlightTravelersTypes.Where(t => t.IsChildAges))
+                AddChildAgesTraveler(travelerType, true, false);
 
             SetTravelersLabelText();
         }
@@ -533,7 +533,7 @@ namespace Fenrolix.Droid.Fragments
         /// Legs are enabled in order from 2 to 5, each time the lowest disabled one. With all five
         /// already on, no leg changes and only the refresh and scroll below run.
         /// </summary>
-        private void BtnMultiCityPlusOnClick(object sender1, EventArgs eventArgs)
+        private void BtnMultiCityPlusOnClick(object sender, EventArgs eventArgs)
         {
             if (!ViewModel.Flight2Enabled)
             {
@@ -595,7 +595,7 @@ namespace Fenrolix.Droid.Fragments
             SwitchMultiCityPlusMinusButtonsVisibility();
         }
 
-        private void LTravelersHeaderOnClick(object sender1, EventArgs eventArgs)
+        private void LTravelersHeaderOnClick(object sender, EventArgs eventArgs)
         {
             if (LTravelersContainer == null)
                 return; 
