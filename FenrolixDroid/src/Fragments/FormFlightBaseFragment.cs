@@ -29,7 +29,7 @@ namespace Fenrolix.Droid.Fragments
 
             // The flight form layout is inflated with no parent and added to the shared form
             // container with match-parent size, after the base layouts.
-            var inflatedView = ((Android.App.Activity) Activity).LayoutInflater.Inflate(Resource.Layout.InflinerFormFlight, null);
+            var inflatedView = Activity.LayoutInflater.Inflate(Resource.Layout.InflinerFormFlight, null);
             var layoutParameters = new Android.Views.ViewGroup.LayoutParams(Android.Views.ViewGroup.LayoutParams.MatchParent, Android.Views.ViewGroup.LayoutParams.MatchParent);
             LFormContainer.AddView(inflatedView, layoutParameters);
         }
@@ -388,8 +388,8 @@ namespace Fenrolix.Droid.Fragments
 
             SetIncrementDecrementButtons();
 
-            foreach (var tt in ViewModel.FormFlightTravelersTypes.Where(t => t.IsChildAges))
-                AddChildAgesTraveler(tt, true, false);
+            foreach (var travelerType in ViewModel.FormFlightTravelersTypes.Where(t => t.IsChildAges))
+                AddChildAgesTraveler(travelerType, true, false);
 
             SetTravelersLabelText();
         }
@@ -533,7 +533,7 @@ namespace Fenrolix.Droid.Fragments
         /// Legs are enabled in order from 2 to 5, each time the lowest disabled one. With all five
         /// already on, no leg changes and only the refresh and scroll below run.
         /// </summary>
-        private void BtnMultiCityPlusOnClick(object sender1, EventArgs eventArgs)
+        private void BtnMultiCityPlusOnClick(object sender, EventArgs eventArgs)
         {
             if (!ViewModel.Flight2Enabled)
             {
@@ -595,7 +595,7 @@ namespace Fenrolix.Droid.Fragments
             SwitchMultiCityPlusMinusButtonsVisibility();
         }
 
-        private void LTravelersHeaderOnClick(object sender1, EventArgs eventArgs)
+        private void LTravelersHeaderOnClick(object sender, EventArgs eventArgs)
         {
             if (LTravelersContainer == null)
                 return; 
