@@ -112,7 +112,7 @@ namespace Fenrolix.Droid
 
             // Status bar colouring only runs above API 19; translucent status must be cleared and
             // system bar drawing enabled before SetStatusBarColor has any effect.
-            if ((int)Build.VERSION.SdkInt > 19)
+            if (Build.VERSION.SdkInt > BuildVersionCodes.Kitkat)
             {
                 Window.ClearFlags(WindowManagerFlags.TranslucentStatus);
                 Window.AddFlags(WindowManagerFlags.DrawsSystemBarBackgrounds);
@@ -678,7 +678,7 @@ namespace Fenrolix.Droid
             if (view != null)
             {
                 view.ClearFocus();
-                imm.HideSoftInputFromWindow(view.WindowToken, 0);
+                imm.HideSoftInputFromWindow(view.WindowToken, Android.Views.InputMethods.HideSoftInputFlags.None);
             }
         }
 

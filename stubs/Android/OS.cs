@@ -41,7 +41,9 @@ namespace Android.OS
 
     public enum BuildVersionCodes
     {
+        Kitkat = 19,
         Lollipop = 21,
+        LollipopMr1 = 22,
         N = 24,
         O = 26,
     }

@@ -108,8 +108,8 @@ namespace Fenrolix.Droid.Helpers
         public static bool IsBrokenSamsungDevice()
         {
             return StringExtensions.EqualsCaseInsensitive(Android.OS.Build.Manufacturer, "samsung")
-                        && (int)Android.OS.Build.VERSION.SdkInt >= 21
-                        && (int)Android.OS.Build.VERSION.SdkInt <= 22;
+                        && Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.Lollipop
+                        && Android.OS.Build.VERSION.SdkInt <= Android.OS.BuildVersionCodes.LollipopMr1;
         }
     }
 }
