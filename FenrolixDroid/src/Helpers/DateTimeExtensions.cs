@@ -13,14 +13,14 @@ namespace Fenrolix.Droid.Helpers
         /// </summary>
         public static string ConvertToDeviceDateFormat(this DateTime inputDateTime)
         {
-            var late = DateFormat.GetLongDateFormat(global::Android.App.Application.Context);
+            var dateFormat = DateFormat.GetLongDateFormat(global::Android.App.Application.Context);
             var unixTime = ConvertDateTimeToUnixTime(inputDateTime, true, DateTimeKind.Local);
             if (!unixTime.HasValue)
                 return string.Empty;
 
-            using (var futureTime = new Date(unixTime.Value))
+            using (var date = new Date(unixTime.Value))
             {
-                return late.Format(futureTime);
+                return dateFormat.Format(date);
             }
         }
 

@@ -315,9 +315,9 @@ namespace Fenrolix.Droid.Helpers
             return true;
         }
 
-        public void InvokeBusy(bool b)
+        public void InvokeBusy(bool busy)
         {
-            Busy?.Invoke(b, Mode);
+            Busy?.Invoke(busy, Mode);
         }
 
         public override void OnReceivedError(WebView view, IWebResourceRequest request, WebResourceError error)

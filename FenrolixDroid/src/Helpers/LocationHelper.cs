@@ -105,13 +105,13 @@ namespace Fenrolix.Droid.Helpers
             var locationManager = global::Android.App.Application.Context.GetSystemService(Context.LocationService) as LocationManager;
             // The passive provider only returns a cached fix and never starts a new request, so
             // this can be null even with permission granted.
-            var localNetworkProvider = locationManager?.GetLastKnownLocation(LocationManager.PassiveProvider);
-            if (localNetworkProvider != null)
+            var lastKnownLocation = locationManager?.GetLastKnownLocation(LocationManager.PassiveProvider);
+            if (lastKnownLocation != null)
             {
                 return new Coordinates
                 {
-                    Longitude = localNetworkProvider.Longitude,
-                    Latitude = localNetworkProvider.Latitude
+                    Longitude = lastKnownLocation.Longitude,
+                    Latitude = lastKnownLocation.Latitude
                 };
             }
             return null;

@@ -56,15 +56,15 @@ namespace Fenrolix.Droid.Controls.NumberPicker
             ValueChanged = OnValueChangedDefault;
         }
 
-        private void OnValueChangedDefault(int arg1, ActionEnum action)
+        private void OnValueChangedDefault(int value, ActionEnum action)
         {
-            var message = $"SafeNumberPicker is {(action == ActionEnum.Increment ? "incremented" : "decremented")} to {arg1}";
+            var message = $"SafeNumberPicker is {(action == ActionEnum.Increment ? "incremented" : "decremented")} to {value}";
             Log.Verbose(GetType().Name, message);
         }
 
-        private void OnLimitExcededDefault(int i, int i1)
+        private void OnLimitExcededDefault(int limit, int value)
         {
-            var message = $"SafeNumberPicker cannot set to {i} because the limit is {i1}.";
+            var message = $"SafeNumberPicker cannot set to {limit} because the limit is {value}.";
             Log.Verbose(GetType().Name, message);
         }
 
