@@ -75,8 +75,7 @@ namespace Fenrolix.Droid.Adapters
             // The item is round-tripped through JSON to turn the AirportJava into an Airport for
             // formatting.
             var airport = FenrolixJsonConvert.DeserializeObject<Airport>(FenrolixJsonConvert.SerializeObject(item));
-            var text = AirportStore.FormatAirportAndCity(airport);
-            tvName.Text = text;
+            tvName.Text = AirportStore.FormatAirportAndCity(airport);
 
             return convertView;
         }
@@ -90,8 +89,7 @@ namespace Fenrolix.Droid.Adapters
             _tv.ObjectsHash = resultsValues == null ? 0 : resultsValues.GetHashCode();
             if (resultsValues != null)
             {
-                var model = FenrolixJsonConvert.DeserializeObject<List<AirportJava>>(resultsValues);
-                _objects = model;
+                _objects = FenrolixJsonConvert.DeserializeObject<List<AirportJava>>(resultsValues);
             }
             else
             {
@@ -183,8 +181,7 @@ namespace Fenrolix.Droid.Adapters
             _tv.ObjectsHash = resultsValues == null ? 0 : resultsValues.GetHashCode();
             if (resultsValues != null)
             {
-                var model = FenrolixJsonConvert.DeserializeObject<List<AirportJava>>(resultsValues);
-                _objects = model;
+                _objects = FenrolixJsonConvert.DeserializeObject<List<AirportJava>>(resultsValues);
             }
             else
             {

@@ -44,8 +44,7 @@ namespace Fenrolix.Droid.Adapters
                 // auto-fill again.
                 _airportAdapter.SingleAirportId = null;
             }
-            var serializedObject = FenrolixJsonConvert.SerializeObject(model);
-            filterResults.Values = serializedObject;
+            filterResults.Values = FenrolixJsonConvert.SerializeObject(model);
 
             return filterResults;
         }

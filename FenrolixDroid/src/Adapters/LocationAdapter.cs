@@ -56,8 +56,7 @@ namespace Fenrolix.Droid.Adapters
             var tv = convertView.FindViewById<TextView>(Resource.Id.tv);
             ViewHelper.VisibilityVisible(tv);
 
-            var s = CityStore.FormatCity(city.CityName, city.StateCode, city.CountryCode);
-            tv.Text = s;
+            tv.Text = CityStore.FormatCity(city.CityName, city.StateCode, city.CountryCode);
 
             return convertView;
         }
@@ -68,8 +67,7 @@ namespace Fenrolix.Droid.Adapters
         /// </summary>
         public void SetObjects(Java.Lang.Object resultsValues)
         {
-            var data = FenrolixJsonConvert.DeserializeObject<List<CityJava>>((string)resultsValues);
-            _objects = data;
+            _objects = FenrolixJsonConvert.DeserializeObject<List<CityJava>>((string)resultsValues);
         }
     }
 }

@@ -235,8 +235,7 @@ namespace Fenrolix.Droid.Helpers
 
                 int waitTimeout = 10;
                 safeWebView.JsInterface?.StartTimer(TimeSpan.FromMilliseconds(1000 * waitTimeout), TimeSpan.FromMilliseconds(1000 * waitTimeout));
-                var script = ResultSite.Script;
-                safeWebView.EvaluateJavascript(script, null);
+                safeWebView.EvaluateJavascript(ResultSite.Script, null);
                 _scriptLoaded = true;
             }
             catch (Exception e)

@@ -44,13 +44,12 @@ namespace Fenrolix.Droid.Helpers
             {
                 var telephonyManager = global::Android.App.Application.Context
                     .GetSystemService(Context.TelephonyService) as TelephonyManager;
-                var tm = telephonyManager;
                 // Tablets without telephony report PhoneType.None and keep the earlier value.
-                if (telephonyManager != null && tm.PhoneType != PhoneType.None)
+                if (telephonyManager != null && telephonyManager.PhoneType != PhoneType.None)
                 {
-                    if (!string.IsNullOrEmpty(tm.NetworkCountryIso))
+                    if (!string.IsNullOrEmpty(telephonyManager.NetworkCountryIso))
                     {
-                        location.CountryCode = tm.NetworkCountryIso.ToUpper();
+                        location.CountryCode = telephonyManager.NetworkCountryIso.ToUpper();
                     }
                 }
             }

@@ -15,16 +15,14 @@ namespace Fenrolix.Droid.Helpers
         {
             string documentsPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             string path = Path.Combine(documentsPath, "fenrolix.db3");
-            var conn = new SQLiteConnection(path, false);
-            return conn;
+            return new SQLiteConnection(path, false);
         }
 
         public SQLiteAsyncConnection GetAsyncConnection()
         {
             string documentsPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             string path = Path.Combine(documentsPath, "fenrolix.db3");
-            var conn = new SQLiteAsyncConnection(path, false);
-            return conn;
+            return new SQLiteAsyncConnection(path, false);
         }
     }
 }

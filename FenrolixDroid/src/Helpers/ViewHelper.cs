@@ -69,7 +69,7 @@ namespace Fenrolix.Droid.Helpers
             if (view == null)
                 return;
 
-            ((View)view).FocusChange += onFocusChange;
+            view.FocusChange += onFocusChange;
         }
 
         public static void SetDelayAutoCompleteTextViewItemClickEventHandler(this DelayAutoCompleteTextView view, EventHandler<AdapterView.ItemClickEventArgs> onItemClick)
@@ -190,7 +190,7 @@ namespace Fenrolix.Droid.Helpers
             if (view == null)
                 return;
 
-            ((View)view).FocusChange -= onFocusChange;
+            view.FocusChange -= onFocusChange;
         }
 
         /// <summary>
