@@ -18,6 +18,7 @@ using Android.Webkit;
 using static Android.Views.View;
 using Android.Graphics;
 using Fenrolix.Droid.Enums;
+using Fenrolix.Enums;
 using System.Threading;
 using Fenrolix.Droid.Helpers;
 using Android.Net;
@@ -82,17 +83,17 @@ namespace Fenrolix.Droid
             int statusBar;
             switch (Settings.BackgroundColorId)
             {
-                case 1:
+                case (int)SkinsEnum.Blue:
                     theme = Resource.Style.MyTheme_Blue;
                     bg = Resource.Color.color_blue;
                     statusBar = Resource.Color.color_blue;
                     break;
-                case 2:
+                case (int)SkinsEnum.Gray:
                     theme = Resource.Style.MyTheme_Gray;
                     bg = Resource.Color.color_gray;
                     statusBar = Resource.Color.color_gray;
                     break;
-                case 3:
+                case (int)SkinsEnum.DarkGray:
                     theme = Resource.Style.MyTheme_DarkGray;
                     bg = Resource.Color.color_dark_gray;
                     statusBar = Resource.Color.color_dark_gray;
