@@ -18,6 +18,7 @@ using Android.Webkit;
 using static Android.Views.View;
 using Android.Graphics;
 using Fenrolix.Droid.Enums;
+using Fenrolix.Enums;
 using System.Threading;
 using Fenrolix.Droid.Helpers;
 using Android.Net;
@@ -82,17 +83,17 @@ namespace Fenrolix.Droid
             int statusBar;
             switch (Settings.BackgroundColorId)
             {
-                case 1:
+                case (int)SkinsEnum.Blue:
                     theme = Resource.Style.MyTheme_Blue;
                     bg = Resource.Color.color_blue;
                     statusBar = Resource.Color.color_blue;
                     break;
-                case 2:
+                case (int)SkinsEnum.Gray:
                     theme = Resource.Style.MyTheme_Gray;
                     bg = Resource.Color.color_gray;
                     statusBar = Resource.Color.color_gray;
                     break;
-                case 3:
+                case (int)SkinsEnum.DarkGray:
                     theme = Resource.Style.MyTheme_DarkGray;
                     bg = Resource.Color.color_dark_gray;
                     statusBar = Resource.Color.color_dark_gray;
@@ -112,7 +113,7 @@ namespace Fenrolix.Droid
 
             // Status bar colouring only runs above API 19; translucent status must be cleared and
             // system bar drawing enabled before SetStatusBarColor has any effect.
-            if ((int)Build.VERSION.SdkInt > 19)
+            if (Build.VERSION.SdkInt > BuildVersionCodes.Kitkat)
             {
                 Window.ClearFlags(WindowManagerFlags.TranslucentStatus);
                 Window.AddFlags(WindowManagerFlags.DrawsSystemBarBackgrounds);
@@ -678,7 +679,7 @@ namespace Fenrolix.Droid
             if (view != null)
             {
                 view.ClearFocus();
-                imm.HideSoftInputFromWindow(view.WindowToken, 0);
+                imm.HideSoftInputFromWindow(view.WindowToken, Android.Views.InputMethods.HideSoftInputFlags.None);
             }
         }
 

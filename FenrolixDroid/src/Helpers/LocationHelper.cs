@@ -44,13 +44,12 @@ namespace Fenrolix.Droid.Helpers
             {
                 var telephonyManager = global::Android.App.Application.Context
                     .GetSystemService(Context.TelephonyService) as TelephonyManager;
-                var tm = telephonyManager;
                 // Tablets without telephony report PhoneType.None and keep the earlier value.
-                if (telephonyManager != null && tm.PhoneType != PhoneType.None)
+                if (telephonyManager != null && telephonyManager.PhoneType != PhoneType.None)
                 {
-                    if (!string.IsNullOrEmpty(tm.NetworkCountryIso))
+                    if (!string.IsNullOrEmpty(telephonyManager.NetworkCountryIso))
                     {
-                        location.CountryCode = tm.NetworkCountryIso.ToUpper();
+                        location.CountryCode = telephonyManager.NetworkCountryIso.ToUpper();
                     }
                 }
             }
@@ -105,13 +104,13 @@ namespace Fenrolix.Droid.Helpers
             var locationManager = global::Android.App.Application.Context.GetSystemService(Context.LocationService) as LocationManager;
             // The passive provider only returns a cached fix and never starts a new request, so
             // this can be null even with permission granted.
-            var localNetworkProvider = locationManager?.GetLastKnownLocation(LocationManager.PassiveProvider);
-            if (localNetworkProvider != null)
+            var lastKnownLocation = locationManager?.GetLastKnownLocation(LocationManager.PassiveProvider);
+            if (lastKnownLocation != null)
             {
                 return new Coordinates
                 {
-                    Longitude = localNetworkProvider.Longitude,
-                    Latitude = localNetworkProvider.Latitude
+                    Longitude = lastKnownLocation.Longitude,
+                    Latitude = lastKnownLocation.Latitude
                 };
             }
             return null;
