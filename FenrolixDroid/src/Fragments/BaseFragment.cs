@@ -267,7 +267,7 @@ namespace Fenrolix.Droid.Fragments
         {
             IsVisibleWebLoadingIcon = val;
 
-            if (mode.Equals(1) || mode.Equals(3))
+            if (mode.Equals(ModeLeft) || mode.Equals(ModeBoth))
             {
                 var lImage = InflatedView.FindViewById<LinearLayout>(Resource.Id.l_logo_fenrolix);
                 ViewHelper.Visibility(lImage, val ? ViewStates.Visible : ViewStates.Gone);
@@ -277,7 +277,7 @@ namespace Fenrolix.Droid.Fragments
                     // A fresh WebView is added on every show; showing twice without hiding stacks
                     // two children, and hiding removes them all.
                     var webView = new WebView(Activity);
-                    var linearLayoutParams = new LinearLayout.LayoutParams(-1, -1);
+                    var linearLayoutParams = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent);
 
                     lImage.AddView(webView, linearLayoutParams);
 
@@ -295,7 +295,7 @@ namespace Fenrolix.Droid.Fragments
                 }
             }
 
-            if (mode.Equals(2) || mode.Equals(3))
+            if (mode.Equals(ModeRight) || mode.Equals(ModeBoth))
             {
                 var lConstant = InflatedView.FindViewById<LinearLayout>(Resource.Id.l_spinner);
 
@@ -304,7 +304,7 @@ namespace Fenrolix.Droid.Fragments
                 if (val)
                 {
                     var webView = new WebView(Activity);
-                    var linearLayoutParams = new LinearLayout.LayoutParams(-1, -1);
+                    var linearLayoutParams = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent);
                     lConstant.AddView(webView, linearLayoutParams);
                     webView.Background = new ColorDrawable(Color.Rgb(255, 255, 255));
 

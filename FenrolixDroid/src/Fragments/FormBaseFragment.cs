@@ -477,7 +477,7 @@ namespace Fenrolix.Droid.Fragments
             HideMyPicks();
             HideHistoryQuery();
             HideWebViews();
-            SwitchWebLoadingIcon(false, 3);
+            SwitchWebLoadingIcon(false, ModeBoth);
             ShowSites();
         }
 
@@ -511,7 +511,7 @@ namespace Fenrolix.Droid.Fragments
             
             SetRecyclerViewResultsAdapter();
             FormOnScreen = false;
-            SwitchWebLoadingIcon(false, 3);
+            SwitchWebLoadingIcon(false, ModeBoth);
             ShowResults();
         }
 
@@ -1378,7 +1378,7 @@ namespace Fenrolix.Droid.Fragments
             {
                 HideSoftKeyboard();
                 HideDialogHelp();
-                SwitchWebLoadingIcon(false, 3);
+                SwitchWebLoadingIcon(false, ModeBoth);
                 if (ViewModel != null)
                 {
                     if (ViewModel.RightNavigationButtonAction())

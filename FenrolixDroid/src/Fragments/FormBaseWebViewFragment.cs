@@ -127,12 +127,12 @@ namespace Fenrolix.Droid.Fragments
             var fenrolixWebClient = new FenrolixWebClient(resultSiteModel);
             if (isLeft)
             {
-                fenrolixWebClient.Mode = 1;
+                fenrolixWebClient.Mode = ModeLeft;
                 fenrolixWebClient.PageFinished += _ => { SwitchLeftWebViewLoading(false); };
             }
             else
             {
-                fenrolixWebClient.Mode = 2;
+                fenrolixWebClient.Mode = ModeRight;
                 fenrolixWebClient.PageFinished += _ => { SwitchRightWebViewLoading(false); };
             }
             fenrolixWebClient.Busy += SwitchWebLoadingIcon;
@@ -146,7 +146,7 @@ namespace Fenrolix.Droid.Fragments
                 var url = Utils.FormatUrl(resultSiteModel);
 
                 if (!resultSiteModel.DontRunScript && !string.IsNullOrEmpty(resultSiteModel.Script) && !resultSiteModel.Url.Equals("https://api.fenrolix.example/blank.html") && !resultSiteModel.Url.Equals("file:///android_asset/blank.html"))
-                    SwitchWebLoadingIcon(true, isLeft ? 1 : 2);
+                    SwitchWebLoadingIcon(true, isLeft ? ModeLeft : ModeRight);
 
                 webView.LoadUrl(url);
             }
@@ -820,7 +820,7 @@ namespace Fenrolix.Droid.Fragments
             if (!_webViewsOnScreen)
                 return;
 
-            SwitchWebLoadingIcon(false, 2);
+            SwitchWebLoadingIcon(false, ModeRight);
             var recentSitesSheetLeft = InflatedView.FindViewById<LinearLayout>(Resource.Id.right_sitesDropDown);
             var recentSitesSheetParams = (RelativeLayout.LayoutParams)recentSitesSheetLeft.LayoutParameters;
             var dimensions = DropDownDimensions();
@@ -836,7 +836,7 @@ namespace Fenrolix.Droid.Fragments
             if (!_webViewsOnScreen)
                 return;
 
-            SwitchWebLoadingIcon(false, 1);
+            SwitchWebLoadingIcon(false, ModeLeft);
             var recentSitesSheetLeft = InflatedView.FindViewById<LinearLayout>(Resource.Id.left_sitesDropDown);
             var recentSitesSheetParams = (RelativeLayout.LayoutParams)recentSitesSheetLeft.LayoutParameters;
             var dimensions = DropDownDimensions();
@@ -879,7 +879,7 @@ namespace Fenrolix.Droid.Fragments
             var webViewStore = WebViewStore.WebViewDictionary.FirstOrDefault(s => s.ResultSiteModel == _currentLeftResultSiteModel);
             if (webViewStore != null)
                 WebViewStore.RemoveWebViewStoreItem(webViewStore, _leftWebViewContainer);
-            SwitchWebLoadingIcon(false, 1);
+            SwitchWebLoadingIcon(false, ModeLeft);
             OpenLeftSite(_leftSiteId).ConfigureAwait(false);
         }
 
@@ -909,7 +909,7 @@ namespace Fenrolix.Droid.Fragments
             var webViewStore = WebViewStore.WebViewDictionary.FirstOrDefault(s => s.ResultSiteModel == _currentRightResultSiteModel);
             if (webViewStore != null)
                 WebViewStore.RemoveWebViewStoreItem(webViewStore, _rightWebViewContainer);
-            SwitchWebLoadingIcon(false, 2);
+            SwitchWebLoadingIcon(false, ModeRight);
             OpenRightSite(_rightSiteId).ConfigureAwait(false);
         }
 

@@ -105,7 +105,7 @@ namespace Fenrolix.Droid.Fragments
                     break;
             }
             // The timer first fires at once and then every 250 ms.
-            LoadingTimer = new Timer(LoadingCallback, null, 0, 250);
+            LoadingTimer = new Timer(LoadingCallback, null, 0, LoadingCallbackInterval);
 
             ViewModel?.OpenForm(mode);
         }
