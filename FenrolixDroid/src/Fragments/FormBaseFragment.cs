@@ -725,7 +725,7 @@ namespace Fenrolix.Droid.Fragments
                             {
                                 Id = _rnd.Next(9000, 90000),
                                 Count = 2,
-                                IdTravelerType = -1,
+                                IdTravelerType = TravelerType.ChildAges,
                                 Title = $"Child {childCount2 + 1} Age"
                             }, false, false);
                     }
@@ -826,7 +826,7 @@ namespace Fenrolix.Droid.Fragments
                 }
                 // Child-age rows keep the bounds set when they were created, so the shared enable
                 // flags must not override them.
-                if (controlNumberPicker.GetObject().TravelerType.IdTravelerType.Equals(-1))
+                if (controlNumberPicker.GetObject().TravelerType.IdTravelerType.Equals(TravelerType.ChildAges))
                 {
                     continue;
                 }
@@ -939,7 +939,7 @@ namespace Fenrolix.Droid.Fragments
         private void SetBottomMenu()
         {
             var bottomMenu = InflatedView.FindViewById(Resource.Id.container_bottom_menu);
-            if (Settings.BackgroundColorId == 0)
+            if (Settings.BackgroundColorId == (int)SkinsEnum.None)
             {
                 bottomMenu?.SetBackgroundResource(Resource.Color.BottomMenu);
                 return;
@@ -1195,7 +1195,7 @@ namespace Fenrolix.Droid.Fragments
             }
 
             // The price-alert bell is shown only for FormModeId 1.
-            if (ViewModel?.FormModeId == 1)
+            if (ViewModel?.FormModeId == (int)FormMode.Flight)
             {
                 SetViewProperty(Resource.Id.imgAlert, "Visibility", ViewStates.Visible);
                 SwitchImgAlertState();
@@ -1617,7 +1617,7 @@ namespace Fenrolix.Droid.Fragments
             {
                 return;
             }
-            imm.HideSoftInputFromWindow(view.WindowToken, 0);
+            imm.HideSoftInputFromWindow(view.WindowToken, HideSoftInputFlags.None);
             var innerContainer = InflatedView.FindViewById(Resource.Id.container_main) as LinearLayout;
             innerContainer?.RequestFocus();
         }

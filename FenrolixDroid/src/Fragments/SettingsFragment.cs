@@ -161,7 +161,7 @@ namespace Fenrolix.Droid.Fragments
             Android.Text.ISpanned result;
             // API 24 and later need an explicit mode. Legacy mode gives the same output as the
             // older overload.
-            if ((int)Build.VERSION.SdkInt >= 24)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.N)
                 result = Android.Text.Html.FromHtml(formatted, Android.Text.FromHtmlOptions.ModeLegacy);
             else
                 result = Android.Text.Html.FromHtml(formatted);
