@@ -430,7 +430,7 @@ namespace Fenrolix.Droid.Fragments
                 Title = CommonViewModel.SkinsTitle,
                 Command = new MvxCommand(() =>
                 {
-                    DialogSkinFragment.NewInstance().Show(((Activity)Activity).FragmentManager, "dialog");
+                    DialogSkinFragment.NewInstance().Show(Activity.FragmentManager, "dialog");
                     CommonViewModel.SwitchSlidingMenu?.Invoke(null, null);
                 })
             });

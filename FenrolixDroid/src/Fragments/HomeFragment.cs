@@ -51,7 +51,7 @@ namespace Fenrolix.Droid.Fragments
             // The menu is cleared and rebuilt because its contents depend on whether developer
             // mode is now on.
             DeveloperHelper.ChangeDeveloperMode();
-            ((ViewGroup)InflatedView.FindViewById<LinearLayout>(Resource.Id.SlideMenuItemsContainer)).RemoveAllViews();
+            InflatedView.FindViewById<LinearLayout>(Resource.Id.SlideMenuItemsContainer).RemoveAllViews();
             InitSlidingMenu();
 
 
