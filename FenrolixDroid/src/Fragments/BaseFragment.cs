@@ -210,12 +210,12 @@ namespace Fenrolix.Droid.Fragments
                     }
                     else
                     {
-                        var fadeIn = new AlphaAnimation(1f, 0f) {Duration = 200};
+                        var fadeOut = new AlphaAnimation(1f, 0f) {Duration = 200};
 
                         // Alpha is reset to 1 because the fade animation, not the view alpha,
                         // drives the visible fade-out.
                         ContainerSlideMenuBg.Alpha = 1f;
-                        ContainerSlideMenuBg.StartAnimation(fadeIn);
+                        ContainerSlideMenuBg.StartAnimation(fadeOut);
                         animation = new TranslateAnimation(0, -ContainerSlideMenu.Width, 0, 0);
                         // The listener hides the menu views once the slide-out ends; hiding them
                         // here would cut the animation short.
@@ -297,26 +297,26 @@ namespace Fenrolix.Droid.Fragments
 
             if (mode.Equals(ModeRight) || mode.Equals(ModeBoth))
             {
-                var lConstant = InflatedView.FindViewById<LinearLayout>(Resource.Id.l_spinner);
+                var lSpinner = InflatedView.FindViewById<LinearLayout>(Resource.Id.l_spinner);
 
-                ViewHelper.Visibility(lConstant, val ? ViewStates.Visible : ViewStates.Gone);
+                ViewHelper.Visibility(lSpinner, val ? ViewStates.Visible : ViewStates.Gone);
 
                 if (val)
                 {
                     var webView = new WebView(Activity);
                     var linearLayoutParams = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent);
-                    lConstant.AddView(webView, linearLayoutParams);
+                    lSpinner.AddView(webView, linearLayoutParams);
                     webView.Background = new ColorDrawable(Color.Rgb(255, 255, 255));
 
                     webView.LoadUrl("file:///android_asset/blank.html");
                 }
                 else
                 {
-                    if (lConstant.GetChildAt(0) is WebView view)
+                    if (lSpinner.GetChildAt(0) is WebView view)
                     {
                         view.LoadUrl("about:blank");
                     }
-                    lConstant.RemoveAllViews();
+                    lSpinner.RemoveAllViews();
                 }
             }
         }

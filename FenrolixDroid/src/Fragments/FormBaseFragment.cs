@@ -427,11 +427,11 @@ namespace Fenrolix.Droid.Fragments
             SetViewProperty(Resource.Id.rv_settings_sites, "Visibility", ViewStates.Gone);
         }
 
-        protected void ChangeTouchable(bool b)
+        protected void ChangeTouchable(bool canTouchView)
         {
             if (Activity is MainActivity activity)
             {
-                activity.ChangeTouchable(b);
+                activity.ChangeTouchable(canTouchView);
             }
         }
 
@@ -715,7 +715,7 @@ namespace Fenrolix.Droid.Fragments
                     // example, two existing rows lead to "Child 3 Age".
                     if (id.TravelerType.IsChild)
                     {
-                        var childCount2 = ViewModel.FormFlightTravelersTypes.Count(t => t.IsChildAges);
+                        var childAgesCount = ViewModel.FormFlightTravelersTypes.Count(t => t.IsChildAges);
                         // Child-age rows get a random Id in 9000..89999, which the picker
                         // callbacks use to find their entry. IdTravelerType -1 marks them as age
                         // rows, and SetIncrementDecrementButtons skips them for that reason. Each
@@ -726,7 +726,7 @@ namespace Fenrolix.Droid.Fragments
                                 Id = _rnd.Next(9000, 90000),
                                 Count = 2,
                                 IdTravelerType = TravelerType.ChildAges,
-                                Title = $"Child {childCount2 + 1} Age"
+                                Title = $"Child {childAgesCount + 1} Age"
                             }, false, false);
                     }
 
@@ -748,8 +748,8 @@ namespace Fenrolix.Droid.Fragments
                         // Assumes the most recently added child-age picker is the last view in the
                         // container and the last entry in the list. Both are appended together in
                         // AddChildAgesTraveler, so they are removed together here.
-                        var childrenCount3 = LTravelersContainer.ChildCount;
-                        LTravelersContainer.RemoveViewAt(childrenCount3 - 1);
+                        var childrenCount = LTravelersContainer.ChildCount;
+                        LTravelersContainer.RemoveViewAt(childrenCount - 1);
                         ViewModel.FormFlightTravelersTypes.RemoveAt(ViewModel.FormFlightTravelersTypes.Count - 1);
                     }
 
@@ -1178,8 +1178,8 @@ namespace Fenrolix.Droid.Fragments
                     // When the navigation list is empty, the index is -1 and ElementAtOrDefault
                     // returns null, so nothing is reopened.
                     var index = ViewModel.NavigationObjects.Count - 1;
-                    var obj = ViewModel.NavigationObjects?.ElementAtOrDefault(index);
-                    if (obj != null)
+                    var lastNavigationObject = ViewModel.NavigationObjects?.ElementAtOrDefault(index);
+                    if (lastNavigationObject != null)
                     {
                         ViewModel.ChangeBottomMenuButtonsState();
                         if (ViewModel.NavigationObjects[index].NavigationType.Equals(Navigation.FormWebViews))

@@ -489,10 +489,10 @@ namespace Fenrolix.Droid.Fragments
             ChangeSitesDropDownButtonVisibility();
             SwitchFullScreenButtonsSrc();
 
-            var newId = Fenrolix.Services.DataStore.RecentSitesStore.SearchSiteListByFormHash(ViewModel.CurrentFormHash, ViewModel.FormModeId).OrderBy(s => { return s.Id; }).ToList().FirstOrDefault(s => { return s.Id != _leftSiteId; });
-            if (newId != null)
+            var newSite = Fenrolix.Services.DataStore.RecentSitesStore.SearchSiteListByFormHash(ViewModel.CurrentFormHash, ViewModel.FormModeId).OrderBy(s => { return s.Id; }).ToList().FirstOrDefault(s => { return s.Id != _leftSiteId; });
+            if (newSite != null)
             {
-                await OpenRightSite(newId.Id);
+                await OpenRightSite(newSite.Id);
                 ViewHelper.InvalidateChildWebViewDelayed(_leftWebViewContainer);
                 ViewHelper.InvalidateChildWebViewDelayed(_rightWebViewContainer);
             }
@@ -821,12 +821,12 @@ namespace Fenrolix.Droid.Fragments
                 return;
 
             SwitchWebLoadingIcon(false, ModeRight);
-            var recentSitesSheetLeft = InflatedView.FindViewById<LinearLayout>(Resource.Id.right_sitesDropDown);
-            var recentSitesSheetParams = (RelativeLayout.LayoutParams)recentSitesSheetLeft.LayoutParameters;
+            var recentSitesSheetRight = InflatedView.FindViewById<LinearLayout>(Resource.Id.right_sitesDropDown);
+            var recentSitesSheetParams = (RelativeLayout.LayoutParams)recentSitesSheetRight.LayoutParameters;
             var dimensions = DropDownDimensions();
             recentSitesSheetParams.Width = dimensions[0];
             recentSitesSheetParams.Height = dimensions[1];
-            recentSitesSheetLeft.LayoutParameters = recentSitesSheetParams;
+            recentSitesSheetRight.LayoutParameters = recentSitesSheetParams;
             SwitchVisibilityRightSitesDropDown();
             ResetRightSitesRecycleView();
         }

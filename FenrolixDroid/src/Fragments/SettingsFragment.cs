@@ -258,8 +258,8 @@ namespace Fenrolix.Droid.Fragments
             if (!(sender is Spinner spinner)) return;
             if (!(spinner.Adapter is StringArrayAdapter adapter)) return;
             // The selected item is the currency text itself and is stored as shown.
-            var selectedInterval = adapter.GetItem(e.Position);
-            ViewModel.CurrentCurrency = selectedInterval;
+            var selectedCurrency = adapter.GetItem(e.Position);
+            ViewModel.CurrentCurrency = selectedCurrency;
         }
 
         private void OnItemSelectedSpinnerCurrentCountry(object sender, ItemSelectedEventArgs e)
