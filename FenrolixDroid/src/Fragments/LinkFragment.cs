@@ -36,8 +36,7 @@ namespace Fenrolix.Droid.Fragments
             var ivAppLogo = view.FindViewById<ImageView>(Resource.Id.iv_app_logo);
             if (ivAppLogo != null)
             {
-                // This handler is added once per created view and is never removed in the code
-                // shown.
+                // This handler is added once per created view and is never removed.
                 ivAppLogo.Click += OpenDialog;
             }
 
