@@ -210,12 +210,12 @@ namespace Fenrolix.Droid.Fragments
                     }
                     else
                     {
-                        var fadeIn = new AlphaAnimation(1f, 0f) {Duration = 200};
+                        var fadeOut = new AlphaAnimation(1f, 0f) {Duration = 200};
 
                         // Alpha is reset to 1 because the fade animation, not the view alpha,
                         // drives the visible fade-out.
                         ContainerSlideMenuBg.Alpha = 1f;
-                        ContainerSlideMenuBg.StartAnimation(fadeIn);
+                        ContainerSlideMenuBg.StartAnimation(fadeOut);
                         animation = new TranslateAnimation(0, -ContainerSlideMenu.Width, 0, 0);
                         // The listener hides the menu views once the slide-out ends; hiding them
                         // here would cut the animation short.
@@ -267,7 +267,7 @@ namespace Fenrolix.Droid.Fragments
         {
             IsVisibleWebLoadingIcon = val;
 
-            if (mode.Equals(1) || mode.Equals(3))
+            if (mode.Equals(ModeLeft) || mode.Equals(ModeBoth))
             {
                 var lImage = InflatedView.FindViewById<LinearLayout>(Resource.Id.l_logo_fenrolix);
                 ViewHelper.Visibility(lImage, val ? ViewStates.Visible : ViewStates.Gone);
@@ -277,7 +277,7 @@ namespace Fenrolix.Droid.Fragments
                     // A fresh WebView is added on every show; showing twice without hiding stacks
                     // two children, and hiding removes them all.
                     var webView = new WebView(Activity);
-                    var linearLayoutParams = new LinearLayout.LayoutParams(-1, -1);
+                    var linearLayoutParams = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent);
 
                     lImage.AddView(webView, linearLayoutParams);
 
@@ -295,28 +295,28 @@ namespace Fenrolix.Droid.Fragments
                 }
             }
 
-            if (mode.Equals(2) || mode.Equals(3))
+            if (mode.Equals(ModeRight) || mode.Equals(ModeBoth))
             {
-                var lConstant = InflatedView.FindViewById<LinearLayout>(Resource.Id.l_spinner);
+                var lSpinner = InflatedView.FindViewById<LinearLayout>(Resource.Id.l_spinner);
 
-                ViewHelper.Visibility(lConstant, val ? ViewStates.Visible : ViewStates.Gone);
+                ViewHelper.Visibility(lSpinner, val ? ViewStates.Visible : ViewStates.Gone);
 
                 if (val)
                 {
                     var webView = new WebView(Activity);
-                    var linearLayoutParams = new LinearLayout.LayoutParams(-1, -1);
-                    lConstant.AddView(webView, linearLayoutParams);
+                    var linearLayoutParams = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent);
+                    lSpinner.AddView(webView, linearLayoutParams);
                     webView.Background = new ColorDrawable(Color.Rgb(255, 255, 255));
 
                     webView.LoadUrl("file:///android_asset/blank.html");
                 }
                 else
                 {
-                    if (lConstant.GetChildAt(0) is WebView view)
+                    if (lSpinner.GetChildAt(0) is WebView view)
                     {
                         view.LoadUrl("about:blank");
                     }
-                    lConstant.RemoveAllViews();
+                    lSpinner.RemoveAllViews();
                 }
             }
         }
@@ -430,7 +430,7 @@ namespace Fenrolix.Droid.Fragments
                 Title = CommonViewModel.SkinsTitle,
                 Command = new MvxCommand(() =>
                 {
-                    DialogSkinFragment.NewInstance().Show(((Activity)Activity).FragmentManager, "dialog");
+                    DialogSkinFragment.NewInstance().Show(Activity.FragmentManager, "dialog");
                     CommonViewModel.SwitchSlidingMenu?.Invoke(null, null);
                 })
             });

@@ -427,11 +427,11 @@ namespace Fenrolix.Droid.Fragments
             SetViewProperty(Resource.Id.rv_settings_sites, "Visibility", ViewStates.Gone);
         }
 
-        protected void ChangeTouchable(bool b)
+        protected void ChangeTouchable(bool canTouchView)
         {
             if (Activity is MainActivity activity)
             {
-                activity.ChangeTouchable(b);
+                activity.ChangeTouchable(canTouchView);
             }
         }
 
@@ -477,7 +477,7 @@ namespace Fenrolix.Droid.Fragments
             HideMyPicks();
             HideHistoryQuery();
             HideWebViews();
-            SwitchWebLoadingIcon(false, 3);
+            SwitchWebLoadingIcon(false, ModeBoth);
             ShowSites();
         }
 
@@ -511,7 +511,7 @@ namespace Fenrolix.Droid.Fragments
             
             SetRecyclerViewResultsAdapter();
             FormOnScreen = false;
-            SwitchWebLoadingIcon(false, 3);
+            SwitchWebLoadingIcon(false, ModeBoth);
             ShowResults();
         }
 
@@ -715,7 +715,7 @@ namespace Fenrolix.Droid.Fragments
                     // example, two existing rows lead to "Child 3 Age".
                     if (id.TravelerType.IsChild)
                     {
-                        var childCount2 = ViewModel.FormFlightTravelersTypes.Count(t => t.IsChildAges);
+                        var childAgesCount = ViewModel.FormFlightTravelersTypes.Count(t => t.IsChildAges);
                         // Child-age rows get a random Id in 9000..89999, which the picker
                         // callbacks use to find their entry. IdTravelerType -1 marks them as age
                         // rows, and SetIncrementDecrementButtons skips them for that reason. Each
@@ -725,8 +725,8 @@ namespace Fenrolix.Droid.Fragments
                             {
                                 Id = _rnd.Next(9000, 90000),
                                 Count = 2,
-                                IdTravelerType = -1,
-                                Title = $"Child {childCount2 + 1} Age"
+                                IdTravelerType = TravelerType.ChildAges,
+                                Title = $"Child {childAgesCount + 1} Age"
                             }, false, false);
                     }
 
@@ -748,8 +748,8 @@ namespace Fenrolix.Droid.Fragments
                         // Assumes the most recently added child-age picker is the last view in the
                         // container and the last entry in the list. Both are appended together in
                         // AddChildAgesTraveler, so they are removed together here.
-                        var childrenCount3 = LTravelersContainer.ChildCount;
-                        LTravelersContainer.RemoveViewAt(childrenCount3 - 1);
+                        var childrenCount = LTravelersContainer.ChildCount;
+                        LTravelersContainer.RemoveViewAt(childrenCount - 1);
                         ViewModel.FormFlightTravelersTypes.RemoveAt(ViewModel.FormFlightTravelersTypes.Count - 1);
                     }
 
@@ -826,7 +826,7 @@ namespace Fenrolix.Droid.Fragments
                 }
                 // Child-age rows keep the bounds set when they were created, so the shared enable
                 // flags must not override them.
-                if (controlNumberPicker.GetObject().TravelerType.IdTravelerType.Equals(-1))
+                if (controlNumberPicker.GetObject().TravelerType.IdTravelerType.Equals(TravelerType.ChildAges))
                 {
                     continue;
                 }
@@ -939,7 +939,7 @@ namespace Fenrolix.Droid.Fragments
         private void SetBottomMenu()
         {
             var bottomMenu = InflatedView.FindViewById(Resource.Id.container_bottom_menu);
-            if (Settings.BackgroundColorId == 0)
+            if (Settings.BackgroundColorId == (int)SkinsEnum.None)
             {
                 bottomMenu?.SetBackgroundResource(Resource.Color.BottomMenu);
                 return;
@@ -1178,8 +1178,8 @@ namespace Fenrolix.Droid.Fragments
                     // When the navigation list is empty, the index is -1 and ElementAtOrDefault
                     // returns null, so nothing is reopened.
                     var index = ViewModel.NavigationObjects.Count - 1;
-                    var obj = ViewModel.NavigationObjects?.ElementAtOrDefault(index);
-                    if (obj != null)
+                    var lastNavigationObject = ViewModel.NavigationObjects?.ElementAtOrDefault(index);
+                    if (lastNavigationObject != null)
                     {
                         ViewModel.ChangeBottomMenuButtonsState();
                         if (ViewModel.NavigationObjects[index].NavigationType.Equals(Navigation.FormWebViews))
@@ -1195,7 +1195,7 @@ namespace Fenrolix.Droid.Fragments
             }
 
             // The price-alert bell is shown only for FormModeId 1.
-            if (ViewModel?.FormModeId == 1)
+            if (ViewModel?.FormModeId == (int)FormMode.Flight)
             {
                 SetViewProperty(Resource.Id.imgAlert, "Visibility", ViewStates.Visible);
                 SwitchImgAlertState();
@@ -1378,7 +1378,7 @@ namespace Fenrolix.Droid.Fragments
             {
                 HideSoftKeyboard();
                 HideDialogHelp();
-                SwitchWebLoadingIcon(false, 3);
+                SwitchWebLoadingIcon(false, ModeBoth);
                 if (ViewModel != null)
                 {
                     if (ViewModel.RightNavigationButtonAction())
@@ -1617,7 +1617,7 @@ namespace Fenrolix.Droid.Fragments
             {
                 return;
             }
-            imm.HideSoftInputFromWindow(view.WindowToken, 0);
+            imm.HideSoftInputFromWindow(view.WindowToken, HideSoftInputFlags.None);
             var innerContainer = InflatedView.FindViewById(Resource.Id.container_main) as LinearLayout;
             innerContainer?.RequestFocus();
         }

@@ -51,7 +51,7 @@ namespace Fenrolix.Droid.Fragments
             // The menu is cleared and rebuilt because its contents depend on whether developer
             // mode is now on.
             DeveloperHelper.ChangeDeveloperMode();
-            ((ViewGroup)InflatedView.FindViewById<LinearLayout>(Resource.Id.SlideMenuItemsContainer)).RemoveAllViews();
+            InflatedView.FindViewById<LinearLayout>(Resource.Id.SlideMenuItemsContainer).RemoveAllViews();
             InitSlidingMenu();
 
 
@@ -105,7 +105,7 @@ namespace Fenrolix.Droid.Fragments
                     break;
             }
             // The timer first fires at once and then every 250 ms.
-            LoadingTimer = new Timer(LoadingCallback, null, 0, 250);
+            LoadingTimer = new Timer(LoadingCallback, null, 0, LoadingCallbackInterval);
 
             ViewModel?.OpenForm(mode);
         }

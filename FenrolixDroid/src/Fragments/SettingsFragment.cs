@@ -161,7 +161,7 @@ namespace Fenrolix.Droid.Fragments
             Android.Text.ISpanned result;
             // API 24 and later need an explicit mode. Legacy mode gives the same output as the
             // older overload.
-            if ((int)Build.VERSION.SdkInt >= 24)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.N)
                 result = Android.Text.Html.FromHtml(formatted, Android.Text.FromHtmlOptions.ModeLegacy);
             else
                 result = Android.Text.Html.FromHtml(formatted);
@@ -258,8 +258,8 @@ namespace Fenrolix.Droid.Fragments
             if (!(sender is Spinner spinner)) return;
             if (!(spinner.Adapter is StringArrayAdapter adapter)) return;
             // The selected item is the currency text itself and is stored as shown.
-            var selectedInterval = adapter.GetItem(e.Position);
-            ViewModel.CurrentCurrency = selectedInterval;
+            var selectedCurrency = adapter.GetItem(e.Position);
+            ViewModel.CurrentCurrency = selectedCurrency;
         }
 
         private void OnItemSelectedSpinnerCurrentCountry(object sender, ItemSelectedEventArgs e)
