@@ -55,7 +55,7 @@ public static class TestPlatform
         ViewModels.Form.FormViewModel.SavedStates.Clear();
         CheckRateHelper.ShowRateDialog = null;
         CheckRateHelper.ShowEmailDialog = null;
-        Droid.Helpers.WebViewStore.WebViewDictionary = null;
+        Droid.Helpers.WebViewStore.WebViews = null;
         ((List<Action>)typeof(Droid.Helpers.ActionQueue).GetField("Actions", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)!.GetValue(null)!).Clear();
         UserInteraction.Messages.Clear();
         BaseStartSettingsStore.WasSearch.Clear();

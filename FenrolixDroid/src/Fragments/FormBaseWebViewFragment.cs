@@ -505,10 +505,10 @@ namespace Fenrolix.Droid.Fragments
                 AppFenrolix.DecreaseMaxWebViews();
             }
 
-            if (WebViewStore.WebViewDictionary.Count <= AppFenrolix.MaxWebViews)
+            if (WebViewStore.WebViews.Count <= AppFenrolix.MaxWebViews)
                 return;
 
-            var webViewStore = WebViewStore.WebViewDictionary.FirstOrDefault(s => ((int)s.WebView.Tag != _leftSiteId && (int)s.WebView.Tag != _rightSiteId));
+            var webViewStore = WebViewStore.WebViews.FirstOrDefault(s => ((int)s.WebView.Tag != _leftSiteId && (int)s.WebView.Tag != _rightSiteId));
             if (webViewStore == null)
                 return;
 
@@ -517,24 +517,24 @@ namespace Fenrolix.Droid.Fragments
 
         private void HideWebViews(int id, bool toLeft)
         {
-            for (var i = WebViewStore.WebViewDictionary.Count - 1; i >= 0; i--)
+            for (var i = WebViewStore.WebViews.Count - 1; i >= 0; i--)
             {
-                if (WebViewStore.WebViewDictionary[i].WebView == null || WebViewStore.WebViewDictionary[i].WebView.Disposed)
+                if (WebViewStore.WebViews[i].WebView == null || WebViewStore.WebViews[i].WebView.Disposed)
                 {
-                    WebViewStore.WebViewDictionary.Remove(WebViewStore.WebViewDictionary[i]);
+                    WebViewStore.WebViews.Remove(WebViewStore.WebViews[i]);
                     continue;
                 }
-                if (WebViewStore.WebViewDictionary[i].FormHash == ViewModel.CurrentFormHash && WebViewStore.WebViewDictionary[i].Id == id)
+                if (WebViewStore.WebViews[i].FormHash == ViewModel.CurrentFormHash && WebViewStore.WebViews[i].Id == id)
                     continue;
 
-                if (WebViewStore.WebViewDictionary[i].Id.Equals(_rightSiteId) && !WebViewStore.WebViewDictionary[i].AddedToLeft && toLeft)
+                if (WebViewStore.WebViews[i].Id.Equals(_rightSiteId) && !WebViewStore.WebViews[i].AddedToLeft && toLeft)
                     continue;
 
-                if (WebViewStore.WebViewDictionary[i].Id.Equals(_leftSiteId) && WebViewStore.WebViewDictionary[i].AddedToLeft && !toLeft)
+                if (WebViewStore.WebViews[i].Id.Equals(_leftSiteId) && WebViewStore.WebViews[i].AddedToLeft && !toLeft)
                     continue;
 
-                ViewHelper.VisibilityGone(WebViewStore.WebViewDictionary[i].WebView);
-                WebViewStore.WebViewDictionary[i].WebView.Pause();
+                ViewHelper.VisibilityGone(WebViewStore.WebViews[i].WebView);
+                WebViewStore.WebViews[i].WebView.Pause();
             }
         }
 
@@ -549,25 +549,25 @@ namespace Fenrolix.Droid.Fragments
             ClearMemory(_leftWebViewContainer);
             HideWebViews(id, true);
 
-            for (var i = WebViewStore.WebViewDictionary.Count - 1; i >= 0; i--)
+            for (var i = WebViewStore.WebViews.Count - 1; i >= 0; i--)
             {
-                if (WebViewStore.WebViewDictionary[i].WebView == null || WebViewStore.WebViewDictionary[i].WebView.Disposed || WebViewStore.WebViewDictionary[i].FormHash != ViewModel.CurrentFormHash || WebViewStore.WebViewDictionary[i].Id != id)
+                if (WebViewStore.WebViews[i].WebView == null || WebViewStore.WebViews[i].WebView.Disposed || WebViewStore.WebViews[i].FormHash != ViewModel.CurrentFormHash || WebViewStore.WebViews[i].Id != id)
                     continue;
 
-                ViewHelper.VisibilityVisible(WebViewStore.WebViewDictionary[i].WebView);
-                WebViewStore.WebViewDictionary[i].WebView.Resume();
-                if (WebViewStore.WebViewDictionary[i].WebView.Parent != null && !WebViewStore.WebViewDictionary[i].AddedToLeft)
+                ViewHelper.VisibilityVisible(WebViewStore.WebViews[i].WebView);
+                WebViewStore.WebViews[i].WebView.Resume();
+                if (WebViewStore.WebViews[i].WebView.Parent != null && !WebViewStore.WebViews[i].AddedToLeft)
                 {
-                    _rightWebViewContainer.RemoveView(WebViewStore.WebViewDictionary[i].WebView);
+                    _rightWebViewContainer.RemoveView(WebViewStore.WebViews[i].WebView);
                 }
-                if (WebViewStore.WebViewDictionary[i].WebView.WindowToken == null)
+                if (WebViewStore.WebViews[i].WebView.WindowToken == null)
                 {
-                    (WebViewStore.WebViewDictionary[i].WebView.Parent as LinearLayout)?.RemoveView(WebViewStore.WebViewDictionary[i].WebView);
-                    _leftWebViewContainer.AddView(WebViewStore.WebViewDictionary[i].WebView);
+                    (WebViewStore.WebViews[i].WebView.Parent as LinearLayout)?.RemoveView(WebViewStore.WebViews[i].WebView);
+                    _leftWebViewContainer.AddView(WebViewStore.WebViews[i].WebView);
                 }
-                searchResult = WebViewStore.WebViewDictionary[i].ResultSiteModel;
-                WebViewStore.WebViewDictionary[i].AddedToLeft = true;
-                WebViewStore.WebViewDictionary[i].WebView.Tag = id;
+                searchResult = WebViewStore.WebViews[i].ResultSiteModel;
+                WebViewStore.WebViews[i].AddedToLeft = true;
+                WebViewStore.WebViews[i].WebView.Tag = id;
                 webViewPresent = true;
             }
 
@@ -581,7 +581,7 @@ namespace Fenrolix.Droid.Fragments
                 var webViewStoreItem = CreateWebView(searchResult, id, _leftWebViewContainer, true);
                 webViewStoreItem.AddedToLeft = true;
 
-                WebViewStore.WebViewDictionary.Add(webViewStoreItem);
+                WebViewStore.WebViews.Add(webViewStoreItem);
                 if (!AndroidUtils.AvailableMemory().LowMemory)
                     AppFenrolix.EncreaseMaxWebViews();
                 PrepareRequest(id);
@@ -605,26 +605,26 @@ namespace Fenrolix.Droid.Fragments
             ClearMemory(_rightWebViewContainer);
             HideWebViews(id, false);
 
-            for (var i = WebViewStore.WebViewDictionary.Count - 1; i >= 0; i--)
+            for (var i = WebViewStore.WebViews.Count - 1; i >= 0; i--)
             {
-                if (WebViewStore.WebViewDictionary[i].WebView == null || WebViewStore.WebViewDictionary[i].WebView.Disposed || WebViewStore.WebViewDictionary[i].FormHash != ViewModel.CurrentFormHash || WebViewStore.WebViewDictionary[i].Id != id)
+                if (WebViewStore.WebViews[i].WebView == null || WebViewStore.WebViews[i].WebView.Disposed || WebViewStore.WebViews[i].FormHash != ViewModel.CurrentFormHash || WebViewStore.WebViews[i].Id != id)
                     continue;
 
-                ViewHelper.VisibilityVisible(WebViewStore.WebViewDictionary[i].WebView);
-                WebViewStore.WebViewDictionary[i].WebView.Resume();
-                if (WebViewStore.WebViewDictionary[i].WebView.Parent != null && WebViewStore.WebViewDictionary[i].AddedToLeft)
+                ViewHelper.VisibilityVisible(WebViewStore.WebViews[i].WebView);
+                WebViewStore.WebViews[i].WebView.Resume();
+                if (WebViewStore.WebViews[i].WebView.Parent != null && WebViewStore.WebViews[i].AddedToLeft)
                 {
-                    WebViewStore.WebViewDictionary[i].AddedToLeft = false;
-                    _leftWebViewContainer.RemoveView(WebViewStore.WebViewDictionary[i].WebView);
+                    WebViewStore.WebViews[i].AddedToLeft = false;
+                    _leftWebViewContainer.RemoveView(WebViewStore.WebViews[i].WebView);
                 }
-                if (WebViewStore.WebViewDictionary[i].WebView.WindowToken == null)
+                if (WebViewStore.WebViews[i].WebView.WindowToken == null)
                 {
-                    (WebViewStore.WebViewDictionary[i].WebView.Parent as LinearLayout)?.RemoveView(WebViewStore.WebViewDictionary[i].WebView);
-                    _rightWebViewContainer.AddView(WebViewStore.WebViewDictionary[i].WebView);
+                    (WebViewStore.WebViews[i].WebView.Parent as LinearLayout)?.RemoveView(WebViewStore.WebViews[i].WebView);
+                    _rightWebViewContainer.AddView(WebViewStore.WebViews[i].WebView);
                 }
-                searchResult = WebViewStore.WebViewDictionary[i].ResultSiteModel;
-                WebViewStore.WebViewDictionary[i].AddedToLeft = false;
-                WebViewStore.WebViewDictionary[i].WebView.Tag = id;
+                searchResult = WebViewStore.WebViews[i].ResultSiteModel;
+                WebViewStore.WebViews[i].AddedToLeft = false;
+                WebViewStore.WebViews[i].WebView.Tag = id;
                 webViewPresent = true;
             }
 
@@ -639,7 +639,7 @@ namespace Fenrolix.Droid.Fragments
                 var webViewStoreItem = CreateWebView(searchResult, id, _rightWebViewContainer, false);
                 webViewStoreItem.AddedToLeft = false;
 
-                WebViewStore.WebViewDictionary.Add(webViewStoreItem);
+                WebViewStore.WebViews.Add(webViewStoreItem);
                 if (!AndroidUtils.AvailableMemory().LowMemory)
                     AppFenrolix.EncreaseMaxWebViews();
                 PrepareRequest(id);
@@ -852,7 +852,7 @@ namespace Fenrolix.Droid.Fragments
             if (!_webViewsOnScreen)
                 return;
 
-            foreach (var webViewStore in WebViewStore.WebViewDictionary)
+            foreach (var webViewStore in WebViewStore.WebViews)
             {
                 if (webViewStore.ResultSiteModel == _currentLeftResultSiteModel && webViewStore.WebView.CanGoBack())
                     webViewStore.WebView.GoBack();
@@ -864,7 +864,7 @@ namespace Fenrolix.Droid.Fragments
             if (!_webViewsOnScreen)
                 return;
 
-            foreach (var webViewStore in WebViewStore.WebViewDictionary)
+            foreach (var webViewStore in WebViewStore.WebViews)
             {
                 if (webViewStore.ResultSiteModel == _currentRightResultSiteModel && webViewStore.WebView.CanGoBack())
                     webViewStore.WebView.GoBack();
@@ -876,7 +876,7 @@ namespace Fenrolix.Droid.Fragments
             if (!_webViewsOnScreen)
                 return;
 
-            var webViewStore = WebViewStore.WebViewDictionary.FirstOrDefault(s => s.ResultSiteModel == _currentLeftResultSiteModel);
+            var webViewStore = WebViewStore.WebViews.FirstOrDefault(s => s.ResultSiteModel == _currentLeftResultSiteModel);
             if (webViewStore != null)
                 WebViewStore.RemoveWebViewStoreItem(webViewStore, _leftWebViewContainer);
             SwitchWebLoadingIcon(false, ModeLeft);
@@ -888,7 +888,7 @@ namespace Fenrolix.Droid.Fragments
             if (!_webViewsOnScreen)
                 return;
 
-            var webViewStore = WebViewStore.WebViewDictionary.FirstOrDefault(s => s.ResultSiteModel == _currentLeftResultSiteModel);
+            var webViewStore = WebViewStore.WebViews.FirstOrDefault(s => s.ResultSiteModel == _currentLeftResultSiteModel);
             if (webViewStore != null)
             {
                 try
@@ -906,7 +906,7 @@ namespace Fenrolix.Droid.Fragments
         {
             if (!_webViewsOnScreen)
                 return;
-            var webViewStore = WebViewStore.WebViewDictionary.FirstOrDefault(s => s.ResultSiteModel == _currentRightResultSiteModel);
+            var webViewStore = WebViewStore.WebViews.FirstOrDefault(s => s.ResultSiteModel == _currentRightResultSiteModel);
             if (webViewStore != null)
                 WebViewStore.RemoveWebViewStoreItem(webViewStore, _rightWebViewContainer);
             SwitchWebLoadingIcon(false, ModeRight);
@@ -918,7 +918,7 @@ namespace Fenrolix.Droid.Fragments
             if (!_webViewsOnScreen)
                 return;
 
-            var webViewStore = WebViewStore.WebViewDictionary.FirstOrDefault(s => s.ResultSiteModel == _currentRightResultSiteModel);
+            var webViewStore = WebViewStore.WebViews.FirstOrDefault(s => s.ResultSiteModel == _currentRightResultSiteModel);
             if (webViewStore != null)
             {
                 try
@@ -1129,8 +1129,8 @@ namespace Fenrolix.Droid.Fragments
                 HideHistoryQuery();
                 ShowWebViews();
 
-                if (WebViewStore.WebViewDictionary == null)
-                    WebViewStore.WebViewDictionary = new List<WebViewStoreItem>();
+                if (WebViewStore.WebViews == null)
+                    WebViewStore.WebViews = new List<WebViewStoreItem>();
 
                 foreach (var siteId in ViewModel.SearchSiteIds)
                 {
@@ -1168,7 +1168,7 @@ namespace Fenrolix.Droid.Fragments
 
             try
             {
-                WebViewStore.WebViewDictionary?.ForEach(w =>
+                WebViewStore.WebViews?.ForEach(w =>
                 {
                     if (w.WebView != null && !w.WebView.Disposed)
                         w.WebView.Pause();

@@ -11,7 +11,7 @@ namespace Fenrolix.Droid.Helpers
     /// </summary>
     public class WebViewStore
     {
-        public static List<WebViewStoreItem> WebViewDictionary;
+        public static List<WebViewStoreItem> WebViews;
         public static void RemoveWebViewStoreItem(WebViewStoreItem webViewStoreItem, IViewManager container)
         {
             // A web view not yet disposed is hidden, blanked and paused so its page stops running,
@@ -26,7 +26,7 @@ namespace Fenrolix.Droid.Helpers
                 webViewStoreItem.WebView.Dispose();
             }
             // Removal from the list happens for disposed views too.
-            WebViewDictionary.Remove(webViewStoreItem);
+            WebViews.Remove(webViewStoreItem);
         }
     }
 
